@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Storage;
+using System.Xml.Serialization;
+using Microsoft.Xna.Framework;
+namespace The_Gravity_Effect_2_The_Rise_Of_The
+{
+    /// <summary>
+    /// Reads and writes the player's profile as XML in the "Osr Unhinged" storage container,
+    /// copying each saved field into the running game on load.
+    /// </summary>
+    public class ProfileData
+    {
+        public Datuma Level;
+		 private bool  WaitForContainer = false;
+         private StorageContainer sc;
+	
+		public Game1 parent = null;
+	
+		public ProfileData(Game1 TheParent)
+		{
+			this.parent = TheParent;
+		}
+		
+		
+		/// <summary>
+		/// Callback for BeginOpenContainer; clearing WaitForContainer releases the busy-wait in
+		/// Load or Save.
+		/// </summary>
+		public void GotContainer(IAsyncResult result)
+		{
+			this.sc = parent.DeviceHander.MainDevice.EndOpenContainer(result);
+					
+			this.WaitForContainer = false;
+		}
+		
+		
+		
+		 public void Load(string file,StorageDevice device)
+         {
+			// Cleared first so a container from an earlier call is never reused.
+			sc = null;
+             if (file != null)
+             {
+					if (device != null)
+						{
+						WaitForContainer = true;
+						device.BeginOpenContainer("Osr Unhinged", new AsyncCallback(GotContainer), null);
+                        }
+					// Spins until GotContainer has run, so sc is set before use. With a null
+					// device nothing clears the flag and sc stays null.
+					while (this.WaitForContainer)
+                    {
+                    }
+				Level = new Datuma();
+				
+                 if (this.sc.FileExists(file))
+                 {
+
+                     using (Stream stream = this.sc.OpenFile(file, FileMode.Open))
+                     {
+                         try
+                         {
+                             
+							 XmlSerializer SerLevel = new XmlSerializer(typeof(Datuma));
+                             Level = (Datuma)SerLevel.Deserialize(stream);
+							 
+							 //Menus Use
+							 
+							 parent.Player1.ShowenPlanetoid = Level.ShowenPlanetoid;
+							 parent.Player1.ShowLongJump = Level.ShowLongJump;
+							 parent.Player1.ShowenFlip = Level.ShowenFlip;
+							 parent.Player1.ShowenBall = Level.ShowenBall;
+							 parent.Player1.ShowenRotator = Level.ShowenRotator;
+							 parent.Player1.ShowenCoinDash = Level.ShowenCoinDash;
+							
+							 parent.Soundsystem.MusicVolume = Level._Music_Volume;
+							 parent.Soundsystem.EffectSystem.EffectVolume = Level._Effect_Volume;
+							 parent.RumbleLevel = Level._Rumble_Level;
+							 
+							 //Medals set
+							 if (Level.PbTimes != null)
+							 {
+							 	// Copies exactly three medal slots per entry; the target
+							 	// MedalHandler arrays must be at least as long as the saved ones.
+							 	for (int i = 0; i < Level.CollectMedals.Length;i++)
+								{
+									parent.Menus.MedalHandler.CollectedMedals[i].Medals[0] = Level.CollectMedals[i].Medals[0];
+									parent.Menus.MedalHandler.CollectedMedals[i].Medals[1] = Level.CollectMedals[i].Medals[1];
+									parent.Menus.MedalHandler.CollectedMedals[i].Medals[2] = Level.CollectMedals[i].Medals[2];
+								}
+							 
+							 	//PB Times
+							 	for (int i = 0; i < Level.PbTimes.Length;i++)
+							 	{
+							 		PersonalBestTimeClass newpb = new PersonalBestTimeClass(Level.PbTimes[i].Name,Level.PbTimes[i].LvlTime);
+									parent.Menus.MedalHandler.Pb[i] = newpb;
+							 	}
+							 }
+							 parent._Number_Of_Bikes_Own = Level.Number_Of_Bikes_Own;
+							 this.parent.Menus.CurrentBike = Level.current_Bike_Selected;
+							 // A profile with no bikes owned is raised to one.
+							 if (parent._Number_Of_Bikes_Own == 0)
+							 {
+							 	parent._Number_Of_Bikes_Own = 1;
+							 }
+							 if (Level.HaveUsedBike != null)
+							 {
+							 // Walks the game's bike set, not the saved array, so HaveUsedBike
+							 // must hold at least _BikeSet.Length entries.
+							 for (int i = 0; i < parent._BikeSet.Length; i++)
+							 {
+							 	parent.Menus.UsedBikes[i] = Level.HaveUsedBike[i] ;
+							 }
+							 }
+							 //Tutorials
+							 parent._Showing_Tutorial_Number = Level.Tutorial_Pos;
+							 parent._Showing_Tutorial = false;
+							 // Tutorial position 0 is treated as 1; any position below 9 turns the
+							 // tutorial on again.
+							 if (parent._Showing_Tutorial_Number == 0)
+							 {
+							 	parent._Showing_Tutorial_Number = 1;
+							 }
+							 if (parent._Showing_Tutorial_Number < 9)
+							 {
+							 	parent._Showing_Tutorial = true;
+							 }
+							 
+							 parent.Soundsystem.UpdateVolume();
+							 // Effect volume is kept on a 0 to 10 scale; for example 7 gives a
+							 // MasterVolume of 0.7.
+							 SoundEffect.MasterVolume = Level._Effect_Volume/10f;
+							 parent._Create_Fake_Scores = Level.HaveAddComputerScores;
+							 parent.Player1._Time_Spent = Level.LengthOfPlay;
+							 parent.Player1._Engine_Blowups = Level.TotalBlowUps;
+							 parent.Player1._Crashes = Level.TotalCrahses;
+							 parent.Player1._BonesBroken = Level.TotalBonesBroken;
+							 parent.Player1._Number_Of_Attemps = Level.TotalAttemps;
+							 parent.CurrentPlayerPreset = Level.ControlerPreset ;
+							 parent.Player1.ShowenEndGame = Level.Shownendgame;
+							 
+							 //Tokens
+							 for (int i = 0; i < Level.TokensCollected.Length; i++)
+							 {
+							 	// Token progress is copied only when the names at the same index
+							 	// match, ignoring case, so a reordered token list keeps its
+							 	// current state.
+							 	if (parent.Menus.TokenHandler.Tokens[i].Name.ToLower() == Level.TokensCollected[i].Name.ToLower())
+							 	{
+							 	for (int j = 0; j < Level.TokensCollected[i].Collected.Count;j++)
+							 	{
+						parent.Menus.TokenHandler.Tokens[i].Collected[j] = Level.TokensCollected[i].Collected[j];
+							 	}
+							 	}
+							 }
+							 
+							 if (Level.PbGhost != null)
+							 {
+							 	// Any ghost runs already in memory are replaced by the saved list.
+							 	parent.GhostLevelData.PersonalData = new List<GhostData>();
+							 for (int i = 0; i < Level.PbGhost.Count; i++)
+							 {
+							 	parent.GhostLevelData.PersonalData.Add(new GhostData(Level.PbGhost[i].LevelName,Level.PbGhost[i].Bike));
+							 	for (int j = 0; j < Level.PbGhost[i].Segments.Count;j++)
+							 	{
+							 		parent.GhostLevelData.PersonalData[i].AddSegment(Level.PbGhost[i].Segments[j]);
+							 	}
+							 }
+							 }
+							 
+							 // A save with no version string, or marked "v1.1", resets the
+							 // scoreboard and tells the player the file was updated.
+							 if (Level.SaveFileVersion == null)
+							 {
+							 	parent.MessageBoxHander.NewMsgConfirm("Update","save file has been updated.");
+							 	parent.ResetScoreBoard = true;
+							 }
+							 
+							 if (Level.SaveFileVersion == "v1.1")
+							 {
+							 	parent.ResetScoreBoard = true;
+							 	parent.MessageBoxHander.NewMsgConfirm("Update V 1.2","save file updated");
+							 }
+
+                         }
+                         finally
+                         {
+                             stream.Close();
+                         }
+                     }
+                 }
+
+				this.sc.Dispose();
+             }
+         }
+
+       /// <summary>
+       /// The loadfromstoragedevice argument is not read; nothing is saved when device is null.
+       /// </summary>
+       public void Save(string file,bool loadfromstoragedevice,StorageDevice device)
+         {
+           if (device != null)
+             {
+             	
+                     WaitForContainer = true;
+					device.BeginOpenContainer("Osr Unhinged", new AsyncCallback(GotContainer), null);
+					
+                     while (this.WaitForContainer)
+                     {
+                     }
+					 using (StorageContainer container = this.sc)
+							{
+						// Writes only when more than 153600 bytes (150 KB) are free on the device.
+						if (this.sc.StorageDevice.FreeSpace > 153600)
+						{
+						using (Stream stream = this.sc.OpenFile(file, FileMode.Create))
+              			{
+							// A fresh Datuma is built from the current game state just before it
+							// is serialized.
+							Level = new Datuma(parent);
+							XmlSerializer SerLevel = new XmlSerializer(typeof(Datuma));
+							SerLevel.Serialize(stream, Level);
+					 	}
+						}
+						else
+							{
+							this.parent.MessageBoxHander.NewMsg("Error","Not enough free space to save progress.","Please free up some space in order","to save your progress");
+						}
+			     	}
+					
+					
+					
+					this.sc.Dispose();
+ 
+             }
+         }
+		
+		
+}
+}
