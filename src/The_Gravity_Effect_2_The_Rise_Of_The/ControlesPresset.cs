@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.GamerServices;
 
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
-using The_Gravity_Effect_2;
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The
 {

@@ -14,13 +14,7 @@ using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Controllers;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Dynamics.Springs;
-using FarseerGames.FarseerPhysics.Events;
 using FarseerGames.FarseerPhysics.Factories;
-using FarseerGames.FarseerPhysics.Interfaces;
-using FarseerGames.FarseerPhysics.Mathematics;
-using FarseerGames.FarseerPhysics.Collisions.Visitors;
-using FarseerGames.FarseerPhysics.Input;
-using FarseerGames.FarseerPhysics.Collisions.MultiPoint;
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The
 {

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using The_Gravity_Effect_2_The_Rise_Of_The;
-using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework.Input;
 using ProjectMercury;
 using ProjectMercury.Emitters;
@@ -13,19 +12,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     public partial class Game1 : Game
     {
         /// <summary>
-        /// Worker threads are aborted when content unloads, so no loader touches content after it
-        /// has been released.
+        /// The worker threads are background threads, so they end with the process.
         /// </summary>
         protected override void UnloadContent() 
           {
-            if(Threadone!=null)
-            {
-                Threadone.Abort();
-            }
-            if (ThreadTwo != null)
-            {
-                ThreadTwo.Abort();
-            }
 
 
           }

@@ -33,9 +33,6 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         ///
         public void PhysicsThread()
         {
-            // Pins this worker to hardware thread 4 so it does not share a core with the network
-            // worker, which is pinned to 5.
-            Threadone.SetProcessorAffinity(new int[] { 4 }); 
             
             while (true)
             {
@@ -195,8 +192,6 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public void NetworkThread()
         {
-            // Pinned to hardware thread 5, apart from the physics worker on 4.
-            ThreadTwo.SetProcessorAffinity(new int[] { 5 });
             while (true)
             {
                 // Woken by Update through NetworkStartThread.Set, once per frame at most.
@@ -498,9 +493,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     if (kb.IsKeyDown(Keys.Q) && DebugMode == true)
                     {
-                        // Quitting in debug mode aborts the physics worker first; the network
-                        // worker is not stopped here.
-                        Threadone.Abort();
+                        // Quitting in debug mode ends the process; the workers are background threads.
                         this.Exit();
                     }
                     #endregion

@@ -7,11 +7,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
-using FarseerPhysics.Collision;
 using ProjectMercury;
-using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework.Media;
-using FarseerPhysics.Dynamics.Contacts;
 using System.Xml.Serialization;
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The

@@ -6,18 +6,6 @@ using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.GamerServices;
-using FarseerPhysics.Dynamics;
-using FarseerPhysics.DebugViews;
-using FarseerPhysics.Common.PhysicsLogic;
-using FarseerPhysics;
-using FarseerPhysics.Factories;
-using FarseerPhysics.Collision.Shapes;
-using FarseerPhysics.Dynamics.Contacts;
-using FarseerPhysics.Common;
-using FarseerPhysics.Common.Decomposition;
-using FarseerPhysics.Controllers;
-using FarseerPhysics.Dynamics.Joints;
-using EasyStorageNameSpace;
 namespace The_Gravity_Effect_2_The_Rise_Of_The
 {
 	/// <summary>
@@ -133,16 +121,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 					if( CurrentPlayerPreset > 0 )
 					{
 
-						guiBatch.DrawString( FontPack.DebugFontExtraLarge, "<", new Vector2( 480f, 390f ), new Color( 0, 0, 0, ( byte )( 512 - FlashTimer ) ) );
-						guiBatch.DrawString( FontPack.DebugFontExtraLarge, "<", new Vector2( 480f, 387f ), new Color( 255, 255, 255, ( byte )( 512 - FlashTimer ) ) );
+						guiBatch.DrawString( FontPack.DebugFontExtraLarge, "<", new Vector2( 480f, 390f ), new Color( 0, 0, 0, ( int )( byte )( 512 - FlashTimer ) ) );
+						guiBatch.DrawString( FontPack.DebugFontExtraLarge, "<", new Vector2( 480f, 387f ), new Color( 255, 255, 255, ( int )( byte )( 512 - FlashTimer ) ) );
 					}
 
 
 					if( CurrentPlayerPreset < 3 )
 					{
 
-						guiBatch.DrawString( FontPack.DebugFontExtraLarge, ">", new Vector2( 800f, 390f ), new Color( 0, 0, 0, ( byte )( 512 - FlashTimer ) ) );
-						guiBatch.DrawString( FontPack.DebugFontExtraLarge, ">", new Vector2( 800f, 387f ), new Color( 255, 255, 255, ( byte )( 512 - FlashTimer ) ) );
+						guiBatch.DrawString( FontPack.DebugFontExtraLarge, ">", new Vector2( 800f, 390f ), new Color( 0, 0, 0, ( int )( byte )( 512 - FlashTimer ) ) );
+						guiBatch.DrawString( FontPack.DebugFontExtraLarge, ">", new Vector2( 800f, 387f ), new Color( 255, 255, 255, ( int )( byte )( 512 - FlashTimer ) ) );
 					}
 
 				}

@@ -17,10 +17,8 @@ using ProjectMercury.Renderers;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Controllers;
 using FarseerGames.FarseerPhysics.Collisions;
-using FarseerGames;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Dynamics;
-using FarseerGames.FarseerPhysics.Mathematics;
 
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The
@@ -853,10 +851,12 @@ LoadingPer += 1;
             // now. Objects created below, such as Platform_Presents_File_Handler and _BikeSet, may
             // still be null the first time those threads run.
             Threadone = new Thread(PhysicsThread);
+            Threadone.IsBackground = true;
             Threadone.Start();
             LoadingPer += 1;
 
             ThreadTwo = new Thread(NetworkThread);
+            ThreadTwo.IsBackground = true;
             ThreadTwo.Start();
             LoadingPer += 1;
 

@@ -15,12 +15,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public int Current_Option;
         public int Number_Of_Options;
 
-        public BelreRo.AnimationEngine AniEngine = new BelreRo.AnimationEngine();
+        public global::BelreRo.AnimationEngine AniEngine = new global::BelreRo.AnimationEngine();
         private Texture2D ButtonTexture;
         public List<string> Button_Texts = new List<string>();
         private Game1 Parent;
 
-        public List<BelreRo.TextAnimation> TextAni = new List<BelreRo.TextAnimation>();
+        public List<global::BelreRo.TextAnimation> TextAni = new List<global::BelreRo.TextAnimation>();
         public float DelayTimer = -10000;
 
         byte defaultoption = 0;
@@ -122,7 +122,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // fractions are dropped; with 3 existing options p = 293.
                     float p = ((1280 - (Padding * 2)) / Number_Of_Options);
 
-                    TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
+                    TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
                     new Vector2(Padding + p - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
 
                     for (int i = 0; i < TextAni.Count; i++)
@@ -142,7 +142,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 else
                 {
                     // The first item is centred on x 640, half of the 1280-wide layout.
-                    TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
+                    TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
                     new Vector2(640 - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
                 }
                 // Number_Of_Options equals the index of the item just appended, since both grow
@@ -152,8 +152,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 // Only the first item is highlighted on add, matching Current_Option reset to 0.
                 if (Number_Of_Options == 0)
                 {
-                    AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[0], new Color(255, 195, 0), 0, 2000, BelreRo.ModifyerEffects.Reverse));
-                    AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[0], 1.2f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
+                    AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[0], new Color(255, 195, 0), 0, 2000, global::BelreRo.ModifyerEffects.Reverse));
+                    AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[0], 1.2f, 0, 1000, global::BelreRo.ModifyerEffects.Reverse));
                 }
                 Number_Of_Options += 1;
             }
@@ -180,7 +180,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     float p = ((1280 - (Padding * 2)) / Number_Of_Options) + Space;
 
-                    TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
+                    TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
                     new Vector2(Padding + p - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
 
                     for (int i = 0; i < TextAni.Count; i++)
@@ -190,15 +190,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
                 else
                 {
-                    TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
+                    TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
                     new Vector2(640 - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
                 }
                 AniEngine.Add(TextAni[Number_Of_Options]);
 
                 if (Number_Of_Options == 0)
                 {
-                    AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[0], new Color(255, 195, 0), 0, 2000, BelreRo.ModifyerEffects.Reverse));
-                    AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[0], 1.2f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
+                    AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[0], new Color(255, 195, 0), 0, 2000, global::BelreRo.ModifyerEffects.Reverse));
+                    AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[0], 1.2f, 0, 1000, global::BelreRo.ModifyerEffects.Reverse));
                 }
                 Number_Of_Options += 1;
             }
@@ -218,15 +218,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
                 Button_Texts.Add(button_name);
 
-                TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
+                TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
                     new Vector2(pos.X - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, pos.Y)));
 
                 AniEngine.Add(TextAni[Number_Of_Options]);
 
                 if (Number_Of_Options == 0)
                 {
-                    AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[0], new Color(255, 195, 0), 0, 2000, BelreRo.ModifyerEffects.Reverse));
-                    AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[0], 1.2f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
+                    AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[0], new Color(255, 195, 0), 0, 2000, global::BelreRo.ModifyerEffects.Reverse));
+                    AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[0], 1.2f, 0, 1000, global::BelreRo.ModifyerEffects.Reverse));
                 }
                 Number_Of_Options += 1;
             }
@@ -244,8 +244,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public void SetCurrentOptionSelected(int Opt)
         {
             AniEngine.RemoveMods(TextAni[Opt]);
-            AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Opt], Color.White, 0, 1000, BelreRo.ModifyerEffects.None));
-            AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Opt], 1f, 0, 1000, BelreRo.ModifyerEffects.None));
+            AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[Opt], Color.White, 0, 1000, global::BelreRo.ModifyerEffects.None));
+            AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[Opt], 1f, 0, 1000, global::BelreRo.ModifyerEffects.None));
             Current_Option = Opt;
         }
 
@@ -262,15 +262,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     if (TextAni[Current_Option] != null)
                     {
                         AniEngine.RemoveMods(TextAni[Current_Option]);
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 500, BelreRo.ModifyerEffects.None));
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1f, 0, 500, BelreRo.ModifyerEffects.None)); 
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 500, global::BelreRo.ModifyerEffects.None));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1f, 0, 500, global::BelreRo.ModifyerEffects.None)); 
 
                         Parent.Soundsystem.EffectSystem.Ui_Move.Play();
 
                         Current_Option -= 1;
                         
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], new Color(255, 195, 0), 0, 1000, BelreRo.ModifyerEffects.Reverse));
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1.2f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], new Color(255, 195, 0), 0, 1000, global::BelreRo.ModifyerEffects.Reverse));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1.2f, 0, 1000, global::BelreRo.ModifyerEffects.Reverse));
 
                         if (Parent.Menus.CurrentMenu == "levelselect")
                         {
@@ -279,7 +279,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // On the level select menu every item slides 500 pixels right so
                                 // the selected one stays in view; 500 matches the spacing offset
                                 // used for the default option.
-                                AniEngine.Add(new BelreRo.Modifyers.ModifyerMovement(TextAni[i], TextAni[i]._Pos + new Vector2(500f, 0f), 0, 100f, BelreRo.ModifyerEffects.None));
+                                AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(TextAni[i], TextAni[i]._Pos + new Vector2(500f, 0f), 0, 100f, global::BelreRo.ModifyerEffects.None));
                             }
                         }
                     }
@@ -302,21 +302,21 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     {
                         AniEngine.RemoveMods(TextAni[Current_Option]);
                         
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 500, BelreRo.ModifyerEffects.None));
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1f, 0, 500, BelreRo.ModifyerEffects.None));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 500, global::BelreRo.ModifyerEffects.None));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1f, 0, 500, global::BelreRo.ModifyerEffects.None));
 
                         Parent.Soundsystem.EffectSystem.Ui_Move.Play();
 
                         Current_Option += 1;
                         
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], new Color(255, 195, 0), 0, 1000, BelreRo.ModifyerEffects.Reverse));
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1.2f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], new Color(255, 195, 0), 0, 1000, global::BelreRo.ModifyerEffects.Reverse));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1.2f, 0, 1000, global::BelreRo.ModifyerEffects.Reverse));
 
                         if (Parent.Menus.CurrentMenu == "levelselect")
                         {
                             for (int i = 0; i < TextAni.Count; i++)
                             {
-                                AniEngine.Add(new BelreRo.Modifyers.ModifyerMovement(TextAni[i], TextAni[i]._Pos - new Vector2(500f, 0f), 0, 100f, BelreRo.ModifyerEffects.None));
+                                AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(TextAni[i], TextAni[i]._Pos - new Vector2(500f, 0f), 0, 100f, global::BelreRo.ModifyerEffects.None));
                             }
                         }
                     }
@@ -412,7 +412,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     if (Add_Menu_Queue_Vector.Count > 0)
                     {
                         Vector2 pos = Add_Menu_Queue_Vector.Dequeue();
-                        TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, name,
+                        TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, name,
                                         new Vector2(pos.X - Parent.FontPack.DebugFontLarge.MeasureString(name).X / 2, pos.Y)));
                     }
                     else
@@ -422,12 +422,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Queued items start off screen to the left and are slid into place by
                             // the movement modifier below; right-moving and left-moving menus
                             // start at different offsets.
-                            TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, name,
+                            TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, name,
                                             new Vector2(-640 - Parent.FontPack.DebugFontLarge.MeasureString(name).X / 2, DrawPos.Y + 400)));
                         }
                         else
                         {
-                            TextAni.Add(new BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, name,
+                            TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, name,
                                             new Vector2(-1640 + Parent.FontPack.DebugFontLarge.MeasureString(name).X / 2, DrawPos.Y + 400)));
                         }
                     }
@@ -435,17 +435,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     if (MoveTextRight)
                     {
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerRotation(TextAni[Number_Of_Options], (float)(16 * Math.PI), 0, 1000, BelreRo.ModifyerEffects.None));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(TextAni[Number_Of_Options], (float)(16 * Math.PI), 0, 1000, global::BelreRo.ModifyerEffects.None));
                     }
                     else
                     {
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerRotation(TextAni[Number_Of_Options], (float)(-16 * Math.PI), 0, 1000, BelreRo.ModifyerEffects.None));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(TextAni[Number_Of_Options], (float)(-16 * Math.PI), 0, 1000, global::BelreRo.ModifyerEffects.None));
                     }
 
                     if (Spaceing == 0)
                     {
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerMovement(TextAni[Number_Of_Options],
-                        new Vector2(Padding + p * Number_Of_Options - Parent.FontPack.DebugFontLarge.MeasureString(name).X / 2, DrawPos.Y + 400), 0, 1000, BelreRo.ModifyerEffects.None));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(TextAni[Number_Of_Options],
+                        new Vector2(Padding + p * Number_Of_Options - Parent.FontPack.DebugFontLarge.MeasureString(name).X / 2, DrawPos.Y + 400), 0, 1000, global::BelreRo.ModifyerEffects.None));
                     }
                     else
                     {
@@ -454,14 +454,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Fixed-spacing layout: with Spaceing 500 and defaultoption 2, item 0
                             // lands at 200 - 100 + 500 - 1000 = -400, so the default item is
                             // shifted into view.
-                            AniEngine.Add(new BelreRo.Modifyers.ModifyerMovement(TextAni[Number_Of_Options],
-                            new Vector2(Padding - 100 + Spaceing * (Number_Of_Options + 1) - defaultoption * 500, DrawPos.Y + 400), 0, 1000, BelreRo.ModifyerEffects.None));
+                            AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(TextAni[Number_Of_Options],
+                            new Vector2(Padding - 100 + Spaceing * (Number_Of_Options + 1) - defaultoption * 500, DrawPos.Y + 400), 0, 1000, global::BelreRo.ModifyerEffects.None));
                         }
                         else
                         {
-                            AniEngine.Add(new BelreRo.Modifyers.ModifyerMovement(TextAni[Number_Of_Options],
+                            AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(TextAni[Number_Of_Options],
                             new Vector2(Padding - 100 + (Spaceing * (Number_Of_Options + 1)),
-                                DrawPos.Y + 400), 0, 1000, BelreRo.ModifyerEffects.None));
+                                DrawPos.Y + 400), 0, 1000, global::BelreRo.ModifyerEffects.None));
                         }
                     }
 
@@ -469,8 +469,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // it is not applied to a moving item.
                     if (Number_Of_Options == defaultoption)
                     {
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[defaultoption], new Color(255, 195, 0), 1000, 2000, BelreRo.ModifyerEffects.Reverse));
-                        AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[defaultoption], 1.2f, 1000, 1000, BelreRo.ModifyerEffects.Reverse));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerColor(TextAni[defaultoption], new Color(255, 195, 0), 1000, 2000, global::BelreRo.ModifyerEffects.Reverse));
+                        AniEngine.Add(new global::BelreRo.Modifyers.ModifyerScale(TextAni[defaultoption], 1.2f, 1000, 1000, global::BelreRo.ModifyerEffects.Reverse));
                     }
                     Number_Of_Options += 1;
                 }

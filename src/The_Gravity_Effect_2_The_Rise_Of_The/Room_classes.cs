@@ -5,9 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Xact;
 
-using The_Gravity_Effect_2;
 
 namespace The_Gravity_Effect_2_The_Rise_Of_The
 {
