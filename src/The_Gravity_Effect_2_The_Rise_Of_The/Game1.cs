@@ -539,7 +539,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             
 
-            LevelSavingLoading = new Level_Saving_And_Loading.LevelData(this, @"Content\levels\blank.map");
+            LevelSavingLoading = new Level_Saving_And_Loading.LevelData(this, System.IO.Path.Combine(AppContext.BaseDirectory, "Content", "levels", "blank.map"));
             DeviceHander = new Level_Saving_And_Loading.GetDeviceClass(Content, null, this);
         }
 

@@ -38,8 +38,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // Every file in the level picture folder becomes a texture; the path is cut to be
             // relative to the content root without its four-character extension so Content.Load
             // accepts it.
-            string[] LevelNames = Directory.GetFiles(Content.RootDirectory + "\\imgs\\Levels\\");
-            int sl = (Content.RootDirectory).Length + 1;
+            string[] LevelNames = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, Content.RootDirectory, "imgs", "Levels"));
+            int sl = Path.Combine(AppContext.BaseDirectory, Content.RootDirectory).Length + 1;
             for (int i = 0; i < LevelNames.Length; i++)
             {
                 LevelNames[i] = LevelNames[i].Substring(sl, LevelNames[i].Length - sl - 4);

@@ -1528,7 +1528,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     // Sorting keeps the level order stable. Each file name has the folder prefix
                     // and a four-character extension removed to become the button label.
-                    string[] text = Directory.GetFiles(Parent.Content.RootDirectory + "\\Levels\\" + buttonname);
+                    string[] text = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, Parent.Content.RootDirectory, "Levels", buttonname));
 
                     Array.Sort(text);
 
@@ -1536,7 +1536,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // Requires at least one file in the set's folder.
                     string texttmp = text[0];
 
-                    string Location = Parent.Content.RootDirectory + "\\levels\\" + buttonname + "\\";
+                    string Location = Path.Combine(AppContext.BaseDirectory, Parent.Content.RootDirectory, "levels", buttonname) + Path.DirectorySeparatorChar;
                     // Only the length of this path is used, and "levels" has the same length as
                     // "Levels", so the case difference does not matter.
                     int SubLenth = Location.Length;
@@ -1627,7 +1627,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 
 
-                    Parent.LevelSavingLoading.Load(Parent.Content.RootDirectory + "\\Levels\\" + CurrentLevelSet + "\\" + buttonname + ".map", false, false);
+                    Parent.LevelSavingLoading.Load(Path.Combine(AppContext.BaseDirectory, Parent.Content.RootDirectory, "Levels", CurrentLevelSet, buttonname + ".map"), false, false);
 
                     CurrentLevel = buttonname;
 

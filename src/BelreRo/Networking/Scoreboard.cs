@@ -918,7 +918,7 @@ namespace BelreRo.Networking
             {
 
                 FileStream s;
-                s = File.OpenRead(ContentRootDir + "\\" + FileName);
+                s = File.OpenRead(Path.Combine(AppContext.BaseDirectory, ContentRootDir, FileName));
                 List<HighScoreLevel> l = new List<HighScoreLevel>();
                 var x = new XmlSerializer(typeof(List<HighScoreLevel>));
                 l = (List<HighScoreLevel>)x.Deserialize(s);
@@ -939,14 +939,14 @@ namespace BelreRo.Networking
                 }
                 s.Close();
                 //remove file
-                s = File.OpenRead(ContentRootDir + "\\" + RemoveFileName);
+                s = File.OpenRead(Path.Combine(AppContext.BaseDirectory, ContentRootDir, RemoveFileName));
                 x = new XmlSerializer(typeof(List<HighScoreLevel>));
                 RemoveList = (List<HighScoreLevel>)x.Deserialize(s);
                 s.Close();
 
 
                 //ghost data file
-                s = File.OpenRead(ContentRootDir + "\\" + GhostDataFileName);
+                s = File.OpenRead(Path.Combine(AppContext.BaseDirectory, ContentRootDir, GhostDataFileName));
                 x = new XmlSerializer(typeof(List<GhostDataStru>));
                 List<GhostDataStru> list = (List<GhostDataStru>)x.Deserialize(s);
                 if (list != null)
