@@ -792,6 +792,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             GameSolders[i].Update(ref time);
                         }
                     }
+                    for (int i = 0; i < rollingstonepointer; i++)
+                        if (GameRollingStones[i] != null)
+                            GameRollingStones[i].Update();
                 }
             }
             else{ UpdateGameMenu(ref time); }

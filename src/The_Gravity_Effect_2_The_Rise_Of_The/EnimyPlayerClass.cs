@@ -250,7 +250,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
        
         public void Draw(ref SpriteBatch sb)
         {
-           
+            sb.Draw(Sprite, Pos - parent.camera.pos, null, Color.White, 0, Vector2.Zero, 1, se, 0);
+            sb.Draw(InfectionMetterOutline, Pos - parent.camera.pos - new Vector2(0, 20), Color.White);
+            sb.Draw(InfectionMetter, new Rectangle((int)(Pos.X - parent.camera.pos.X), (int)(Pos.Y - parent.camera.pos.Y) - 20, (int)(InfectionMetter.Width * InfectionLevel / MaxInfectionlevel), InfectionMetter.Height), Color.White);
+            for (int i = 0; i < 10; i++)
+                if (Lazers[i].alive)
+                    sb.Draw(LazerSprite, Lazers[i].pos - parent.camera.pos, null, Color.White, 0, new Vector2(LazerSprite.Width, LazerSprite.Height) / 2, 1, SpriteEffects.None, 0);
         }
     }
 }

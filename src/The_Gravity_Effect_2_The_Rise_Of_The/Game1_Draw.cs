@@ -200,6 +200,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     GameTokens[i].Draw(ref gameBatch, ref time, ref camera.pos);
                 }
             }
+            for (int i = 0; i < SwitchPointer; i++)
+                if (GameSwitchs[i] != null)
+                    GameSwitchs[i].Draw(ref gameBatch);
+            for (int i = 0; i < SolderPointer; i++)
+                if (GameSolders[i] != null)
+                    GameSolders[i].Draw(ref gameBatch);
 
             // Emitter slots are reassigned from zero each frame, so only fields visible this frame
             // get particles.

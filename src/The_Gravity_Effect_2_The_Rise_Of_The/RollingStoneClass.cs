@@ -37,7 +37,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         private void CreateCircleObj(Vector2 Pos)
         {
-
+            body = BodyFactory.Instance.CreateCircleBody(32f, 10f);
+            body.Position = Pos;
+            Col = GeomFactory.Instance.CreateCircleGeom(body, 32f, 32);
+            parent.physicsSimulator.Add(body);
+            parent.physicsSimulator.Add(Col);
         }
 
         public void Update()

@@ -100,6 +100,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public void SkipTrack()
         {
+            // Update sees the stopped cue and starts the mode's next track.
+            Tracks[currenttrack].Stop(AudioStopOptions.Immediate);
         }
 
         /// <summary>
