@@ -128,6 +128,13 @@ LEVELS = {'normal': 'beginning|branch off|darkness|dont get burnt|hello world|hi
                    'the planet of choice|which way is best',
           'unhinged': 'ascend|drain pipes|free wheel|high rollers|lava world|now thats weird|platformer|swings|this is hard',
           'games': 'ball|coin dash|flip|long jump|rotator|wheely'}
+# Tokens per level as MenuClass registers them (TokenHandler.Add); a level's map must hold that many.
+TOKENS = {'beginning': 5, 'branch off': 9, 'darkness': 5, 'dont get burnt': 3, 'hello world': 10, 'hill climb': 4,
+          'loop the loop': 6, 'now thats a drop!': 6, 'ride the plank': 10, 'skating ring': 7, 'stepping stones': 4,
+          'the hot planet': 3, 'crusher': 7, 'dominoes': 5, 'enigmatic': 6, 'hammer': 9, 'icy conudrum': 8, 'props': 8,
+          'skipping stones': 4, 'slippery slope': 7, 'speed bumps': 5, 'the planet of choice': 6, 'which way is best': 6,
+          'ascend': 6, 'drain pipes': 7, 'free wheel': 7, 'high rollers': 7, 'lava world': 5, 'now thats weird': 6,
+          'platformer': 6, 'swings': 7, 'this is hard': 6}
 
 
 def write(name, data):
@@ -251,11 +258,12 @@ def xact():
     write(r'audio\Wave Bank.xwb', xwb)
 
 
-def level():
+def level(tokens=0):
     """XmlSerializer XML of Level_Saving_And_Loading.Datuma: start at (100,0), one static ground
     object (a 640x64 box in tile-grid space, top row of a 10x8 grid of tile 4 in sheet 0) whose top is
-    at y=80 so the bike, whose wheels hang 52 below the start, drops a little onto it, and a finish
-    region (type 5) near its right end. Every other array is empty."""
+    at y=80 so the bike, whose wheels hang 52 below the start, drops a little onto it, the level's
+    tokens in a row above the ground (as many as MenuClass registers for it) and a finish region
+    (type 5) near its right end. Every other array is empty."""
     v = lambda x, y: '<X>%s</X><Y>%s</Y>' % (x, y)
     arr = lambda tag, items: ''.join('<%s>%s</%s>' % (tag, i, tag) for i in items)
     b64 = lambda b: base64.b64encode(bytes(b)).decode()
@@ -275,7 +283,9 @@ def level():
         'regionpos': '<Rectangle>%s<Width>140</Width><Height>300</Height><Location>%s</Location><Size>%s</Size></Rectangle>'
                      % (v(460, -220), v(460, -220), v(140, 300)),
         'thetype': b64([5]), 'idnumber': b64([0]), 'region_width': '<int>140</int>', 'region_height': '<int>300</int>',
-        'region_timer': '<float>0</float>'}
+        'region_timer': '<float>0</float>', 'NumberOfTokens': str(tokens),
+        'Token_Pos': arr('Vector2', [v(160 + 280 * i // max(tokens, 1), 40) for i in range(tokens)]),
+        'Token_Id': b64(range(tokens))}
     for f in ('obj_OneWay', 'obj_Hurt', 'obj_IsRotating', 'obj_bounce', 'obj_slow'):
         filled[f] = '<boolean>false</boolean>'
     for f in ('obj_RotatingSpeed', 'obj_plat_speed', 'obj_plat_wait'):
@@ -321,10 +331,9 @@ def main():
     for n, spec in PARTICLES.items():
         write(n + '.xnb', particles(spec))
     xact()
-    lvl = level()
-    write(r'levels\blank.map', lvl)
+    write(r'levels\blank.map', level())
     for i, (folder, names) in enumerate((f, n) for f, ns in LEVELS.items() for n in ns.split('|')):
-        write(r'Levels\%s\%s.map' % (folder, names), lvl)
+        write(r'Levels\%s\%s.map' % (folder, names), level(TOKENS.get(names, 0)))
         rgb = [int(255 * c) for c in colorsys.hsv_to_rgb(i / 38.0, 0.5, 0.9)]
         write(r'imgs\Levels\%s.png' % names, png(640, 280, tuple(rgb) + (255,)))
     fonts()
