@@ -144,6 +144,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public void Update()
         {
             EffectSystem.UpdateEffectSystem();
+            // The cues' states (IsStopped below) move on only when the audio engine is updated.
+            engine.Update();
             if (play)
             {
                  

@@ -21,10 +21,13 @@ namespace Microsoft.Xna.Framework.GamerServices
             get { return !paid; }
         }
 
-        // No guide is drawn over the game.
+        // Game updates left while the sign-in pane shows. Nothing is drawn; the pane is "visible"
+        // for the next game update after ShowSignIn, as the guide is while the player signs in.
+        internal static int visibleUpdates;
+
         public static bool IsVisible
         {
-            get { return false; }
+            get { return visibleUpdates > 0; }
         }
 
         // For tests only; nothing in the game calls it.
@@ -47,6 +50,7 @@ namespace Microsoft.Xna.Framework.GamerServices
                 }
             }
             Gamer.SignedInGamers.SignIn(player, Environment.UserName);
+            visibleUpdates = 2;
         }
 
         public static void ShowMarketplace(PlayerIndex player)
@@ -205,6 +209,13 @@ namespace Microsoft.Xna.Framework.GamerServices
         public GamerServicesComponent(Game game)
             : base(game)
         {
+        }
+
+        // Closes the sign-in pane one game update after it opened.
+        public override void Update(GameTime gameTime)
+        {
+            if (Guide.visibleUpdates > 0)
+                Guide.visibleUpdates--;
         }
     }
 }

@@ -26,6 +26,9 @@ namespace XnaStubs
         private static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
 
         [DllImport(Sdl)]
+        private static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+
+        [DllImport(Sdl)]
         private static extern IntPtr SDL_GetError();
 
         private readonly IntPtr joystick;
@@ -48,14 +51,21 @@ namespace XnaStubs
             return new VirtualXboxController(joystick);
         }
 
+        // The triggers are axes 4 and 5; SDL reads an axis at its minimum as a released trigger.
         public void Press(Buttons button)
         {
-            SDL_JoystickSetVirtualButton(joystick, SdlButton(button), 1);
+            if (button == Buttons.LeftTrigger || button == Buttons.RightTrigger)
+                SDL_JoystickSetVirtualAxis(joystick, button == Buttons.LeftTrigger ? 4 : 5, short.MaxValue);
+            else
+                SDL_JoystickSetVirtualButton(joystick, SdlButton(button), 1);
         }
 
         public void Release(Buttons button)
         {
-            SDL_JoystickSetVirtualButton(joystick, SdlButton(button), 0);
+            if (button == Buttons.LeftTrigger || button == Buttons.RightTrigger)
+                SDL_JoystickSetVirtualAxis(joystick, button == Buttons.LeftTrigger ? 4 : 5, short.MinValue);
+            else
+                SDL_JoystickSetVirtualButton(joystick, SdlButton(button), 0);
         }
 
         private static int SdlButton(Buttons button)
