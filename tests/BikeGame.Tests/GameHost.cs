@@ -96,13 +96,18 @@ namespace BikeGame.Tests
             return false;
         }
 
-        /// <summary>Holds a button for a few frames, then lets it go for a few.</summary>
-        public void Press(Buttons b, int frames = 3)
+        /// <summary>
+        /// Holds a pad button until the game has read it down, then lets go until it has read it
+        /// up (under load the game may run several updates per input poll).
+        /// </summary>
+        public void Press(Buttons b)
         {
             Pad.Press(b);
-            Frames(frames);
+            Assert.True(WaitFor(g => GamePad.GetState(PlayerIndex.One).IsButtonDown(b), 120), "the game never saw " + b);
+            Frames(1);
             Pad.Release(b);
-            Frames(frames);
+            Assert.True(WaitFor(g => GamePad.GetState(PlayerIndex.One).IsButtonUp(b), 120), "the game never saw " + b + " let go");
+            Frames(1);
         }
 
         public static T Field<T>(object o, string name)

@@ -33,7 +33,7 @@ namespace BikeGame.Tests
             Navigation.ToTitle(host);
             var device = host.Do(g => { g.Player1._RankingPoints = 3; return g.DeviceHander; });
 
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
 
             Assert.Equal("mainmenu", host.Do(g => g.Menus.CurrentMenu));
             Assert.Equal(0, host.Do(g => g.Menus.ButtonHander.Current_Option));
@@ -51,13 +51,13 @@ namespace BikeGame.Tests
             Navigation.ToMainMenu(host);
             Assert.Equal(new[] { "Play", "credits", "Exit", "Purchase" }, host.Do(g => g.Menus.ButtonHander.Button_Texts.ToArray()));
 
-            Navigation.Press(host, Buttons.DPadRight);
+            host.Press(Buttons.DPadRight);
             Assert.Equal(1, host.Do(g => g.Menus.ButtonHander.Current_Option));
-            Navigation.Press(host, Buttons.DPadLeft);
-            Navigation.Press(host, Buttons.DPadLeft);
+            host.Press(Buttons.DPadLeft);
+            host.Press(Buttons.DPadLeft);
             Assert.Equal(0, host.Do(g => g.Menus.ButtonHander.Current_Option));
 
-            Navigation.Press(host, Buttons.B);
+            host.Press(Buttons.B);
             Assert.Equal("splashscreen", host.Do(g => g.Menus.CurrentMenu));
         }
 
@@ -66,14 +66,14 @@ namespace BikeGame.Tests
         {
             Navigation.ToMainMenu(host);
             Navigation.Select(host, "credits");
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.Do(g => GameHost.Field<bool>(g.Menus, "DrawCredits")));
 
             // The menu behind the credits takes no input.
-            Navigation.Press(host, Buttons.DPadLeft);
+            host.Press(Buttons.DPadLeft);
             Assert.Equal("credits", host.Do(g => g.Menus.ButtonHander.Button_Texts[g.Menus.ButtonHander.Current_Option]));
 
-            Navigation.Press(host, Buttons.B);
+            host.Press(Buttons.B);
             Assert.False(host.Do(g => GameHost.Field<bool>(g.Menus, "DrawCredits")));
             Assert.Equal("mainmenu", host.Do(g => g.Menus.CurrentMenu));
         }
@@ -101,7 +101,7 @@ namespace BikeGame.Tests
                 Assert.True(host.Do(g => Box(g)), set + " opened");
                 Assert.Equal("Tokens Required", host.Do(g => g.MessageBoxHander.Title));
                 Assert.Equal("stageselect", host.Do(g => g.Menus.CurrentMenu));
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.False(host.Do(g => Box(g)));
                 Assert.Equal("stageselect", host.Do(g => g.Menus.CurrentMenu));
             }
@@ -114,13 +114,13 @@ namespace BikeGame.Tests
             Navigation.PickLevel(host, "beginning");
             Assert.True(host.Do(g => g.Menus.TextureHandler.ZoomIn));
 
-            Navigation.Press(host, Buttons.B);
+            host.Press(Buttons.B);
             Assert.True(host.WaitFor(g => g.Menus.TextureHandler.Scale <= 0.7f, 120));
             Assert.Equal("levelselect", host.Do(g => g.Menus.CurrentMenu));
 
             Navigation.PickLevel(host, "hill climb");
             string before = host.Do(g => g.Menus.CurrentLevel);
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             host.Frames(10);
             Assert.False(host.Do(g => g.Menus.SelectingBike || g.GameMode || g._Thread_Physics_LoadMapRequest));
             Assert.Equal(before, host.Do(g => g.Menus.CurrentLevel));
@@ -131,20 +131,20 @@ namespace BikeGame.Tests
         {
             Navigation.OpenSet(host, "Normal");
             Navigation.PickLevel(host, "beginning");
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.Menus.SelectingBike && !g._Can_Operate, 300));
             Assert.Equal("beginning", host.Do(g => g.Menus.CurrentLevel));
 
             // Move to the first bike the tokens do not unlock.
             while (host.Do(g => g._BikeSet[g.Menus.CurrentBike]._Tokens_Req <= g.Menus.TokenHandler.GetNumberOfCollectedTokens()))
-                Navigation.Press(host, Buttons.DPadRight);
-            Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.DPadRight);
+            host.Press(Buttons.A);
             host.Frames(5);
             Assert.True(host.Do(g => g.Menus.SelectingBike && !g.GameMode));
 
             while (host.Do(g => g.Menus.CurrentBike > 0))
-                Navigation.Press(host, Buttons.DPadLeft);
-            Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.DPadLeft);
+            host.Press(Buttons.A);
             Assert.True(host.Do(g => !g.Menus.SelectingBike && g.GameMode));
             Assert.True(host.WaitFor(g => !g._Thread_LoadLevelStart && !g._Can_Operate, 300));
             Assert.True(host.Do(g => g.Menus.UsedBikes[0] && g.Player1.Frame_body.IsStatic));
@@ -154,14 +154,14 @@ namespace BikeGame.Tests
         public void XOnTheLevelCardOpensItsHallOfFameAndBClosesIt()
         {
             Navigation.OpenSet(host, "Normal");
-            Navigation.Press(host, Buttons.X);
+            host.Press(Buttons.X);
             Assert.False(host.Do(g => g.Menus.showhalloffame), "opened while zoomed out");
 
             Navigation.PickLevel(host, "beginning");
-            Navigation.Press(host, Buttons.X);
+            host.Press(Buttons.X);
             Assert.True(host.Do(g => g.Menus.showhalloffame));
 
-            Navigation.Press(host, Buttons.B);
+            host.Press(Buttons.B);
             Assert.False(host.Do(g => g.Menus.showhalloffame));
             Assert.True(host.Do(g => g.Menus.TextureHandler.ZoomIn), "B closed the card too");
         }
@@ -171,18 +171,18 @@ namespace BikeGame.Tests
         {
             Navigation.OpenSet(host, "Normal");
             Navigation.PickLevel(host, "beginning");
-            Navigation.Press(host, Buttons.X);
+            host.Press(Buttons.X);
             string me = host.Do(g => SignedInGamer.SignedInGamers[g.ProfileOne.Controler].Gamertag);
 
-            Navigation.Press(host, Buttons.Y);
+            host.Press(Buttons.Y);
             Assert.True(host.Do(g => g.Menus.ShowEliteHallOfFame));
             foreach (string board in new[] { "crashes", "attempts", "time played", "bones broken", "bikes blownup" })
                 Assert.Contains(host.Do(g => g.GloableScores.LevelScores[board].Scores.Select(s => s.Name).ToList()), n => n == me);
 
-            Navigation.Press(host, Buttons.DPadRight);
+            host.Press(Buttons.DPadRight);
             Assert.Equal(1, host.Do(g => g.Menus.CurrentEliteHallOfFameToDraw));
 
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.False(host.Do(g => g.Menus.ShowEliteHallOfFame));
             Assert.True(host.Do(g => g.Menus.showhalloffame));
         }
@@ -195,7 +195,7 @@ namespace BikeGame.Tests
             Navigation.ToMainMenu(host);
             Navigation.ToMainMenu(host);
             Assert.True(host.Do(g => GameHost.Field<bool>(g.ProfileOne, "havesignedin")));
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.Menus.CurrentMenu == "stageselect", 60));
             var menus = host.Do(g => g.Menus);
 
@@ -218,13 +218,13 @@ namespace BikeGame.Tests
         {
             Navigation.ToMainMenu(host);
             Navigation.Select(host, "Purchase");
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             host.Frames(5);
             Assert.False(host.Do(g => Box(g)));
             Assert.True(Guide.IsTrialMode);
 
             Navigation.OpenSet(host, "Normal");
-            Navigation.Press(host, Buttons.Y);
+            host.Press(Buttons.Y);
             host.Frames(5);
             Assert.False(host.Do(g => Box(g)));
             Assert.True(Guide.IsTrialMode);
@@ -247,9 +247,9 @@ namespace BikeGame.Tests
             }
             // Back from stage select rebuilds the main menu, with Purchase again in trial.
             Navigation.Select(host, "Play");
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.Menus.CurrentMenu == "stageselect" && Navigation.MenuReady(g), 300));
-            Navigation.Press(host, Buttons.B);
+            host.Press(Buttons.B);
             Assert.True(host.WaitFor(g => g.Menus.CurrentMenu == "mainmenu" && Navigation.MenuReady(g), 300));
             Assert.Contains("Purchase", host.Do(g => g.Menus.ButtonHander.Button_Texts.ToList()));
         }

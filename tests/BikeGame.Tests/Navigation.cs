@@ -24,7 +24,7 @@ namespace BikeGame.Tests
         public static void ToMainMenu(GameHost host)
         {
             ToTitle(host);
-            Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.Menus.CurrentMenu == "mainmenu", 60), "title screen did not open the main menu");
             // Let the sign-in and the profile load finish, so no box shows up later.
             Assert.True(host.WaitFor(g => !g.loadreq && !g.MessageBoxHander.Is_Showing_Msg && MenuReady(g), Long), "main menu never took input");
@@ -44,11 +44,11 @@ namespace BikeGame.Tests
             {
                 ToMainMenu(host);
                 Select(host, "Play");
-                Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.True(host.WaitFor(g => g.Menus.CurrentMenu == "stageselect" && MenuReady(g), Long), "stage select never took input");
             }
             Select(host, set);
-            Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.MessageBoxHander.Is_Showing_Msg
                 || (g.Menus.CurrentMenu == "levelselect" && MenuReady(g) && g.Menus.TextureHandler.Scale < 1.6f), Long), "level select never took input");
         }
@@ -57,7 +57,7 @@ namespace BikeGame.Tests
         public static void PickLevel(GameHost host, string level)
         {
             Select(host, level);
-            Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.Menus.TextureHandler.Scale >= 1.6f && MenuReady(g), Long), "the level card did not zoom in");
         }
 
@@ -68,29 +68,14 @@ namespace BikeGame.Tests
             OpenSet(host, set);
             Assert.False(host.Do(g => g.MessageBoxHander.Is_Showing_Msg), set + " is locked");
             PickLevel(host, level);
-            Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.Menus.SelectingBike && !g._Can_Operate, Long), "bike select did not open: " + host.Do(g => State(g)));
-            Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.GameMode && !g.Menus.SelectingBike && !g._Thread_LoadLevelStart && !g._Can_Operate, Long), "the level did not start: " + host.Do(g => State(g)));
             for (int i = 0; i < 20 && host.Do(g => g._Showing_Tutorial); i++)
-                Press(host, Buttons.A);
+                host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.GameMode && !g._Showing_Tutorial && !g.MessageBoxHander.Is_Showing_Msg
                 && !g._Thread_LoadLevelStart && !g._Can_Operate && g.Player1.Frame_body.IsStatic, 120), "the bike is not waiting at its start");
-        }
-
-        /// <summary>
-        /// Presses and lets go of a pad button, each held until the game has read it. (Under load the
-        /// game runs several updates per event pump, so a press held for a fixed count of frames
-        /// can go unseen.)
-        /// </summary>
-        public static void Press(GameHost host, Buttons b)
-        {
-            host.Pad.Press(b);
-            Assert.True(host.WaitFor(g => GamePad.GetState(PlayerIndex.One).IsButtonDown(b), 120), "the game never saw " + b);
-            host.Frames(1);
-            host.Pad.Release(b);
-            Assert.True(host.WaitFor(g => GamePad.GetState(PlayerIndex.One).IsButtonUp(b), 120), "the game never saw " + b + " let go");
-            host.Frames(1);
         }
 
         /// <summary>True when the menu's button list takes input: built, not rebuilding, lockout over.</summary>
@@ -110,7 +95,7 @@ namespace BikeGame.Tests
                 Assert.True(to >= 0, "no button " + text);
                 if (at == to)
                     return;
-                Press(host, to > at ? Buttons.DPadRight : Buttons.DPadLeft);
+                host.Press(to > at ? Buttons.DPadRight : Buttons.DPadLeft);
                 host.WaitFor(g => g.Menus.ButtonHander.Current_Option != at, 30);
             }
             Assert.Fail("could not select " + text);
@@ -131,19 +116,19 @@ namespace BikeGame.Tests
                     case "submit":
                     case "tutorial":
                     case "elite":
-                        Press(host, Buttons.A);
+                        host.Press(Buttons.A);
                         break;
                     case "paused":
-                        Press(host, Buttons.X);
+                        host.Press(Buttons.X);
                         break;
                     case "presets":
                     case "bikeselect":
                     case "credits":
                     case "halloffame":
-                        Press(host, Buttons.B);
+                        host.Press(Buttons.B);
                         break;
                     case "riding":
-                        Press(host, Buttons.Start);
+                        host.Press(Buttons.Start);
                         break;
                     default:
                         if (state == target || state == "splashscreen")
@@ -155,7 +140,7 @@ namespace BikeGame.Tests
                         host.WaitFor(g => g.Menus.ButtonHander.DelayTimer <= 0, Long);
                         if (state == "levelselect")
                             host.WaitFor(g => g.Menus.TextureHandler.Scale < 1.6f || g.Menus.TextureHandler.ZoomIn, 60);
-                        Press(host, Buttons.B);
+                        host.Press(Buttons.B);
                         break;
                 }
             }

@@ -66,13 +66,13 @@ namespace BikeGame.Tests
             host.Frames(10);
             Assert.Equal(t, host.Do(g => g.Game_Time_Trial_Mode_Timer));
 
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             WaitAtStart(host);
             Assert.Equal(attempts + 1, host.Do(g => g.Player1._Number_Of_Attemps));
             Assert.True(Vector2.Distance(start, host.Do(g => g.Player1.Frame_body.Position)) < 1);
 
             RideUntilThrown(host);
-            Navigation.Press(host, Buttons.Y);
+            host.Press(Buttons.Y);
             WaitAtStart(host);
             Assert.Equal(crashes + 2, host.Do(g => g.Player1._Crashes));
             Assert.True(Vector2.Distance(start, host.Do(g => g.Player1.Frame_body.Position)) < 1);
@@ -94,7 +94,7 @@ namespace BikeGame.Tests
             // The left edge of the region, 50 above its bottom.
             Assert.Equal(new Vector2(150, 0), host.Do(g => g.CheckPointStartLoc));
 
-            Navigation.Press(host, Buttons.Back);
+            host.Press(Buttons.Back);
             Assert.True(host.WaitFor(g => g.Player1.Frame_body.IsStatic, 60), "the bike was not respawned");
             Assert.True(Vector2.Distance(new Vector2(150, 0) + seat, host.Do(g => g.Player1.Frame_body.Position)) < 1);
 
@@ -118,7 +118,7 @@ namespace BikeGame.Tests
                 host.Do(g => { for (int i = 0; i < lent.Count; i++) lent[i] = true; });
                 Navigation.OpenSet(host, "Games");
                 Assert.Equal("Tokens Required", host.Do(g => g.MessageBoxHander.Is_Showing_Msg ? g.MessageBoxHander.Title : ""));
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.Equal("stageselect", host.Do(g => g.Menus.CurrentMenu));
 
                 Guide.SetPaidForTest(true);
@@ -127,22 +127,22 @@ namespace BikeGame.Tests
                 host.Do(g => { for (int i = 0; i < lent.Count; i++) lent[i] = kept[i]; });
 
                 Navigation.PickLevel(host, "long jump");
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.True(host.WaitFor(g => g.Menus.SelectingBike && !g._Can_Operate, 900), "bike select did not open");
                 Assert.True(host.Do(g => g.GameMode_LongJump && !g.GameMode_Ball && !g.GameMode_Wheely && !g.GameMode_Flip && !g.GameMode_Spinner));
 
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.True(host.WaitFor(g => g.GameMode && !g.Menus.SelectingBike && !g._Thread_LoadLevelStart && !g._Can_Operate, 900), "the level did not start");
                 for (int i = 0; i < 20 && host.Do(g => g.MessageBoxHander.Is_Showing_Msg || g._Showing_Tutorial); i++)
-                    Navigation.Press(host, Buttons.A);
+                    host.Press(Buttons.A);
                 Vector2 start = host.Do(g => g.Player1.Frame_body.Position);
                 Hold(host, Buttons.RightTrigger);
                 host.Frames(20);
                 Let(host, Buttons.RightTrigger);
                 Assert.True(host.Do(g => g.Player1.Frame_body.IsStatic && g.Player1.Frame_body.Position == start), "the throttle moved the long jump bike");
 
-                Navigation.Press(host, Buttons.Start);
-                Navigation.Press(host, Buttons.X);
+                host.Press(Buttons.Start);
+                host.Press(Buttons.X);
                 Assert.True(host.WaitFor(g => !g.GameMode, 60), "the pause menu did not leave the level");
                 Assert.False(host.Do(g => g.GameMode_LongJump));
             }
@@ -164,7 +164,7 @@ namespace BikeGame.Tests
             // A new profile's tutorial, as the title screen sets it (a saved profile sets it back).
             host.Do(g => { g._Showing_Tutorial = true; g._Showing_Tutorial_Number = 1; });
 
-            Navigation.Press(host, Buttons.Start);
+            host.Press(Buttons.Start);
             Assert.False(host.Do(g => g.InGameMenu));
             Hold(host, Buttons.RightTrigger);
             Assert.True(host.WaitFor(g => g._Showing_Tutorial_Number == 2, 30), "accelerating did not turn page 1");
@@ -174,7 +174,7 @@ namespace BikeGame.Tests
 
             for (int page = 3; page <= 7; page++)
             {
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.Equal(page, host.Do(g => g._Showing_Tutorial_Number));
             }
             Assert.False(host.Do(g => g._Showing_Tutorial));
@@ -190,7 +190,7 @@ namespace BikeGame.Tests
             float startX = host.Do(g => g.Player1.Frame_body.Position.X);
             Hold(host, Buttons.RightTrigger);
             Assert.True(host.WaitFor(g => g.Player1.Frame_body.Position.X > startX + 5, 120), "the bike did not move");
-            Navigation.Press(host, Buttons.Start);
+            host.Press(Buttons.Start);
             Let(host, Buttons.RightTrigger);
             Assert.True(host.Do(g => g.InGameMenu && !g.physicsSimulator.Enabled));
 
@@ -200,15 +200,15 @@ namespace BikeGame.Tests
             Assert.Equal(pos, host.Do(g => g.Player1.Frame_body.Position));
             Assert.Equal(t, host.Do(g => g.Game_Time_Trial_Mode_Timer));
 
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.False(host.Do(g => g.InGameMenu));
             Assert.True(host.WaitFor(g => g.Game_Time_Trial_Mode_Timer > t, 10), "the clock did not run again");
 
-            Navigation.Press(host, Buttons.Start);
-            Navigation.Press(host, Buttons.X);
+            host.Press(Buttons.Start);
+            host.Press(Buttons.X);
             // Tokens this run took beyond the saved ones bring up the "Exit?" warning first.
             if (host.Do(g => g.MessageBoxHander.Is_Showing_Msg && g.MessageBoxHander.Title == "Exit?"))
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => !g.GameMode && g.Menus.CurrentMenu == "levelselect", 60), "X did not leave for the level card");
             Assert.Equal(Level, host.Do(g => g.Menus.ButtonHander.Button_Texts[g.Menus.ButtonHander.Current_Option]));
         }
@@ -222,22 +222,22 @@ namespace BikeGame.Tests
             Navigation.StartLevel(host, "Normal", Level);
             try
             {
-                Navigation.Press(host, Buttons.Start);
-                Navigation.Press(host, Buttons.B);
+                host.Press(Buttons.Start);
+                host.Press(Buttons.B);
                 Assert.True(host.Do(g => GameHost.Field<bool>(g, "ShowingControlePresets")));
                 for (int i = 0; i < 4; i++)
-                    Navigation.Press(host, Buttons.DPadRight);
+                    host.Press(Buttons.DPadRight);
                 Assert.Equal(3, host.Do(g => g.CurrentPlayerPreset));
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.Equal("Controls", host.Do(g => g.MessageBoxHander.Is_Showing_Msg ? g.MessageBoxHander.Title : ""));
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
 
-                Navigation.Press(host, Buttons.B);
-                Navigation.Press(host, Buttons.DPadLeft);
+                host.Press(Buttons.B);
+                host.Press(Buttons.DPadLeft);
                 Assert.Equal(2, host.Do(g => g.CurrentPlayerPreset));
-                Navigation.Press(host, Buttons.B);
+                host.Press(Buttons.B);
                 Assert.False(host.Do(g => GameHost.Field<bool>(g, "ShowingControlePresets")));
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.False(host.Do(g => g.InGameMenu));
 
                 float startX = host.Do(g => g.Player1.Frame_body.Position.X);
@@ -264,7 +264,7 @@ namespace BikeGame.Tests
             host.Frames(10);
             Assert.True(host.Do(g => g.Update_Sumbit_Screen && g.Game_Time_Trial_Mode_Timer == t), "the submit screen went away or the clock ran on");
 
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => !g.GameMode && g.Menus.CurrentMenu == "levelselect", 60), "A did not go on to the level card");
             Assert.Equal(Level, host.Do(g => g.Menus.ButtonHander.Button_Texts[g.Menus.ButtonHander.Current_Option]));
             int ms = (int)t.TotalMilliseconds;
@@ -282,7 +282,7 @@ namespace BikeGame.Tests
             int best = host.Do(g => g.Menus.MedalHandler.GetPbGame(Level));
             TimeSpan fast = RideToFinish(host);
             Assert.True(fast.TotalMilliseconds < host.Do(g => g.Menus.MedalHandler.GetTimes(Level)[0]), "the run was not under the gold time");
-            Navigation.Press(host, Buttons.Y);
+            host.Press(Buttons.Y);
             WaitAtStart(host);
 
             // Release, stand on the brake for a second and a half of the clock, then ride on.
@@ -293,7 +293,7 @@ namespace BikeGame.Tests
             Assert.True(host.WaitFor(g => g.Game_Time_Trial_Mode_Timer > fast + TimeSpan.FromSeconds(1.5), 600), "the clock did not run");
             Let(host, Buttons.LeftTrigger);
             TimeSpan slow = RideToFinish(host);
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => !g.GameMode && g.Menus.CurrentMenu == "levelselect", 60), "A did not go on to the level card");
 
             Assert.Equal(0, host.Do(g => g.Menus.MedalHandler.GotMedal(g.Menus.ButtonHander.Button_Texts[g.Menus.ButtonHander.Current_Option])));
@@ -318,22 +318,22 @@ namespace BikeGame.Tests
             RideToFinish(host);
             Assert.Equal(tokens, host.Do(g => CountTokens(g)));
             Assert.Equal(saved, host.Do(g => g.Menus.TokenHandler.GetNumberOfCollectedTokens(Level)));
-            Navigation.Press(host, Buttons.A);
+            host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => !g.GameMode && g.Menus.CurrentMenu == "levelselect", 60), "A did not go on to the level card");
             Assert.Equal(tokens, host.Do(g => g.Menus.TokenHandler.GetNumberOfCollectedTokens(g.Menus.ButtonHander.Button_Texts[g.Menus.ButtonHander.Current_Option])));
 
             try
             {
                 Assert.True(host.WaitFor(g => Navigation.MenuReady(g), 900), "the level card never took input");
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.True(host.WaitFor(g => g.Menus.SelectingBike && !g._Can_Operate, 900), "bike select did not open");
                 Assert.True(host.Do(g => g._BikeSet[1]._Tokens_Req <= g.Menus.TokenHandler.GetNumberOfCollectedTokens()
                     && g._BikeSet[2]._Tokens_Req > g.Menus.TokenHandler.GetNumberOfCollectedTokens()));
                 ToBike(host, 2);
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.True(host.Do(g => g.Menus.SelectingBike && !g.GameMode), "a locked bike started");
                 ToBike(host, 1);
-                Navigation.Press(host, Buttons.A);
+                host.Press(Buttons.A);
                 Assert.True(host.WaitFor(g => g.GameMode && !g.Menus.SelectingBike, 60), "an unlocked bike did not start");
             }
             finally
@@ -355,11 +355,11 @@ namespace BikeGame.Tests
             Assert.True(ghost.Segments.Count > 1);
             Assert.True(ghost.Segments[ghost.Segments.Count - 1].timestep <= (float)t.TotalMilliseconds);
 
-            Navigation.Press(host, Buttons.Y);
+            host.Press(Buttons.Y);
             WaitAtStart(host);
             Assert.True(host.Do(g => GameHost.Field<bool>(g.GhostLevelData, "PlayPersonBest")), "the ghost was not loaded for the next attempt");
             bool shown = host.Do(g => g.GhostLevelData.ShowPbGhots);
-            Navigation.Press(host, Buttons.RightShoulder);
+            host.Press(Buttons.RightShoulder);
             Assert.Equal(!shown, host.Do(g => g.GhostLevelData.ShowPbGhots));
 
             Hold(host, Buttons.RightTrigger);
@@ -426,7 +426,7 @@ namespace BikeGame.Tests
         static void ToBike(GameHost host, int bike)
         {
             for (int i = 0; i < 10 && host.Do(g => g.Menus.CurrentBike) != bike; i++)
-                Navigation.Press(host, host.Do(g => g.Menus.CurrentBike) < bike ? Buttons.DPadRight : Buttons.DPadLeft);
+                host.Press(host.Do(g => g.Menus.CurrentBike) < bike ? Buttons.DPadRight : Buttons.DPadLeft);
             Assert.Equal(bike, host.Do(g => g.Menus.CurrentBike));
         }
 
