@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using The_Gravity_Effect_2_The_Rise_Of_The;
 using Xunit;
 
 namespace BikeGame.Tests
@@ -134,6 +136,10 @@ namespace BikeGame.Tests
             host.Press(Buttons.A);
             Assert.True(host.WaitFor(g => g.Menus.SelectingBike && !g._Can_Operate, 300));
             Assert.Equal("beginning", host.Do(g => g.Menus.CurrentLevel));
+
+            // A newly unlocked bike's padlock animation plays once to its end, then goes.
+            host.Do(g => g.Menus.PadLockAniamtions.Add(new PadLockAnitamionStru(g.Content.Load<Texture2D>(@"imgs\gui\RemovePadlockAnimation"), new Vector2(170, 243))));
+            Assert.True(host.WaitFor(g => g.Menus.PadLockAniamtions.Count == 0, 600), "the padlock animation did not end");
 
             // Move to the first bike the tokens do not unlock.
             while (host.Do(g => g._BikeSet[g.Menus.CurrentBike]._Tokens_Req <= g.Menus.TokenHandler.GetNumberOfCollectedTokens()))

@@ -30,6 +30,7 @@ namespace BikeGame.Tests
             var host = GameHost.Instance;
             Navigation.StartLevel(host, "Normal", Level);
             float startX = host.Do(g => g.Player1.Frame_body.Position.X);
+            float cameraX = host.Do(g => g.camera.pos.X);
             host.Frames(10);
             Assert.Equal(TimeSpan.Zero, host.Do(g => g.Game_Time_Trial_Mode_Timer));
 
@@ -41,6 +42,7 @@ namespace BikeGame.Tests
                 Assert.True(t > TimeSpan.Zero);
                 Assert.True(host.WaitFor(g => g.Game_Time_Trial_Mode_Timer > t, 10), "the clock stopped");
                 Assert.True(LiveParticles(BuildEmiters.DustCloudEmitter) > 0, "no dust behind the rear wheel");
+                Assert.True(host.Do(g => g.camera.pos.X) > cameraX, "the camera did not follow the bike");
             }
             finally
             {
