@@ -27,11 +27,6 @@ namespace Microsoft.Xna.Framework.Storage
             }
         }
 
-        public static IAsyncResult BeginShowSelector(AsyncCallback callback, object state)
-        {
-            return CompletedResult.Run(() => new StorageDevice(), callback, state);
-        }
-
         public static IAsyncResult BeginShowSelector(PlayerIndex player, AsyncCallback callback, object state)
         {
             return CompletedResult.Run(() => new StorageDevice(), callback, state);
