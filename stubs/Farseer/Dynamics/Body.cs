@@ -67,7 +67,6 @@ namespace FarseerGames.FarseerPhysics.Dynamics
 
         public float MomentOfInertia
         {
-            get { return isStatic ? float.PositiveInfinity : inertia; }
             set { inertia = value; UpdateInverse(); }
         }
 
