@@ -113,7 +113,8 @@ namespace FarseerGames.FarseerPhysics
         }
 
         // Sweeps the geoms' bounding boxes along X, finds the contacts of each overlapping pair
-        // that may collide, calls both OnCollision handlers, and returns the pairs to respond to.
+        // that may collide, calls the OnCollision handlers in turn (the second only when the first
+        // kept the contact), and returns the pairs to respond to.
         List<Arbiter> FindContacts()
         {
             List<Geom> live = geoms.FindAll(g => g.CollisionEnabled && g.body.Active);
@@ -147,8 +148,8 @@ namespace FarseerGames.FarseerPhysics
                     bool respond = true;
                     if (g1.OnCollision != null)
                         respond &= g1.OnCollision(g1, g2, list);
-                    if (g2.OnCollision != null)
-                        respond &= g2.OnCollision(g2, g1, list);
+                    if (respond && g2.OnCollision != null)
+                        respond = g2.OnCollision(g2, g1, list);
                     if (respond && g1.CollisionResponseEnabled && g2.CollisionResponseEnabled)
                         solving.Add(arbiter);
                 }

@@ -80,6 +80,34 @@ namespace BikeGame.Tests
             Assert.True(Vector2.Distance(start, host.Do(g => g.Player1.Frame_body.Position)) < 1);
         }
 
+        /// <summary>A one-way beam lets the rider's head through from below: the contact it
+        /// cancels reaches no other handler, so the rider stays on the bike.</summary>
+        [Fact]
+        public void OneWayBeamCrossedFromBelowLeavesTheRiderOnTheBike()
+        {
+            var host = GameHost.Instance;
+            Navigation.StartLevel(host, "Normal", Level);
+            LoadMap(host, "oneway", d =>
+            {
+                d = AddBeam(d, new Vector2(330, -60), 60, 40);
+                d.obj_OneWay[d.NumberOfObjects - 1] = true;
+                return d;
+            });
+            int crashes = host.Do(g => g.Player1._Crashes);
+
+            Hold(host, Buttons.RightTrigger);
+            try
+            {
+                Assert.True(host.WaitFor(g => g.Player1.Frame_body.Position.X > 420 || g.Player1._Off_Bike, 300), "the bike did not pass the beam");
+            }
+            finally
+            {
+                Let(host, Buttons.RightTrigger);
+            }
+            Assert.False(host.Do(g => g.Player1._Off_Bike), "the rider was thrown off at the one-way beam");
+            Assert.Equal(crashes, host.Do(g => g.Player1._Crashes));
+        }
+
         /// <summary>Job 11: a checkpoint region stores the respawn point, a reset (Back) puts the
         /// bike there, and the finish region ends the run.</summary>
         [Fact]
