@@ -95,15 +95,7 @@ namespace BikeGame.Tests
             });
             int crashes = host.Do(g => g.Player1._Crashes);
 
-            Hold(host, Buttons.RightTrigger);
-            try
-            {
-                Assert.True(host.WaitFor(g => g.Player1.Frame_body.Position.X > 420 || g.Player1._Off_Bike, 300), "the bike did not pass the beam");
-            }
-            finally
-            {
-                Let(host, Buttons.RightTrigger);
-            }
+            RideUntil(host, g => g.Player1.Frame_body.Position.X > 420 || g.Player1._Off_Bike, 300, "the bike did not pass the beam");
             Assert.False(host.Do(g => g.Player1._Off_Bike), "the rider was thrown off at the one-way beam");
             Assert.Equal(crashes, host.Do(g => g.Player1._Crashes));
         }
@@ -118,9 +110,7 @@ namespace BikeGame.Tests
             LoadMap(host, "checkpoint", d => AddCheckpoint(d, new Rectangle(150, -100, 100, 150)));
             Vector2 seat = host.Do(g => g.Player1.Frame_body.Position - g.Player1StartLoc);
 
-            Hold(host, Buttons.RightTrigger);
-            Assert.True(host.WaitFor(g => g.CheckPointStartLoc != Vector2.Zero, 120), "the checkpoint was not stored");
-            Let(host, Buttons.RightTrigger);
+            RideUntil(host, g => g.CheckPointStartLoc != Vector2.Zero, 120, "the checkpoint was not stored");
             // The left edge of the region, 50 above its bottom.
             Assert.Equal(new Vector2(150, 0), host.Do(g => g.CheckPointStartLoc));
 
@@ -392,15 +382,7 @@ namespace BikeGame.Tests
             host.Press(Buttons.RightShoulder);
             Assert.Equal(!shown, host.Do(g => g.GhostLevelData.ShowPbGhots));
 
-            Hold(host, Buttons.RightTrigger);
-            try
-            {
-                Assert.True(host.WaitFor(g => GameHost.Field<int>(g.GhostLevelData, "l") > 0, 120), "the ghost did not play back");
-            }
-            finally
-            {
-                Let(host, Buttons.RightTrigger);
-            }
+            RideUntil(host, g => GameHost.Field<int>(g.GhostLevelData, "l") > 0, 120, "the ghost did not play back");
         }
 
         // Helpers
@@ -418,32 +400,30 @@ namespace BikeGame.Tests
             Assert.True(host.WaitFor(g => GamePad.GetState(PlayerIndex.One).IsButtonUp(b), 120), "the game never saw " + b + " let go");
         }
 
-        /// <summary>Holds RT until the level-complete screen shows; returns the clock.</summary>
-        static TimeSpan RideToFinish(GameHost host)
+        /// <summary>Holds RT until done holds, for at most the given number of frames.</summary>
+        static void RideUntil(GameHost host, Func<Game1, bool> done, int frames, string failure)
         {
             Hold(host, Buttons.RightTrigger);
             try
             {
-                Assert.True(host.WaitFor(g => g.Update_Sumbit_Screen, 600), "the bike never reached the finish");
+                Assert.True(host.WaitFor(done, frames), failure);
             }
             finally
             {
                 Let(host, Buttons.RightTrigger);
             }
+        }
+
+        /// <summary>Holds RT until the level-complete screen shows; returns the clock.</summary>
+        static TimeSpan RideToFinish(GameHost host)
+        {
+            RideUntil(host, g => g.Update_Sumbit_Screen, 600, "the bike never reached the finish");
             return host.Do(g => g.Game_Time_Trial_Mode_Timer);
         }
 
         static void RideUntilThrown(GameHost host)
         {
-            Hold(host, Buttons.RightTrigger);
-            try
-            {
-                Assert.True(host.WaitFor(g => g.Player1._Off_Bike, 300), "the rider was not thrown off");
-            }
-            finally
-            {
-                Let(host, Buttons.RightTrigger);
-            }
+            RideUntil(host, g => g.Player1._Off_Bike, 300, "the rider was not thrown off");
         }
 
         /// <summary>Waits until a restart has put the bike back at its start with the clock at zero.</summary>
