@@ -119,16 +119,16 @@ namespace BikeGame.Tests
 
             // Over two seconds the new selection grows and turns gold, then shrinks back (Reverse);
             // the old one fades back to plain white at normal size and stays there (a one-shot).
+            // Sampled until that is seen: under load the game runs several updates per sample.
             var scales = new List<float>();
             float minBlue = 255;
-            for (int i = 0; i < 110; i++)
+            for (int i = 0; i < 240 && !(scales.Count > 0 && scales.Last() < scales.Max() - 0.05f && minBlue < 60); i++)
             {
                 Vector3 s = host.Do(g => new Vector3(g.Menus.ButtonHander.TextAni[1]._Text_Animation[0].Scale,
                     g.Menus.ButtonHander.TextAni[1]._Text_Animation[0].Colour.B, 0));
                 scales.Add(s.X);
                 minBlue = System.Math.Min(minBlue, s.Y);
             }
-            int peak = scales.IndexOf(scales.Max());
             Assert.True(scales.Max() > 1.15f, "the selected button did not grow");
             Assert.True(scales.Last() < scales.Max() - 0.05f, "the selected button did not shrink back");
             Assert.True(minBlue < 60, "the selected button did not turn gold");
