@@ -155,6 +155,7 @@ public		TextAnimation(SpriteFont GameFont,string text,Vector2 StartPos)
 				{
 					this.Modifyers[i].Compleate();
 					this.Modifyers.Remove(this.Modifyers[i]);
+					i--;
 				}
 			}
 		}

@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Serialization;
 using BelreRo.Networking;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
 using The_Gravity_Effect_2_The_Rise_Of_The;
 using Xunit;
 using LevelDatuma = Level_Saving_And_Loading.Datuma;
@@ -116,6 +118,96 @@ namespace BikeGame.Tests
             Assert.Equal(time(21000), Assert.Single(times, s => s.Name == tag).Score);
             string[] scores = host.Do(g => g.GloableScores.LevelScores["coin dash"].Scores.ToArray().Select(s => s.Name).ToArray());
             Assert.Equal(new[] { "tsave high", "tsave low" }, scores.Where(n => n.StartsWith("tsave")).ToArray());
+        }
+
+        static ScoreBoard SessionBoard(Game1 g)
+        {
+            var board = new ScoreBoard(false, g.Content, g);
+            board.AllowSavingLoading = false;
+            board.ControlingPlayer = g.ProfileOne.Controler;
+            return board;
+        }
+
+        [Fact]
+        public void TwoBoardsInASessionHandOverEveryScoreInPacketsOfThirty()
+        {
+            var host = GameHost.Instance;
+            // On the main menu the game's own board is not updated, so it takes no part in this session.
+            Navigation.ToMainMenu(host);
+            int received = host.Do(g =>
+            {
+                NetworkSession own = GameHost.Field<NetworkSession>(g.GloableScores, "_networkSession");
+                if (own != null)
+                    own.Dispose();
+                ScoreBoard sender = SessionBoard(g), receiver = SessionBoard(g);
+                for (int i = 0; i < 35; i++)
+                    sender.Add_Score("tnet " + i, i, "tnet level");
+                try
+                {
+                    sender.Update(25000);   // past the cool-off: finds no session, so hosts
+                    sender.Update(1);
+                    receiver.Update(25000); // finds the sender's session and joins it
+                    receiver.Update(1);
+                    sender.Update(30001);   // the wait for peers is over: the game starts
+                    receiver.Update(1);
+                    sender.Update(1);       // sends its ghosts and scores
+                    for (int i = 0; i < 300; i++)
+                        receiver.Update(1); // one packet an update
+                    return receiver.Scores_To_Be_Added;
+                }
+                finally
+                {
+                    GameHost.Field<NetworkSession>(sender, "_networkSession").Dispose();
+                    GameHost.Field<NetworkSession>(receiver, "_networkSession").Dispose();
+                }
+            });
+            Assert.Equal(35, received);
+        }
+
+        [Fact]
+        public void ScorePacketsReadBackAsWrittenWhateverTheirDateUpToTheEndMarker()
+        {
+            var writer = new PacketWriter();
+            var sent = new Packet_Score();
+            sent._Type = Date_Type.Score;
+            sent.Level = "stepping stones";
+            sent.Score.Name = "tnet a";
+            sent.Score.PrimaryKey = "key a";
+            sent.Score.Score = 4;
+            sent.Score.Date = new DateTime(2026, 12, 14, 7, 30, 0);
+            sent.Write(ref writer);
+            sent.Score.Name = "tnet b";
+            sent.Score.Date = new DateTime();
+            sent.Write(ref writer);
+            sent._Type = Date_Type.EndOfDate;
+            sent.Write(ref writer);
+
+            var reader = new PacketReader();
+            byte[] bytes = ((MemoryStream)writer.BaseStream).ToArray();
+            reader.BaseStream.Write(bytes, 0, bytes.Length);
+            reader.BaseStream.Position = 0;
+            var got = new Packet_Score();
+            got.Read(ref reader);
+            Assert.Equal(new object[] { Date_Type.Score, "stepping stones", "tnet a", "key a", 4.0, new DateTime(2026, 12, 14, 7, 30, 0) },
+                new object[] { got._Type, got.Level, got.Score.Name, got.Score.PrimaryKey, got.Score.Score, got.Score.Date });
+            got.Read(ref reader);
+            Assert.Equal(new object[] { "tnet b", new DateTime() }, new object[] { got.Score.Name, got.Score.Date });
+            got.Read(ref reader);
+            Assert.Equal(Date_Type.EndOfDate, got._Type);
+        }
+
+        [Fact]
+        public void ABoardUnloadsWithOrWithoutAThreadOfItsOwn()
+        {
+            var host = GameHost.Instance;
+            host.Do(g =>
+            {
+                new ScoreBoard(false, g.Content, g).UnloadContent();
+                var threaded = new ScoreBoard(true, g.Content, g);
+                Thread worker = GameHost.Field<Thread>(threaded, "T");
+                threaded.UnloadContent();
+                Assert.True(worker.Join(5000), "the board's thread did not end");
+            });
         }
 
         [Fact]

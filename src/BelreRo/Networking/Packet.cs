@@ -70,7 +70,7 @@ namespace BelreRo.Networking
                     Pw.Write((double)0);
                 }
                 #region object
-                if (_Type == Date_Type.Object)
+                else if (_Type == Date_Type.Object)
                 {
                     Pw.Write(I) ;
                     Pw.Write(Ghost.LevelName);
@@ -90,7 +90,7 @@ namespace BelreRo.Networking
                 {
                     Pw.Write(I);
                     Pw.Write(Level);
-                    Pw.Write(Score.Date.ToFileTime());
+                    Pw.Write(Score.Date.ToBinary());
                     Pw.Write(Score.DeleteScore);
                     Pw.Write(Score.Name);
                     Pw.Write(Score.PrimaryKey);
@@ -144,7 +144,7 @@ namespace BelreRo.Networking
                 else
                 {
                     Level = Pr.ReadString();
-                    Score.Date = DateTime.FromFileTime((long)Pr.ReadDouble());
+                    Score.Date = DateTime.FromBinary(Pr.ReadInt64());
                     Score.DeleteScore = Pr.ReadBoolean();
                     Score.Name = Pr.ReadString();
                     Score.PrimaryKey = Pr.ReadString();

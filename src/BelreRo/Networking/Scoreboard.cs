@@ -96,6 +96,8 @@ namespace BelreRo.Networking
             }
             catch
             {
+                Status = Network_Status.None;
+                NetworkTime = 0;
             }
         }
 
@@ -345,7 +347,7 @@ namespace BelreRo.Networking
                                     _pack.Score.Share = true;
                                     _pack.Write(ref _packetWriter);
                                     ii++;
-                                    if (ii > NumberOfScoresToSenderPerPacket)
+                                    if (ii >= NumberOfScoresToSenderPerPacket)
                                     {
                                         foreach (NetworkGamer rg in _networkSession.RemoteGamers)
                                         {
@@ -404,7 +406,7 @@ namespace BelreRo.Networking
                                                 hsl.Score = _pack.Score.Score;
                                                 hsl.Share = _pack.Score.Share;
 
-                                                Scores_To_Add.Enqueue(hsl);
+                                                lock (Scores_To_Add) Scores_To_Add.Enqueue(hsl);
 
                                                 counter++;
                                             }
@@ -450,7 +452,8 @@ namespace BelreRo.Networking
         }
         public void UnloadContent()
         {
-            T.Abort();
+            T = null;
+            _WaitOn.Set();
         }
         public void Update(float Dt)
         {
@@ -479,7 +482,7 @@ namespace BelreRo.Networking
             hsl.PrimaryKey = DateTime.Now.ToString() + hsl.Name;
             hsl.Level = Level_Name;
             hsl.DeleteScore = false;
-            Scores_To_Add.Enqueue(hsl);
+            lock (Scores_To_Add) Scores_To_Add.Enqueue(hsl);
         }
         public void Add_Score(string Name, float Score, string Level_Name,bool share)
         {
@@ -491,7 +494,7 @@ namespace BelreRo.Networking
             hsl.PrimaryKey = DateTime.Now.ToString() + hsl.Name;
             hsl.Level = Level_Name;
             hsl.DeleteScore = false;
-            Scores_To_Add.Enqueue(hsl);
+            lock (Scores_To_Add) Scores_To_Add.Enqueue(hsl);
         }
         public void DeleteScore(string lvl, string name, double score)
         {
@@ -761,7 +764,7 @@ namespace BelreRo.Networking
                     {
                         if (!names.Contains(pair.Value.Scores[i].Name.ToLower()))
                         {
-                            names.Add(pair.Value.Scores[i].Name);
+                            names.Add(pair.Value.Scores[i].Name.ToLower());
                         }
                         else
                         {
@@ -995,11 +998,11 @@ namespace BelreRo.Networking
 
         private void OnSave(IAsyncResult Result)
         {
+            StorageContainer Rsc = null;
+            Stream s = null;
             try
             {
-                StorageContainer Rsc;
                 Rsc = HardDisk.EndOpenContainer(Result);
-                Stream s;
                 s = Rsc.CreateFile(FileName);
 
                 List<HighScoreLevel> l = new List<HighScoreLevel>();
@@ -1042,9 +1045,15 @@ namespace BelreRo.Networking
                     }
                 }
                 x.Serialize(s, newList);
-                Rsc.Dispose();
             }
             catch { }
+            finally
+            {
+                if (s != null)
+                    s.Close();
+                if (Rsc != null)
+                    Rsc.Dispose();
+            }
             _Busy = false;
         }
         private void Save()
@@ -1090,7 +1099,7 @@ namespace BelreRo.Networking
                 while (Scores_To_Add.Count > 0 && Status!=Network_Status.InSession)
                 {
                     HighScoreLevel hsl = new HighScoreLevel();
-                    hsl = Scores_To_Add.Dequeue();
+                    lock (Scores_To_Add) hsl = Scores_To_Add.Dequeue();
                     HighScore h = new HighScore();
                     h.Name = hsl.Name.ToLower();
                     h.Score = hsl.Score;
@@ -1136,6 +1145,8 @@ namespace BelreRo.Networking
             while (true)
             {
                 _WaitOn.WaitOne();
+                if (T == null)
+                    return;
                 ScoreBoardUpdate();     
             }
         }
