@@ -230,9 +230,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             if (FadeColor > 0 && FadeColor <= 255)
             {
-                // ColorFade.R / 254 is integer division, so the factor is 1 only when red is 254
-                // or 255 and 0 for any other red value.
-                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), ColorFade * (float)(ColorFade.R / 254));
+                // The overlay's opacity follows the fade level, from clear at 0 to full at 255.
+                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), ColorFade * (FadeColor / 255f));
                 FadeColor = FadeColor + (Fade * 4);
                 // Clamps at the ends and stops the ramp so the level never leaves 0..255.
                 if (FadeColor <= 0)

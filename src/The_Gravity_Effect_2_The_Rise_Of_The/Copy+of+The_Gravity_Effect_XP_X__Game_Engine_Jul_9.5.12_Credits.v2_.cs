@@ -252,15 +252,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                             float _Cam_Full_X_Pos = (camera.pos.X - _Lowest_X_Pos);
                             float _Max_X_Pos = _Highest_X_Pos - _Lowest_X_Pos;
-                            float _Cam_X_Pos_Perec = _Cam_Full_X_Pos / _Max_X_Pos;
+                            float _Cam_X_Pos_Perec = _Max_X_Pos > 0 ? _Cam_Full_X_Pos / _Max_X_Pos : 0;
 
                             // On a planet level the sun angle follows the camera's fraction of the
                             // span between the leftmost and rightmost teleporter, so one full
                             // sweep of that span turns the sky once. Example: with teleporters at
                             // X 0 and 10000 and the camera at 2500, the fraction is 0.25 and the
                             // angle is 2π − (π/2 − 1), about 5.71. With fewer than two distinct
-                            // teleporter X values the span is zero or infinite and the fraction is
-                            // not a finite number.
+                            // teleporter X values there is no span and the fraction is taken as 0.
                             Game_Sun_Angle = (MathHelper.TwoPi - (MathHelper.TwoPi * _Cam_X_Pos_Perec - 1));
                             Game_Sun_Pos = new Vector2(-(float)Math.Sin(Game_Sun_Angle), (float)Math.Cos(Game_Sun_Angle)) * 1000 + new Vector2(600, 1000);
                             Game_Sun_Pos.X /= 1.2f;

@@ -522,8 +522,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // find the farthest x and y points in the level
             float highestpoint = float.NegativeInfinity;
             // These start at the opposite infinities so the first object sets them. With no
-            // objects they stay infinite, and the backdrop layer positions computed below become
-            // infinite or NaN.
+            // objects they are set to 0 after the loop, so the backdrop layers stay finite.
             float lowestpoint = float.PositiveInfinity;
             float furthestx = float.PositiveInfinity;
             // TurfPos is rebuilt from scratch on every level creation. Without the Clear, repeated
@@ -656,6 +655,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                     }
                 }
+            }
+            if (float.IsInfinity(lowestpoint))
+            {
+                highestpoint = lowestpoint = furthestx = 0f;
             }
 
             // The camera is positioned on the level's start point before the backdrop set is

@@ -143,10 +143,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         {
                             MessageBoxHander.NewMsg("Error", "There was an error loading data.", "Please ensure that the storage ", "device is connected properly.");
                         }
-                        // _Can_Load is cleared even when the load fails, so nothing is loaded
-                        // again until Update sets it after another idle frame.
+                        // _Can_Load and the request are cleared even when the load fails, so
+                        // nothing is loaded again until a new request and another idle frame.
                         _Can_Load = false;
                         _Thread_Phyiscs_Prossesing_Load = false;
+                        _Thread_Physics_LoadMapRequest = false;
                     }
                     if (_Thread_CreateCheckPoint)
                     {
@@ -222,16 +223,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             {
                                 if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].IsSignedInToLive)
                                 {
-                                    // The score is cast to int before float, so any fraction is
-                                    // dropped; the version without the Live flag is used for a
-                                    // gamer signed in to Live.
+                                    // The score goes to float without passing through int, so a
+                                    // time over about 214 seconds in ticks does not wrap; the
+                                    // version without the Live flag is used for a gamer signed in
+                                    // to Live.
                                     GloableScores.Add_Score(Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag
-                                        , (float)(int)_Req_Score_To_Add, _Req_thecurrentlevel);
+                                        , (float)_Req_Score_To_Add, _Req_thecurrentlevel);
                                 }
                                 else
                                 {
                                     GloableScores.Add_Score(Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag
-                                        , (float)(int)_Req_Score_To_Add, _Req_thecurrentlevel, false);
+                                        , (float)_Req_Score_To_Add, _Req_thecurrentlevel, false);
                                 }
                                 // A collection is created for a level that has no scores yet, so
                                 // the SortBy assignment below always has an entry to write to.
@@ -377,12 +379,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     {
                                         // Time levels store milliseconds, turned into ticks before
                                         // being added; the score levels listed here add LvlTime
-                                        // directly. The ticks value passes through int, so a time
-                                        // over about 214 seconds wraps.
+                                        // directly.
                                         if (PB.Name != "coin dash" && PB.Name != "flip" && PB.Name != "long jump"
                                             && PB.Name != "wheely")
                                         {
-                                            GloableScores.Add_Score(Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag, (float)(int)new TimeSpan(0, 0, 0, 0, (int)PB.LvlTime).Ticks, PB.Name);
+                                            GloableScores.Add_Score(Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ProfileOne.Controler].Gamertag, (float)new TimeSpan(0, 0, 0, 0, (int)PB.LvlTime).Ticks, PB.Name);
                                         }
                                         else
                                         {

@@ -31,9 +31,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     ShowingControlePresets = true;
                 }
-                // The A key is checked as held rather than as a fresh press, so holding it closes
-                // the menu on every frame.
-                if (Pad1.Buttons.A == ButtonState.Pressed && LastPad1.Buttons.A == ButtonState.Released || kb.IsKeyDown(Keys.A))
+                if (Pad1.Buttons.A == ButtonState.Pressed && LastPad1.Buttons.A == ButtonState.Released || kb.IsKeyDown(Keys.A) && lastkb.IsKeyUp(Keys.A))
                 {
                     InGameMenu = false;
                 }

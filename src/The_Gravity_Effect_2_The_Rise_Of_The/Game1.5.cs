@@ -110,7 +110,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 				else if (!Menus.SelectingBike)
 				{
 					GraphicsDevice.Clear(Color.Black);
-					ScalingMatrix *= Matrix.CreateTranslation(new Vector3(-ViewPort.Width / 2, -ViewPort.Height / 2, 0f));
+					ScalingMatrix = Matrix.CreateTranslation(new Vector3(-ViewPort.Width / 2, -ViewPort.Height / 2, 0f));
 					if (GameMode)
 					{
 						ScalingMatrix *= Matrix.CreateRotationZ(-camera.Rotation);
@@ -141,6 +141,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 				// The latch is set right after the tiles are drawn.
 				if (Level_Editor_Platform_Selected && !Level_Editor_Generate_Poligons && (kb.IsKeyDown(Keys.G)))
 				{
+					GraphicsDevice.SetRenderTarget(Post_Proccessing_Render_Target);
 					GraphicsDevice.Clear(Color.Transparent);
 
 					gameBatch.Begin();
@@ -403,17 +404,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 								if (Game_Lap_Counter > 0)
 								{
 									// Game_Current_Lap counts from zero, so 1 is added for
-									// display. Lap 1 of 3 shows as "Laps: 2 / 3". From lap index 3
-									// onward the display holds at "Laps: 3".
-									if (Game_Current_Lap < 3)
+									// display. Lap 1 of 3 shows as "Laps: 2 / 3". Once every lap
+									// is done the display holds at the lap count.
+									if (Game_Current_Lap < Game_Lap_Counter)
 									{
 										guiBatch.DrawString(FontPack.DebugFontLarge, "Laps: " + (Game_Current_Lap + 1).ToString() + " / " + Game_Lap_Counter.ToString(), new Vector2(992, 202), Color.Black);
 										guiBatch.DrawString(FontPack.DebugFontLarge, "Laps: " + (Game_Current_Lap + 1).ToString() + " / " + Game_Lap_Counter.ToString(), new Vector2(990, 200), _tokenColour);
 									}
 									else
 									{
-										guiBatch.DrawString(FontPack.DebugFontLarge, "Laps: 3 / " + Game_Lap_Counter.ToString(), new Vector2(992, 202), Color.Black);
-										guiBatch.DrawString(FontPack.DebugFontLarge, "Laps: 3 / " + Game_Lap_Counter.ToString(), new Vector2(990, 200), _tokenColour);
+										guiBatch.DrawString(FontPack.DebugFontLarge, "Laps: " + Game_Lap_Counter.ToString() + " / " + Game_Lap_Counter.ToString(), new Vector2(992, 202), Color.Black);
+										guiBatch.DrawString(FontPack.DebugFontLarge, "Laps: " + Game_Lap_Counter.ToString() + " / " + Game_Lap_Counter.ToString(), new Vector2(990, 200), _tokenColour);
 									}
 								}
 							}
@@ -424,7 +425,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 							Color _tokenColour = Color.White;
 							// Outside time trial the warning threshold is 90% of the maximum boost
 							// time, and the colour is red.
-							if (Player1._Is_Boosting_Timer >= (Player1._Max_Boosting_Time * 0.9f))
+							if (Player1._Max_Boosting_Time > 0.0f && Player1._Is_Boosting_Timer >= (Player1._Max_Boosting_Time * 0.9f))
 							{
 								_tokenColour = Color.Red;
 							}

@@ -422,7 +422,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 gameBatch.Begin();
 
                 //SPECIAL Bike HEADLIGHT EFFECT
-                int LightOn = (int)((5 * Math.Abs(Player1.Wheel1_body.AngularVelocity)) / Player1._Top_Speed) * 255;
+                int LightOn = (int)((5 * Math.Abs(Player1.Wheel1_body.AngularVelocity)) / Player1._Top_Speed * 255);
 
                 if (LightOn > 255)
                     LightOn = 255;
@@ -477,10 +477,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                   // The offset (530, -120) is rotated with the frame, so the beam stays ahead of
                   // the bike at any pitch. The origin (500, 300) is the pivot inside the light
                   // texture.
-                  gameBatch.Draw(Light_Bike_Texture, Player1.Frame_body.Position - camera.pos + Vector2.Transform(new Vector2(530, -120), Matrix.CreateRotationZ(Player1.Frame_body.Rotation)), null, new Color(255, 255, 255, (int)(byte)LightOn), Player1.Frame_body.Rotation, new Vector2(500, 300), 1, SpriteEffects.None, 0);
+                  gameBatch.Draw(Light_Bike_Texture, Player1.Frame_body.Position - camera.pos + Vector2.Transform(new Vector2(530, -120), Matrix.CreateRotationZ(Player1.Frame_body.Rotation)), null, Color.White * (LightOn / 255f), Player1.Frame_body.Rotation, new Vector2(500, 300), 1, SpriteEffects.None, 0);
                   // The identical second draw stacks the same light, roughly doubling its
                   // contribution to the light map.
-                  gameBatch.Draw(Light_Bike_Texture, Player1.Frame_body.Position - camera.pos + Vector2.Transform(new Vector2(530, -120), Matrix.CreateRotationZ(Player1.Frame_body.Rotation)), null, new Color(255, 255, 255, (int)(byte)LightOn), Player1.Frame_body.Rotation, new Vector2(500, 300), 1, SpriteEffects.None, 0);
+                  gameBatch.Draw(Light_Bike_Texture, Player1.Frame_body.Position - camera.pos + Vector2.Transform(new Vector2(530, -120), Matrix.CreateRotationZ(Player1.Frame_body.Rotation)), null, Color.White * (LightOn / 255f), Player1.Frame_body.Rotation, new Vector2(500, 300), 1, SpriteEffects.None, 0);
 
                 }
 

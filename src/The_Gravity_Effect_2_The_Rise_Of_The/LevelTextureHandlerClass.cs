@@ -56,7 +56,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// <summary>
         /// Draws the level stack from the last level back to the current one, so the current
         /// picture is drawn last and sits on top. Each drawn picture uses the next tilt from Angs
-        /// going downward, starting at index 14.
+        /// going downward, starting at index 14 and starting there again after index 0.
         /// </summary>
         public void DrawPic(ref SpriteBatch sb,  List<string> lvlNames ,  int currentlvl,  int numlvl, float dt)
         {
@@ -84,7 +84,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
             sb.End();
-            sb.Begin();
+            sb.Begin(SpriteSortMode.Deferred, null, null, null, null, BlackAndWhiteShader);
             BlackAndWhiteShader.CurrentTechnique.Passes[0].Apply();
             int count = 15;
             count--;
@@ -107,6 +107,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             go = 0.4f;
                         }
                         go *=255;
+                        // After index 0 the tilts start again from 14, so a stack of more than
+                        // fifteen pictures reuses them.
+                        if (count < 0)
+                        {
+                            count = 14;
+                        }
                         sb.Draw(Black, new Vector2(640f, 350f), null, Color.White, Angs[count], new Vector2(320f, 180f), Scale, SpriteEffects.None, 0f);
                         if (lvlNames[currentlvl] != "normal levels" && lvlNames[currentlvl] != "crazy levels")
                         {

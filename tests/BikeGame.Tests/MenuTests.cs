@@ -129,6 +129,20 @@ namespace BikeGame.Tests
         }
 
         [Fact]
+        public void LevelSelectDrawsAStackOfMoreThanFifteenPictures()
+        {
+            Navigation.OpenSet(host, "Normal");
+            // As the level select draws its stack, here with the set's levels twice over.
+            host.Do(g =>
+            {
+                List<string> names = g.Menus.ButtonHander.Button_Texts.Concat(g.Menus.ButtonHander.Button_Texts).ToList();
+                g.guiBatch.Begin();
+                g.Menus.TextureHandler.DrawPic(ref g.guiBatch, names, 0, names.Count, 16f);
+                g.guiBatch.End();
+            });
+        }
+
+        [Fact]
         public void ALockedBikeDoesNotStartAndBikeZeroStartsTheLevel()
         {
             Navigation.OpenSet(host, "Normal");

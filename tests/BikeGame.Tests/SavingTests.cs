@@ -68,6 +68,10 @@ namespace BikeGame.Tests
             // As the submit screen hands a run to the board (NetworkThread adds it).
             host.Do(g => g.Menus.AddSpeedRun("Skating Ring", ticks));
             Assert.True(host.WaitFor(g => OnBoard(g, "skating ring", tag, stored), 300), "the time is not on the level's board");
+            // A run over 214 seconds keeps its ticks.
+            long slow = TimeSpan.FromSeconds(250).Ticks;
+            host.Do(g => g.Menus.AddSpeedRun("Hello World", slow));
+            Assert.True(host.WaitFor(g => OnBoard(g, "hello world", tag, (float)slow), 300), "the long run is not on the board as its time");
 
             string folder = Path.Combine(GameHost.SaveDir, "HighScores");
             Assert.True(host.WaitFor(g => File.Exists(Path.Combine(folder, "Scores.dat")) && g.GloableScores.Scores_To_Be_Added == 0
@@ -168,6 +172,7 @@ namespace BikeGame.Tests
                     old.SaveFileVersion = version;
                     int i = Array.FindIndex(old.PbTimes, p => p.Name == "the hot planet");
                     old.PbTimes[i] = new PersonalBestTimeClass("the hot planet", 41250);
+                    old.PbTimes[Array.FindIndex(old.PbTimes, p => p.Name == "free wheel")] = new PersonalBestTimeClass("free wheel", 250000);
                     using (Stream s = File.Create(file))
                         new XmlSerializer(typeof(ProfileDatuma)).Serialize(s, old);
 
@@ -186,6 +191,8 @@ namespace BikeGame.Tests
                 double best = (float)(int)TimeSpan.FromMilliseconds(41250).Ticks;
                 Assert.True(host.WaitFor(g => !g.ResetScoreBoard && OnBoard(g, "the hot planet", tag.ToLower(), best), 300),
                     "the personal best did not go back on the board");
+                Assert.True(host.WaitFor(g => OnBoard(g, "free wheel", tag.ToLower(), (float)TimeSpan.FromMilliseconds(250000).Ticks), 300),
+                    "a personal best over 214 seconds did not go back on the board as its time");
             }
             finally
             {
@@ -238,6 +245,12 @@ namespace BikeGame.Tests
             host.Do(g => g.LevelSavingLoading.Load(Path.Combine(content, "levels", "blank.map"), false, false));
             Assert.NotEqual(level, host.Do(g => Xml(new LevelDatuma(g))));
             host.Do(g => g.LevelSavingLoading.LoadLevel("tsave.map", g.DeviceHander.MainDevice));
+            Assert.Equal(level, host.Do(g => Xml(new LevelDatuma(g))));
+
+            // A map load handed to the physics worker ends the request, so the game goes on.
+            host.Do(g => g.LevelSavingLoading.Load(Path.Combine(content, "levels", "blank.map"), false, false));
+            host.Do(g => { g._Thread_Physics_SavePath = "tsave.map"; g._Thread_Physics_LoadMapRequest = true; });
+            Assert.True(host.WaitFor(g => !g._Thread_Physics_LoadMapRequest && !g._Can_Operate, 120), "the game stayed paused after the map load");
             Assert.Equal(level, host.Do(g => Xml(new LevelDatuma(g))));
         }
 
