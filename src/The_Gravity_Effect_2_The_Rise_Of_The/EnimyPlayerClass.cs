@@ -162,7 +162,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             }
                         }
                     }
-                    if (parent.Player1.Frame_Collision_Detector.Collide(Lazers[i].pos))
+                    if (Lazers[i].alive && parent.Player1.Frame_Collision_Detector.Collide(Lazers[i].pos))
                     {
                         Lazers[i].alive = false;
                         parent.Player1.Give_Damage(30.0f,false);

@@ -906,6 +906,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     if (PadLockAniamtions[i].Sprite.getframe == 7)
                     {
                         PadLockAniamtions.RemoveAt(i);
+                        i--;
                     }
                 }
             }
@@ -1746,10 +1747,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
 
             // Back here checks for held, not edge, so holding B leaves bike select immediately.
+            // The mode flags the level card set are cleared, so the next level is not played in
+            // that mode.
             if (Parent.kb.IsKeyDown(Keys.Back) || Parent.Pad1.IsButtonDown(Buttons.B))
             {
                 SelectingBike = false;
                 Parent.GameMode = false;
+                Parent.GameMode_LongJump = false;
+                Parent.GameMode_Ball = false;
+                Parent.GameMode_Wheely = false;
+                Parent.GameMode_Flip = false;
+                Parent.GameMode_Spinner = false;
             }
 
             if (Parent.kb.IsKeyDown(Keys.Enter) && Parent.lastkb.IsKeyUp(Keys.Enter) || Parent.Pad1.Buttons.A == ButtonState.Pressed && Parent.LastPad1.Buttons.A == ButtonState.Released)
@@ -1935,7 +1943,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             float StarToDraw = Parent._BikeSet[CurrentBike]._Acceleration / 1200000.0f * 8.0f;
 
             float StarPercent = StarToDraw - (int)StarToDraw;
-            for (int i = 0; i <= (int)StarToDraw; i++)
+            for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(255, 0, 0);
                 if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
@@ -1962,7 +1970,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 
             StarPercent = StarToDraw - (int)StarToDraw;
-            for (int i = 0; i <= (int)StarToDraw; i++)
+            for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(255, 138, 0);
                 if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
@@ -1987,7 +1995,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // For handling, 24000 equals 8 stars.
             StarToDraw = Parent._BikeSet[CurrentBike]._Handling / 24000.0f * 8.0f;
             StarPercent = StarToDraw - (int)StarToDraw;
-            for (int i = 0; i <= (int)StarToDraw; i++)
+            for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(255, 210, 0);
                 if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
@@ -2012,7 +2020,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             StarToDraw = Parent._BikeSet[CurrentBike]._Grip / 30.0f * 8.0f;
 
             StarPercent = StarToDraw - (int)StarToDraw;
-            for (int i = 0; i <= (int)StarToDraw; i++)
+            for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(114, 255, 0);
                 if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
@@ -2036,7 +2044,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             StarToDraw = Parent._BikeSet[CurrentBike]._Boost_Length / 2300.0f * 8.0f;
 
             StarPercent = StarToDraw - (int)StarToDraw;
-            for (int i = 0; i <= (int)StarToDraw; i++)
+            for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(0, 180, 255);
                 if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
@@ -2874,17 +2882,20 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 
         /// <summary>
-        /// Submits the player's session stats first so they count, then sums points over every
-        /// board. Requires a signed-in gamer on the active controller.
+        /// Submits the player's session stats first so they count, when a gamer is signed in on
+        /// the active controller, then sums points over every board.
         /// </summary>
         void CalculateRank()
         {
 
-            Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._Crashes, "crashes");
-            Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._Number_Of_Attemps, "attempts");
-            Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, new TimeSpan(0, 0, (int)Parent.Player1._Time_Spent).Ticks, "time played");
-            Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._BonesBroken, "bones broken");
-            Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._Engine_Blowups, "bikes blownup");
+            if (SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler] != null)
+            {
+                Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._Crashes, "crashes");
+                Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._Number_Of_Attemps, "attempts");
+                Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, new TimeSpan(0, 0, (int)Parent.Player1._Time_Spent).Ticks, "time played");
+                Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._BonesBroken, "bones broken");
+                Parent.GloableScores.Add_Score(SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag, Parent.Player1._Engine_Blowups, "bikes blownup");
+            }
             RankScores.Clear();
 
             foreach (KeyValuePair<string, LevelScoreCollection> ThEvar in Parent.GloableScores.LevelScores)

@@ -185,7 +185,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     for (int i = 0; i < TextAni.Count; i++)
                     {
-                        TextAni[i]._Pos = new Vector2(Padding + Space - Parent.FontPack.DebugFontLarge.MeasureString(Button_Texts[i]).X / 2, DrawPos.Y + 400);
+                        TextAni[i]._Pos = new Vector2(Padding + Space * i - Parent.FontPack.DebugFontLarge.MeasureString(Button_Texts[i]).X / 2, DrawPos.Y + 400);
                     }
                 }
                 else

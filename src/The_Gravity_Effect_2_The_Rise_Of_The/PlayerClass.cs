@@ -269,6 +269,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 Parent.physicsSimulator.Remove(rj3);
             if (rj4 != null)
                 Parent.physicsSimulator.Remove(rj4);
+            if (rj5 != null)
+                Parent.physicsSimulator.Remove(rj5);
+            if (Rider_To_Bike_J1 != null)
+                Parent.physicsSimulator.Remove(Rider_To_Bike_J1);
             if (sp1 != null)
                 Parent.physicsSimulator.Remove(sp1);
             if (sp2 != null)
@@ -369,7 +373,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             TextureFrame = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + BikesLoc[Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId] + "\\Bike Small");
                             TextureShock = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + BikesLoc[Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId] + "\\Shock");
 
-                CreateRearShock(new Vector2(90, 53) + pos, 250, TextureFrame); //create the rear shock
+                CreateRearShock(new Vector2(90, 53) + pos, 250, TextureShock); //create the rear shock
                 CreateFrontShock(new Vector2(110, 40) + pos, 250, TextureShock); //create the front shock
                 if (Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId == 2)
                     CreateWheels(new Vector2(22+5, 10 + 25) + pos, new Vector2(105 + 17, 16 + 12) + pos, 100, TextureWheels); //create the wheels for the bike
@@ -387,7 +391,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 TextureFrame = Parent.Content.Load<Texture2D>("imgs\\bikes\\bike1\\Bike Small");
                 TextureShock = Parent.Content.Load<Texture2D>("imgs\\bikes\\bike1\\Shock");
                 #endregion
-                CreateRearShock(new Vector2(90, 53) + pos, 250, TextureFrame); //create the rear shock
+                CreateRearShock(new Vector2(90, 53) + pos, 250, TextureShock); //create the rear shock
                 CreateFrontShock(new Vector2(110, 40) + pos, 250, TextureShock); //create the front shock
                 CreateWheels(new Vector2(22, 0 + 30) + pos, new Vector2(105 + 22, 16 + 15) + pos, 100, TextureWheels);
                  //create the wheels for the bike
@@ -398,9 +402,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     CreateFrame(new Vector2(75, 0) + pos, 520, TextureFrame); //create the frame for the bike
                 else if (Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId == 0)
                     CreateFrame(new Vector2(75, 0) + pos, 400, TextureFrame); //create the frame for the bike
-                else if (Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId == 0)
+                else if (Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId == 2)
                     CreateFrame(new Vector2(75, 0) + pos, 600, TextureFrame); //create the frame for the bike
-                else if (Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId == 0)
+                else if (Parent._BikeSet[Parent.Menus.CurrentBike]._TextureId == 3)
                     CreateFrame(new Vector2(75, 0) + pos, 550, TextureFrame); //create the frame for the bike
                 else
                     CreateFrame(new Vector2(75, 0) + pos, 500, TextureFrame); //create the frame for the bike
@@ -475,7 +479,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             aj4 = JointFactory.Instance.CreateAngleJoint(Parent.physicsSimulator, Rider._Torso_Body, Rider._Right_Leg_Top); //connect the leg to the torso
             aj4.TargetAngle = -2; //stop the leg bending into odd shapes
-            aj5 = JointFactory.Instance.CreateAngleJoint(Parent.physicsSimulator, Rider._Left_Leg_Top, Rider._Right_Leg_Bottom); //connect the lower leg to the top of the leg
+            aj5 = JointFactory.Instance.CreateAngleJoint(Parent.physicsSimulator, Rider._Right_Leg_Top, Rider._Right_Leg_Bottom); //connect the lower leg to the top of the leg
             aj5.TargetAngle = 1; //stop the leg bending into odd shapes
 
             aj6 = JointFactory.Instance.CreateAngleJoint(Parent.physicsSimulator, Rider._Torso_Body, Rider._Head); //connect the head to the torso
@@ -518,13 +522,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         bool OnWheelCollison(Geom geom1, Geom geom2, ContactList list)
         {
             #region Camera Effect
-            if (Math.Abs(list[0].Separation) > 3)
-            {
-                Parent.ProfileOne.SetSRumble(0.2f, 200f);
-            }
-            else if (Math.Abs(list[0].Separation) > 5)
+            if (Math.Abs(list[0].Separation) > 5)
             {
                 Parent.ProfileOne.SetSRumble(0.3f, 200f);
+            }
+            else if (Math.Abs(list[0].Separation) > 3)
+            {
+                Parent.ProfileOne.SetSRumble(0.2f, 200f);
             }
             #endregion
             // Dust is made only for a thrown rider's bike moving faster than 25 against static
@@ -582,9 +586,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
             // timer is cleared on every wheel contact and counts updates since the last one.
             timer = 0;
-            // Because && binds before ||, this branch runs for wheel1 against untagged geometry,
-            // or for any wheel against a "platform".
-            if (geom1.Tag == "wheel1" && geom2.Tag == null||geom2.Tag=="platform") //the first wheel hits a solid object
+            // This branch runs for wheel1 against untagged geometry or a "platform".
+            if (geom1.Tag == "wheel1" && (geom2.Tag == null||geom2.Tag=="platform")) //the first wheel hits a solid object
             {
                 if (!Wheel1_Grounded)
                 {
@@ -876,14 +879,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // The wheel inertia is reset here because update may have raised it to 999999 to lock
             // the wheel while braking.
             Wheel1_body.MomentOfInertia=((250f*250f)) / 2;
-            // Drive power is cut to 70% once the wheel's angular velocity passes 5% of _Top_Speed.
-            if (Wheel1_body.AngularVelocity / _Top_Speed > 0.05f)
-            {
-                amount *= 0.7f;
-            }
-            else if (Wheel1_body.AngularVelocity / _Top_Speed > 0.15f)
+            // Drive power is cut to 70% once the wheel's angular velocity passes 5% of _Top_Speed,
+            // and to 40% once it passes 15%.
+            if (Wheel1_body.AngularVelocity / _Top_Speed > 0.15f)
             {
                 amount *= 0.4f;
+            }
+            else if (Wheel1_body.AngularVelocity / _Top_Speed > 0.05f)
+            {
+                amount *= 0.7f;
             }
             Wheel2_body.MomentOfInertia = ((250f*250f)) / 2;
                 // Acceleration does nothing in an update where Break has already run, since
@@ -1177,8 +1181,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 Rider._Left_Arm_Bottom.Mass = 10;
                 Rider._Right_Leg_Top.Mass = 10;
                 Rider._Right_Leg_Bottom.Mass = 10;
-                Rider._Left_Arm_Bottom.Mass = 10;
-                Rider._Left_Arm_Top.Mass = 10;
+                Rider._Left_Leg_Bottom.Mass = 10;
+                Rider._Left_Leg_Top.Mass = 10;
             }
             else
             {
@@ -1190,8 +1194,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 Rider._Left_Arm_Bottom.Mass = 3;
                 Rider._Right_Leg_Top.Mass = 3;
                 Rider._Right_Leg_Bottom.Mass = 3;
-                Rider._Left_Arm_Bottom.Mass = 3;
-                Rider._Left_Arm_Top.Mass = 3;
+                Rider._Left_Leg_Bottom.Mass = 3;
+                Rider._Left_Leg_Top.Mass = 3;
             }
             #endregion
             // A static frame is never treated as grounded, so a waiting bike scores and flips

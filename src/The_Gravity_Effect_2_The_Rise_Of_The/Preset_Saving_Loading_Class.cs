@@ -33,8 +33,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 		 		imgid = idnumer;
 		 		Points = points ;
 		 		Number_Of_Points = numberofpoints ;
-				// Tile grid size comes from imgid: 0 gives 4x3, 1 gives 6x5, 2 gives 8x6, and any
-				// other id leaves 0x0, so no tiles are copied.
+				// Tile grid size comes from imgid: 0 gives 4x3, 1 gives 6x5, 2 gives 8x6, 3 gives
+				// 10x8, and any other id leaves 0x0, so no tiles are copied.
 				if (imgid == 0)
 				{
 				_Tiles_X = 4;
@@ -50,7 +50,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 				_Tiles_X = 8;
 				_Tiles_Y = 6;
 				}
-				else if (imgid == 2)
+				else if (imgid == 3)
 				{
 				_Tiles_X = 10;
 				_Tiles_Y = 8;

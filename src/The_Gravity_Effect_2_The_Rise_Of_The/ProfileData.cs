@@ -42,15 +42,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
          {
 			// Cleared first so a container from an earlier call is never reused.
 			sc = null;
-             if (file != null)
+             if (file != null && device != null)
              {
 					if (device != null)
 						{
 						WaitForContainer = true;
 						device.BeginOpenContainer("Osr Unhinged", new AsyncCallback(GotContainer), null);
                         }
-					// Spins until GotContainer has run, so sc is set before use. With a null
-					// device nothing clears the flag and sc stays null.
+					// Spins until GotContainer has run, so sc is set before use.
 					while (this.WaitForContainer)
                     {
                     }
@@ -185,6 +184,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 							 	parent.MessageBoxHander.NewMsgConfirm("Update V 1.2","save file updated");
 							 }
 
+                         }
+                         catch
+                         {
+                             this.sc.Dispose();
+                             throw;
                          }
                          finally
                          {

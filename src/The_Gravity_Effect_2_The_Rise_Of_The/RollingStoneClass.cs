@@ -59,7 +59,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     direction = true;
                 }
-                else { if (body.LinearVelocity.X < 1f) { direction = false; } }
+                else { if (body.LinearVelocity.X < -1f) { direction = false; } }
             }
             // After more than 10 slow frames in a row the stone is taken as stuck and its
             // direction is flipped.
