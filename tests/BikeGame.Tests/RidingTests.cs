@@ -151,6 +151,13 @@ namespace BikeGame.Tests
                 Assert.True(host.WaitFor(g => g.Menus.SelectingBike && !g._Can_Operate, 900), "bike select did not open");
                 Assert.True(host.Do(g => g.GameMode_LongJump && !g.GameMode_Ball && !g.GameMode_Wheely && !g.GameMode_Flip && !g.GameMode_Spinner));
 
+                // Backing out of bike select turns the mode off again, so a normal level picked next is ridden as one.
+                host.Press(Buttons.B);
+                Assert.True(host.WaitFor(g => !g.Menus.SelectingBike && Navigation.MenuReady(g), 900), "B did not leave bike select");
+                Assert.False(host.Do(g => g.GameMode_LongJump));
+                host.Press(Buttons.A);
+                Assert.True(host.WaitFor(g => g.Menus.SelectingBike && !g._Can_Operate && g.GameMode_LongJump, 900), "bike select did not open again");
+
                 host.Press(Buttons.A);
                 Assert.True(host.WaitFor(g => g.GameMode && !g.Menus.SelectingBike && !g._Thread_LoadLevelStart && !g._Can_Operate, 900), "the level did not start");
                 for (int i = 0; i < 20 && host.Do(g => g.MessageBoxHander.Is_Showing_Msg || g._Showing_Tutorial); i++)
