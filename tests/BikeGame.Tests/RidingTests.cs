@@ -124,8 +124,9 @@ namespace BikeGame.Tests
         }
 
         /// <summary>Job 12: with the tokens it asks for, the Games set still refuses to open in
-        /// trial; paid, its "long jump" level turns on the long jump mode, where the throttle does
-        /// nothing, and leaving through the pause menu turns it off.</summary>
+        /// trial; paid, its "long jump" level turns on the long jump mode, which backing out of bike
+        /// select turns off again; in the mode the throttle does nothing, and leaving through the
+        /// pause menu turns it off.</summary>
         [Fact]
         public void GamesSetIsLockedInTrial_AModeLevelTurnsItsModeOn()
         {
