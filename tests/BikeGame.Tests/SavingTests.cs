@@ -208,7 +208,7 @@ namespace BikeGame.Tests
             {
                 new ScoreBoard(false, g.Content, g).UnloadContent();
                 var threaded = new ScoreBoard(true, g.Content, g);
-                Thread worker = GameHost.Field<Thread>(threaded, "T");
+                Thread worker = GameHost.Field<Thread>(threaded, "WorkerThread");
                 threaded.UnloadContent();
                 Assert.True(worker.Join(5000), "the board's thread did not end");
             });

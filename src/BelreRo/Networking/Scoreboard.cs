@@ -128,12 +128,12 @@ namespace BelreRo.Networking
         private float SessionTimer;
         bool CreatingSession = false;
         bool AttemptingJoin = false;
-        bool SendDate = false;
+        bool SendData = false;
         private PacketReader _packetReader = new PacketReader();
         private PacketWriter _packetWriter = new PacketWriter();
 
-        private const float TimeToWaitForDate = 5000f;
-        private float WaitForDateTimer;
+        private const float TimeToWaitForData = 5000f;
+        private float WaitForDataTimer;
 
         private const float TimeToWaitForPeerConnection = 30000f;
         private float WaitForPeers;
@@ -170,7 +170,7 @@ namespace BelreRo.Networking
                             {
                                 _networkSession.Dispose();
                             }
-                            SendDate = true;
+                            SendData = true;
                             AttemptingJoin=false;
                             CreatingSession=false;                            
                             Status = Network_Status.Finding;
@@ -295,9 +295,9 @@ namespace BelreRo.Networking
                             #region ForEachSession Block
                             Packet_Score _pack = new Packet_Score();
 
-                        if (SendDate)//first time sending
+                        if (SendData)//first time sending
                         {
-                        #region SendDate
+                        #region SendData
                                 //send all levels/object                            
                                 for (int i = 0; i < Parent.GhostLevelData.HighScoresData.Count; i++)
                                 {
@@ -310,8 +310,8 @@ namespace BelreRo.Networking
                                     }
                                 }
                                 
-                                int ii = 0;
-                                int iii = 0; 
+                                int scoresInPacket = 0;
+                                int packetsSent = 0; 
                                 List<HighScoreLevel> list = new List<HighScoreLevel>();
                                 foreach (KeyValuePair<string, LevelScoreCollection> level in Levels)
                                 {
@@ -346,15 +346,15 @@ namespace BelreRo.Networking
                                     _pack.Score.Score = list[i].Score;
                                     _pack.Score.Share = true;
                                     _pack.Write(ref _packetWriter);
-                                    ii++;
-                                    if (ii >= NumberOfScoresToSenderPerPacket)
+                                    scoresInPacket++;
+                                    if (scoresInPacket >= NumberOfScoresToSenderPerPacket)
                                     {
                                         foreach (NetworkGamer rg in _networkSession.RemoteGamers)
                                         {
                                             _networkSession.LocalGamers[0].SendData(_packetWriter, SendDataOptions.ReliableInOrder, rg);
                                         }
-                                        iii++;
-                                        ii = 0;
+                                        packetsSent++;
+                                        scoresInPacket = 0;
                                     }
                                 }
                                 _pack._Type = Date_Type.EndOfDate;
@@ -363,7 +363,7 @@ namespace BelreRo.Networking
                                 {
                                     _networkSession.LocalGamers[0].SendData(_packetWriter, SendDataOptions.ReliableInOrder, rg);
                                 }
-                                iii++;
+                                packetsSent++;
 
                                 list.Clear();
                             }
@@ -371,8 +371,8 @@ namespace BelreRo.Networking
 
                         
                             #region RecieveData
-                            SendDate = false;
-                            WaitForDateTimer += dt;
+                            SendData = false;
+                            WaitForDataTimer += dt;
 
                             if (_networkSession.LocalGamers.Count == 0)
                             {
@@ -382,7 +382,7 @@ namespace BelreRo.Networking
                             {
                                 if (_networkSession.LocalGamers[0].IsDataAvailable)
                                 {
-                                    WaitForDateTimer = 0;                                    
+                                    WaitForDataTimer = 0;                                    
                                     NetworkGamer sender;                                    
                                     _networkSession.LocalGamers[0].ReceiveData(_packetReader, out sender);
                                     int counter = 0;
@@ -418,7 +418,7 @@ namespace BelreRo.Networking
                                         }
                                     }
                                 }
-                                if (_networkSession.IsHost && WaitForDateTimer > TimeToWaitForDate)
+                                if (_networkSession.IsHost && WaitForDataTimer > TimeToWaitForData)
                                 {
                                     _networkSession.EndGame();
                                 }
@@ -446,13 +446,13 @@ namespace BelreRo.Networking
             Run_On_New_Thread = runonanewthread;
             if (Run_On_New_Thread)
             {
-                T = new Thread(new ThreadStart(ThreadUpdate));
-                T.Start();
+                WorkerThread = new Thread(new ThreadStart(ThreadUpdate));
+                WorkerThread.Start();
             }            
         }
         public void UnloadContent()
         {
-            T = null;
+            WorkerThread = null;
             _WaitOn.Set();
         }
         public void Update(float Dt)
@@ -470,7 +470,7 @@ namespace BelreRo.Networking
 
         private AutoResetEvent _WaitOn = new AutoResetEvent(false);
         public StorageDevice HardDisk;
-        private Thread T;
+        private Thread WorkerThread;
 
         public void Add_Score(string Name, float Score, string Level_Name)
         {
@@ -709,16 +709,16 @@ namespace BelreRo.Networking
                         break;
                 }
             }
-            List<string> LevelsToDelete = new List<string>();
-            for (int DancingGorilla = RemoveList.Count - 1; DancingGorilla >= 0; DancingGorilla--)// this function checks for bad data
+            List<string> SeenPrimaryKeys = new List<string>();
+            for (int i = RemoveList.Count - 1; i >= 0; i--)// this function checks for bad data
             {
-                if (!LevelsToDelete.Contains(RemoveList[DancingGorilla].PrimaryKey))
+                if (!SeenPrimaryKeys.Contains(RemoveList[i].PrimaryKey))
                 {
-                    LevelsToDelete.Add(RemoveList[DancingGorilla].PrimaryKey);
+                    SeenPrimaryKeys.Add(RemoveList[i].PrimaryKey);
                 }
                 else
                 {
-                    RemoveList.RemoveAt(DancingGorilla);//double entry detected
+                    RemoveList.RemoveAt(i);//double entry detected
                 }
             }
             for (int i = 0; i < RemoveList.Count; i++)
@@ -836,35 +836,35 @@ namespace BelreRo.Networking
                 {
                     Stream s;
                     s = Rsc.OpenFile(FileName, FileMode.Open);
-                    List<HighScoreLevel> l = new List<HighScoreLevel>();
-                    var x = new XmlSerializer(typeof(List<HighScoreLevel>));
-                    l = (List<HighScoreLevel>)x.Deserialize(s);
-                    for (int i = 0; i < l.Count; i++)
+                    List<HighScoreLevel> fileScores = new List<HighScoreLevel>();
+                    var serializer = new XmlSerializer(typeof(List<HighScoreLevel>));
+                    fileScores = (List<HighScoreLevel>)serializer.Deserialize(s);
+                    for (int i = 0; i < fileScores.Count; i++)
                     {
                         HighScore h = new HighScore();
-                        h.Name = l[i].Name.ToLower();
-                        h.Score = l[i].Score;
-                        h.Date = l[i].Date;
-                        h.DeleteScore = l[i].DeleteScore;
-                        h.Share = l[i].Share;
-                        h.PrimaryKey = l[i].PrimaryKey;
-                        if (!Levels.ContainsKey(l[i].Level))
+                        h.Name = fileScores[i].Name.ToLower();
+                        h.Score = fileScores[i].Score;
+                        h.Date = fileScores[i].Date;
+                        h.DeleteScore = fileScores[i].DeleteScore;
+                        h.Share = fileScores[i].Share;
+                        h.PrimaryKey = fileScores[i].PrimaryKey;
+                        if (!Levels.ContainsKey(fileScores[i].Level))
                         {
-                            Levels.Add(l[i].Level, new LevelScoreCollection());
+                            Levels.Add(fileScores[i].Level, new LevelScoreCollection());
                         }
-                        Levels[l[i].Level].Scores.Add(h);
+                        Levels[fileScores[i].Level].Scores.Add(h);
                     }
                     s.Close();
                     //remove file
                     s = Rsc.OpenFile(RemoveFileName, FileMode.Open);
-                    x = new XmlSerializer(typeof(List<HighScoreLevel>));
-                    RemoveList = (List<HighScoreLevel>)x.Deserialize(s);
+                    serializer = new XmlSerializer(typeof(List<HighScoreLevel>));
+                    RemoveList = (List<HighScoreLevel>)serializer.Deserialize(s);
                     s.Close();
 
                     //ghost data file
                     s = Rsc.OpenFile(GhostDataFileName, FileMode.Open);
-                    x = new XmlSerializer(typeof(List<GhostDataStru>));
-                    List<GhostDataStru> list = (List<GhostDataStru>)x.Deserialize(s);
+                    serializer = new XmlSerializer(typeof(List<GhostDataStru>));
+                    List<GhostDataStru> list = (List<GhostDataStru>)serializer.Deserialize(s);
                     if (list != null)
                     {
                         Parent.GhostLevelData.HighScoresData = new List<GhostData>();
@@ -922,36 +922,36 @@ namespace BelreRo.Networking
 
                 FileStream s;
                 s = File.OpenRead(Path.Combine(AppContext.BaseDirectory, ContentRootDir, FileName));
-                List<HighScoreLevel> l = new List<HighScoreLevel>();
-                var x = new XmlSerializer(typeof(List<HighScoreLevel>));
-                l = (List<HighScoreLevel>)x.Deserialize(s);
-                for (int i = 0; i < l.Count; i++)
+                List<HighScoreLevel> fileScores = new List<HighScoreLevel>();
+                var serializer = new XmlSerializer(typeof(List<HighScoreLevel>));
+                fileScores = (List<HighScoreLevel>)serializer.Deserialize(s);
+                for (int i = 0; i < fileScores.Count; i++)
                 {
                     HighScore h = new HighScore();
-                    h.Name = l[i].Name;
-                    h.Score = l[i].Score;
-                    h.Date = l[i].Date;
-                    h.DeleteScore = l[i].DeleteScore;
-                    h.Share = l[i].Share;
-                    h.PrimaryKey = l[i].PrimaryKey;
-                    if (!Levels.ContainsKey(l[i].Level))
+                    h.Name = fileScores[i].Name;
+                    h.Score = fileScores[i].Score;
+                    h.Date = fileScores[i].Date;
+                    h.DeleteScore = fileScores[i].DeleteScore;
+                    h.Share = fileScores[i].Share;
+                    h.PrimaryKey = fileScores[i].PrimaryKey;
+                    if (!Levels.ContainsKey(fileScores[i].Level))
                     {
-                        Levels.Add(l[i].Level, new LevelScoreCollection());
+                        Levels.Add(fileScores[i].Level, new LevelScoreCollection());
                     }
-                    Levels[l[i].Level].Scores.Add(h);
+                    Levels[fileScores[i].Level].Scores.Add(h);
                 }
                 s.Close();
                 //remove file
                 s = File.OpenRead(Path.Combine(AppContext.BaseDirectory, ContentRootDir, RemoveFileName));
-                x = new XmlSerializer(typeof(List<HighScoreLevel>));
-                RemoveList = (List<HighScoreLevel>)x.Deserialize(s);
+                serializer = new XmlSerializer(typeof(List<HighScoreLevel>));
+                RemoveList = (List<HighScoreLevel>)serializer.Deserialize(s);
                 s.Close();
 
 
                 //ghost data file
                 s = File.OpenRead(Path.Combine(AppContext.BaseDirectory, ContentRootDir, GhostDataFileName));
-                x = new XmlSerializer(typeof(List<GhostDataStru>));
-                List<GhostDataStru> list = (List<GhostDataStru>)x.Deserialize(s);
+                serializer = new XmlSerializer(typeof(List<GhostDataStru>));
+                List<GhostDataStru> list = (List<GhostDataStru>)serializer.Deserialize(s);
                 if (list != null)
                 {
                     Parent.GhostLevelData.HighScoresData = new List<GhostData>();
@@ -1005,7 +1005,7 @@ namespace BelreRo.Networking
                 Rsc = HardDisk.EndOpenContainer(Result);
                 s = Rsc.CreateFile(FileName);
 
-                List<HighScoreLevel> l = new List<HighScoreLevel>();
+                List<HighScoreLevel> fileScores = new List<HighScoreLevel>();
 
                 foreach (KeyValuePair<String, LevelScoreCollection> pair in Levels)
                 {
@@ -1019,18 +1019,18 @@ namespace BelreRo.Networking
                         h.Share = pair.Value.Scores[i].Share;
                         h.Date = pair.Value.Scores[i].Date;
                         h.DeleteScore = pair.Value.Scores[i].DeleteScore;
-                        l.Add(h);
+                        fileScores.Add(h);
                     }
                 }
-                XmlSerializer x = new XmlSerializer(typeof(List<HighScoreLevel>));
-                x.Serialize(s, l);
+                XmlSerializer serializer = new XmlSerializer(typeof(List<HighScoreLevel>));
+                serializer.Serialize(s, fileScores);
                 s.Close();
                 s = Rsc.CreateFile(RemoveFileName);
-                x = new XmlSerializer(typeof(List<HighScoreLevel>));
-                x.Serialize(s, RemoveList);
+                serializer = new XmlSerializer(typeof(List<HighScoreLevel>));
+                serializer.Serialize(s, RemoveList);
                 s.Close();
                 s = Rsc.CreateFile(GhostDataFileName);
-                x = new XmlSerializer(typeof(List<GhostDataStru>));
+                serializer = new XmlSerializer(typeof(List<GhostDataStru>));
                 List<GhostDataStru> newList = new List<GhostDataStru>();
 
                 if (Parent.GhostLevelData.HighScoresData.Count != 0)
@@ -1044,7 +1044,7 @@ namespace BelreRo.Networking
                         }
                     }
                 }
-                x.Serialize(s, newList);
+                serializer.Serialize(s, newList);
             }
             catch { }
             finally
@@ -1145,7 +1145,7 @@ namespace BelreRo.Networking
             while (true)
             {
                 _WaitOn.WaitOne();
-                if (T == null)
+                if (WorkerThread == null)
                     return;
                 ScoreBoardUpdate();     
             }
