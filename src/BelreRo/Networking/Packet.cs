@@ -39,29 +39,29 @@ namespace BelreRo.Networking
         /// </summary>
         public override void Write(ref PacketWriter Pw)
         {
-            int I = new int();
+            int typeCode = new int();
             #region try
             try
             {
                 switch (_Type)
                 {
                     case Date_Type.Score:
-                        I = 0;
+                        typeCode = 0;
                         break;
                     case Date_Type.Admin_Score:
-                        I = 1;
+                        typeCode = 1;
                         break;
                     case Date_Type.Object:
-                        I = 2;
+                        typeCode = 2;
                         break;
                     case Date_Type.EndOfDate:
-                        I = 3;
+                        typeCode = 3;
                         break;
                 } 
 
                 if (_Type == Date_Type.EndOfDate)
                 {
-                    Pw.Write(I);
+                    Pw.Write(typeCode);
                     Pw.Write("");
                     Pw.Write(0);
                     Pw.Write(false);
@@ -72,7 +72,7 @@ namespace BelreRo.Networking
                 #region object
                 else if (_Type == Date_Type.Object)
                 {
-                    Pw.Write(I) ;
+                    Pw.Write(typeCode) ;
                     Pw.Write(Ghost.LevelName);
                     Pw.Write(Ghost.Bike);
 
@@ -88,7 +88,7 @@ namespace BelreRo.Networking
                 #endregion
                 else
                 {
-                    Pw.Write(I);
+                    Pw.Write(typeCode);
                     Pw.Write(Level);
                     Pw.Write(Score.Date.ToBinary());
                     Pw.Write(Score.DeleteScore);
@@ -109,8 +109,8 @@ namespace BelreRo.Networking
         {
             try
             {
-                int i = Pr.ReadInt32();
-                switch (i)
+                int typeCode = Pr.ReadInt32();
+                switch (typeCode)
                 {
                     case 0:
                         _Type = Date_Type.Score;
@@ -126,16 +126,16 @@ namespace BelreRo.Networking
                         break;
                 }
                 //there will be nothing else in there so exit
-                if (i == 3)
+                if (typeCode == 3)
                 {
                     return;
                 }
                 #region object
-                if (i == 2)
+                if (typeCode == 2)
                 {
                     Ghost = new GhostData(Pr.ReadString(), Pr.ReadByte());
-                    int c = Pr.ReadInt32();
-                    for (int f = 0; f < c; f++)
+                    int segmentCount = Pr.ReadInt32();
+                    for (int f = 0; f < segmentCount; f++)
                     {
                         Ghost.AddSegment((float)Pr.ReadDouble(), Pr.ReadVector2(), (float)Pr.ReadDouble());
                     }
