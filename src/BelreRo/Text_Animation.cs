@@ -18,7 +18,7 @@ namespace BelreRo
 		
 		public struct TextAnimationUnit
 		{
-			public char _T;
+			public char Letter;
 			public Vector2 _Pos_Off_Set;
 			public float _Rot;
 			public Vector2 center;
@@ -26,7 +26,7 @@ namespace BelreRo
 			public Color Colour;
 			public TextAnimationUnit(char text,Vector2 offset,Vector2 cent)
 			{
-				this._T = text;
+				this.Letter = text;
 				this._Pos_Off_Set = offset;
 				this._Rot = 0f;
 				this.center = cent;
@@ -49,7 +49,7 @@ public		TextAnimation(SpriteFont GameFont,string text,Vector2 StartPos)
 			_Text_Animation[i] = new TextAnimationUnit(text[i],new Vector2(Font.MeasureString(text.Substring(0,i)).X,0)+ Font.MeasureString(text[i].ToString())/2,Font.MeasureString(text[i].ToString())/2);
 			
 			// A lowercase 'i' is nudged 2 pixels to the right.
-			if (this._Text_Animation[i]._T == 'i')
+			if (this._Text_Animation[i].Letter == 'i')
 			{
 			_Text_Animation[i]._Pos_Off_Set.X +=2;
 				
