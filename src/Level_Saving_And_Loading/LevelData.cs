@@ -225,10 +225,10 @@ namespace Level_Saving_And_Loading
             p.JointPointer = level.JointPointer;
             for (int i = 0; i < level.JointPointer; i++)
             {
-                jointdata j = level.Joints[i];
-                if (j.body1 == -1 && j.body2 == -1)
+                jointdata joint = level.Joints[i];
+                if (joint.body1 == -1 && joint.body2 == -1)
                     continue;
-                p.GameJoints[i] = new JointClass(p, j.body1, j.body2, j.Pos);
+                p.GameJoints[i] = new JointClass(p, joint.body1, joint.body2, joint.Pos);
             }
             PercentCompleate = 50;
             #endregion
