@@ -24,14 +24,14 @@ namespace Level_Saving_And_Loading
         public byte[] ImgLayer;
         public byte[] ImgType;
 
-        public pointd(Vector2[] points, int mount,byte[,] tiles,byte[,] layers, byte[,] set)
+        public pointd(Vector2[] points, int amount,byte[,] tiles,byte[,] layers, byte[,] set)
         {
-            // Only the first mount points are copied, so points must hold at least that many.
-            pointdata = new Vector2[mount];
+            // Only the first amount points are copied, so points must hold at least that many.
+            pointdata = new Vector2[amount];
             ImgTiles = new byte[80];
             ImgLayer = new byte[80];
             ImgType = new byte[80];
-            for (int i = 0; i < mount; i++)
+            for (int i = 0; i < amount; i++)
             {
                 pointdata[i] = points[i];
             }
