@@ -623,7 +623,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         #region level saving and loading helpers
         public void ContainerOpened(IAsyncResult result)
         {
-            sc = DeviceHander.MainDevice.EndOpenContainer(result);
+            LevelsContainer = DeviceHander.MainDevice.EndOpenContainer(result);
             waitforcontainer = false;
         }
         public void GetKeyboardInput(IAsyncResult result)
@@ -666,14 +666,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     {
                         DeviceHander.MainDevice.BeginOpenContainer("Levels", new AsyncCallback(ContainerOpened), null);
                         waitforcontainer = true;
-                        // Busy-waits on the callback thread until ContainerOpened sets sc, so sc
+                        // Busy-waits on the callback thread until ContainerOpened sets LevelsContainer, so LevelsContainer
                         // is always the new container by the time it is read below.
                         while (waitforcontainer == true)
                         {
                         }
-                        if (sc.FileExists(ExtentionTest))
+                        if (LevelsContainer.FileExists(ExtentionTest))
                         {
-                            sc.Dispose();
+                            LevelsContainer.Dispose();
                             MessageBoxHander.NewMsgConfirm("File Already Exists!", "Do you wish to override?");
                             // With an existing file the save is put off: the name is kept and the
                             // user's confirmation is awaited elsewhere.
@@ -684,7 +684,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                         else
                         {
-                            sc.Dispose();
+                            LevelsContainer.Dispose();
                             this.LevelSavingLoading.Save(ExtentionTest);
                             SaveCompleate = true;
                             leveleditorcurrentfilename = inputText;

@@ -85,7 +85,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public string Storage_Loc;
 
         // threading systen
-        public Thread Threadone, ThreadTwo;
+        public Thread PhysicsWorkerThread, NetworkWorkerThread;
         
         public float viewtimer = 0.0f;
 
@@ -343,7 +343,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         string WaitForUsrPathName;
         bool waitforcontainer = false;
 
-        Microsoft.Xna.Framework.Storage.StorageContainer sc;
+        Microsoft.Xna.Framework.Storage.StorageContainer LevelsContainer;
 
         public bool LoadFromFile = false;
         public bool DeleteFile = false;
@@ -850,14 +850,14 @@ LoadingPer += 1;
             // objects created above, such as Player1, camera and the emitters, already exist by
             // now. Objects created below, such as Platform_Presents_File_Handler and _BikeSet, may
             // still be null the first time those threads run.
-            Threadone = new Thread(PhysicsThread);
-            Threadone.IsBackground = true;
-            Threadone.Start();
+            PhysicsWorkerThread = new Thread(PhysicsThread);
+            PhysicsWorkerThread.IsBackground = true;
+            PhysicsWorkerThread.Start();
             LoadingPer += 1;
 
-            ThreadTwo = new Thread(NetworkThread);
-            ThreadTwo.IsBackground = true;
-            ThreadTwo.Start();
+            NetworkWorkerThread = new Thread(NetworkThread);
+            NetworkWorkerThread.IsBackground = true;
+            NetworkWorkerThread.Start();
             LoadingPer += 1;
 
             // The sign-in handlers are attached after the worker threads have started, so a
@@ -925,8 +925,8 @@ LoadingPer += 1;
             // Content loads on a worker thread so Draw can keep showing the splash screen and
             // LoadingPer while it runs. LoadContent returns before loading finishes, so the game
             // must check LoadingContent before it uses anything that LoadContentThread creates.
-            Thread content = new Thread(LoadContentThread);
-            content.Start();
+            Thread contentThread = new Thread(LoadContentThread);
+            contentThread.Start();
             
             base.LoadContent();
         }
