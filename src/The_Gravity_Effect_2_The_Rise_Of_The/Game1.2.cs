@@ -520,11 +520,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
             // find the farthest x and y points in the level
-            float highestpoint = float.NegativeInfinity;
+            float maxY = float.NegativeInfinity;
             // These start at the opposite infinities so the first object sets them. With no
             // objects they are set to 0 after the loop, so the backdrop layers stay finite.
-            float lowestpoint = float.PositiveInfinity;
-            float furthestx = float.PositiveInfinity;
+            float minX = float.PositiveInfinity;
+            float minY = float.PositiveInfinity;
             // TurfPos is rebuilt from scratch on every level creation. Without the Clear, repeated
             // builds would keep adding duplicate turf.
             this.TurfPos.Clear();
@@ -532,17 +532,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
                 if (this.GameObjects[k] != null)
                 {
-                    if (highestpoint < this.GameObjects[k].body.Position.Y)
+                    if (maxY < this.GameObjects[k].body.Position.Y)
                     {
-                        highestpoint = this.GameObjects[k].body.Position.Y;
+                        maxY = this.GameObjects[k].body.Position.Y;
                     }
-                    if (lowestpoint > this.GameObjects[k].body.Position.X)
+                    if (minX > this.GameObjects[k].body.Position.X)
                     {
-                        lowestpoint = this.GameObjects[k].body.Position.X;
+                        minX = this.GameObjects[k].body.Position.X;
                     }
-                    if (furthestx > this.GameObjects[k].body.Position.Y)
+                    if (minY > this.GameObjects[k].body.Position.Y)
                     {
-                        furthestx = this.GameObjects[k].body.Position.Y;
+                        minY = this.GameObjects[k].body.Position.Y;
                     }
                     // A new Random is seeded from the clock for each object. Objects processed
                     // within the same clock tick can get identical jitter sequences.
@@ -656,9 +656,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     }
                 }
             }
-            if (float.IsInfinity(lowestpoint))
+            if (float.IsInfinity(minX))
             {
-                highestpoint = lowestpoint = furthestx = 0f;
+                maxY = minX = minY = 0f;
             }
 
             // The camera is positioned on the level's start point before the backdrop set is
@@ -672,17 +672,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // point. Subtracting a fraction of the reference point sets each layer's
                     // parallax offset. Example: reference (1000,500) with factor 0.6 gives tile 0
                     // at (-400,80).
-                    this.GameLayers3[i] = new Vector2((float)lowestpoint + 1280 * i - 800, highestpoint - 120) - new Vector2((float)lowestpoint, highestpoint) * 0.6f;
+                    this.GameLayers3[i] = new Vector2((float)minX + 1280 * i - 800, maxY - 120) - new Vector2((float)minX, maxY) * 0.6f;
                 }
                 for (int j = 0; j < 8; j++)
                 {
-                    this.GameLayers2[j] = new Vector2((float)lowestpoint + (1280 * j) - 800, highestpoint + 100) - new Vector2((float)lowestpoint, highestpoint) * 0.4f;
+                    this.GameLayers2[j] = new Vector2((float)minX + (1280 * j) - 800, maxY + 100) - new Vector2((float)minX, maxY) * 0.4f;
                 }
                 for (int k = 0; k < 10; k++)
                 {
-                    // On texture set 2 the front layer uses the furthestx value for its vertical
-                    // position, while the other layers use highestpoint.
-                    this.GameLayers1[k] = new Vector2(lowestpoint + (1280 * k) - 800, furthestx + 100) - new Vector2((float)lowestpoint, furthestx) * 0.2f;
+                    // On texture set 2 the front layer uses the minY value for its vertical
+                    // position, while the other layers use maxY.
+                    this.GameLayers1[k] = new Vector2(minX + (1280 * k) - 800, minY + 100) - new Vector2((float)minX, minY) * 0.2f;
                 }
             }
             else
@@ -691,16 +691,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     // Layers 3, 2 and 1 hold 4, 8 and 10 tiles. The arrays must hold at least that
                     // many entries.
-                    this.GameLayers3[i] = new Vector2((float)lowestpoint + 1280 * i - 800, (float)highestpoint + 20) - new Vector2((float)lowestpoint, (float)highestpoint) * 0.9f;
+                    this.GameLayers3[i] = new Vector2((float)minX + 1280 * i - 800, (float)maxY + 20) - new Vector2((float)minX, (float)maxY) * 0.9f;
                 }
                 for (int j = 0; j < 8; j++)
                 {
-                    this.GameLayers2[j] = new Vector2((float)lowestpoint + (1280 * j) - 800, (float)highestpoint + 100) - new Vector2((float)lowestpoint, (float)highestpoint) * 0.8f;
+                    this.GameLayers2[j] = new Vector2((float)minX + (1280 * j) - 800, (float)maxY + 100) - new Vector2((float)minX, (float)maxY) * 0.8f;
 
                 }
                 for (int k = 0; k < 10; k++)
                 {
-                    this.GameLayers1[k] = new Vector2((float)lowestpoint + (1280 * k) - 800, (float)highestpoint + 100) - new Vector2((float)lowestpoint, (float)highestpoint) * 0.7f;
+                    this.GameLayers1[k] = new Vector2((float)minX + (1280 * k) - 800, (float)maxY + 100) - new Vector2((float)minX, (float)maxY) * 0.7f;
                 
                 }
             }
