@@ -274,17 +274,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // so they scale with however many tokens the levels hold; with 100
                                 // tokens bike 2 needs 13 and bike 9 needs 95. The cast to byte
                                 // wraps once a product exceeds 255.
-                                int TokenLevel = Menus.TokenHandler.GetNumberOfTokens();
+                                int totaltokens = Menus.TokenHandler.GetNumberOfTokens();
                                 _BikeSet[0] = new BikeSetClasses(0, 700000, 0.00f, 90f, 23000f, 1.00f, 10, 0, 0);
                                 _BikeSet[1] = new BikeSetClasses(1200, 400000, 1.3f, 150, 18000, 1.0f, 18, 4, 1);
-                                _BikeSet[2] = new BikeSetClasses(1300, 1000000, 1.3f, 95, 26000, 1.00f, 26, (byte)(TokenLevel * 0.13f), 2);
-                                _BikeSet[3] = new BikeSetClasses(1600, 700000, 1.5f, 130, 19000, 1.0f, 16, (byte)(TokenLevel * 0.26f), 3);
-                                _BikeSet[4] = new BikeSetClasses(1600, 800000, 1.5f, 110, 19000, 1.00f, 20, (byte)(TokenLevel * 0.39f), 4);
-                                _BikeSet[5] = new BikeSetClasses(1400, 900000, 1.5f, 115, 23000, 1.00f, 20, (byte)(TokenLevel * 0.5f), 0);
-                                _BikeSet[6] = new BikeSetClasses(2800, 600000, 2.10f, 175, 19000, 1.0f, 21, (byte)(TokenLevel * 0.63f), 1);
-                                _BikeSet[7] = new BikeSetClasses(1900, 1400000, 1.80f, 107, 30000, 1.00f, 32, (byte)(TokenLevel * 0.76f), 2);
-                                _BikeSet[8] = new BikeSetClasses(2200, 800000, 1.8f, 155, 22000, 1.0f, 18, (byte)(TokenLevel * 0.88f), 3);
-                                _BikeSet[9] = new BikeSetClasses(2200, 1000000, 1.9f, 135, 25000, 1.0f, 26, (byte)(TokenLevel * 0.95), 4);
+                                _BikeSet[2] = new BikeSetClasses(1300, 1000000, 1.3f, 95, 26000, 1.00f, 26, (byte)(totaltokens * 0.13f), 2);
+                                _BikeSet[3] = new BikeSetClasses(1600, 700000, 1.5f, 130, 19000, 1.0f, 16, (byte)(totaltokens * 0.26f), 3);
+                                _BikeSet[4] = new BikeSetClasses(1600, 800000, 1.5f, 110, 19000, 1.00f, 20, (byte)(totaltokens * 0.39f), 4);
+                                _BikeSet[5] = new BikeSetClasses(1400, 900000, 1.5f, 115, 23000, 1.00f, 20, (byte)(totaltokens * 0.5f), 0);
+                                _BikeSet[6] = new BikeSetClasses(2800, 600000, 2.10f, 175, 19000, 1.0f, 21, (byte)(totaltokens * 0.63f), 1);
+                                _BikeSet[7] = new BikeSetClasses(1900, 1400000, 1.80f, 107, 30000, 1.00f, 32, (byte)(totaltokens * 0.76f), 2);
+                                _BikeSet[8] = new BikeSetClasses(2200, 800000, 1.8f, 155, 22000, 1.0f, 18, (byte)(totaltokens * 0.88f), 3);
+                                _BikeSet[9] = new BikeSetClasses(2200, 1000000, 1.9f, 135, 25000, 1.0f, 26, (byte)(totaltokens * 0.95), 4);
                                 // Collecting every token raises all ten bikes' acceleration by 5
                                 // percent, boost length by 10, boost power by 2 and grip by 10.
                                 if (Menus.TokenHandler.GetNumberOfCollectedTokens() == Menus.TokenHandler.GetNumberOfTokens())
