@@ -579,7 +579,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     // position. A random 0 or 1 jitter on each axis stops the turf
                                     // from lining up exactly. Example: tile (2,1) on an unrotated
                                     // body at (100,50) lands at (228,114) to (229,115).
-                                    this.Game_Draw_Temp = new Vector2((float)R.Next(2), (float)R.Next(2)) + this.GameObjects[k].body.Position + Vector2.Transform(new Vector2((float)(64 * (int)x), (float)(64 * (int)y)), Matrix.CreateRotationZ(this.GameObjects[k].body.Rotation));
+                                    this.Game_Draw_Temp = new Vector2(R.Next(2), R.Next(2)) + this.GameObjects[k].body.Position + Vector2.Transform(new Vector2(64 * x, 64 * y), Matrix.CreateRotationZ(this.GameObjects[k].body.Rotation));
                                     // Turf is only generated for texture sets 0, 1 and 3. With set
                                     // 2, TurfPos stays empty after the Clear above.
                                     if (Level_Editor_Texture_Set == 0 || Level_Editor_Texture_Set == 3 || Level_Editor_Texture_Set == 1)
@@ -588,63 +588,63 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     // variant (0 to 8) and its offset. Tests run in order and only
                                     // the first match adds entries, so reordering the branches can
                                     // change which variant a tile gets.
-                                    if ((this.GameObjects[k].Tiles[(int)x, (int)y] == 0 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 4 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 8 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 11 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 19 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 20 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] >= 22 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2 && this.GameObjects[k].Tiles[(int)x, (int)y] < 26))
+                                    if ((this.GameObjects[k].Tiles[x, y] == 0 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] == 4 && this.GameObjects[k].Tiles_Layer[x, y] == 0) || (this.GameObjects[k].Tiles[x, y] == 8 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] == 11 && this.GameObjects[k].Tiles_Layer[x, y] == 0) || (this.GameObjects[k].Tiles[x, y] == 19 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] == 20 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] >= 22 && this.GameObjects[k].Tiles_Layer[x, y] == 2 && this.GameObjects[k].Tiles[x, y] < 26))
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(0f, 20f), 0, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if (this.GameObjects[k].Tiles[(int)x, (int)y] == 1 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1)
+                                    else if (this.GameObjects[k].Tiles[x, y] == 1 && this.GameObjects[k].Tiles_Layer[x, y] == 1)
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp + new Vector2(-6f, 20f), 1, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp + new Vector2(16f, 10f), 1, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if (this.GameObjects[k].Tiles[(int)x, (int)y] == 2 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1)
+                                    else if (this.GameObjects[k].Tiles[x, y] == 2 && this.GameObjects[k].Tiles_Layer[x, y] == 1)
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(-4f, 16f), 1, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if ((this.GameObjects[k].Tiles[(int)x, (int)y] == 3 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 10 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 18 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2))
+                                    else if ((this.GameObjects[k].Tiles[x, y] == 3 && this.GameObjects[k].Tiles_Layer[x, y] == 0) || (this.GameObjects[k].Tiles[x, y] == 10 && this.GameObjects[k].Tiles_Layer[x, y] == 0) || (this.GameObjects[k].Tiles[x, y] == 18 && this.GameObjects[k].Tiles_Layer[x, y] == 2))
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(10f, -6f), 2, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(-10f, 8f), 2, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if ((this.GameObjects[k].Tiles[(int)x, (int)y] == 9 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 14 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 15 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0))
+                                    else if ((this.GameObjects[k].Tiles[x, y] == 9 && this.GameObjects[k].Tiles_Layer[x, y] == 1) || (this.GameObjects[k].Tiles[x, y] == 14 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] == 15 && this.GameObjects[k].Tiles_Layer[x, y] == 0))
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(-18f, 0f), 3, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if ((this.GameObjects[k].Tiles[(int)x, (int)y] == 9 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 15 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 14 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 3))
+                                    else if ((this.GameObjects[k].Tiles[x, y] == 9 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] == 15 && this.GameObjects[k].Tiles_Layer[x, y] == 1) || (this.GameObjects[k].Tiles[x, y] == 14 && this.GameObjects[k].Tiles_Layer[x, y] == 3))
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(10f, 10f), 3, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(26f, -20f), 3, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if ((this.GameObjects[k].Tiles[(int)x, (int)y] == 13 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 16 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 17 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 3))
+                                    else if ((this.GameObjects[k].Tiles[x, y] == 13 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] == 16 && this.GameObjects[k].Tiles_Layer[x, y] == 1) || (this.GameObjects[k].Tiles[x, y] == 17 && this.GameObjects[k].Tiles_Layer[x, y] == 3))
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(-10f, 10f), 4, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(-26f, -20f), 4, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if ((this.GameObjects[k].Tiles[(int)x, (int)y] == 13 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 17 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 16 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0))
+                                    else if ((this.GameObjects[k].Tiles[x, y] == 13 && this.GameObjects[k].Tiles_Layer[x, y] == 1) || (this.GameObjects[k].Tiles[x, y] == 17 && this.GameObjects[k].Tiles_Layer[x, y] == 2) || (this.GameObjects[k].Tiles[x, y] == 16 && this.GameObjects[k].Tiles_Layer[x, y] == 0))
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(18f, 0f), 4, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if ((this.GameObjects[k].Tiles[(int)x, (int)y] == 5 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 12 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0) || (this.GameObjects[k].Tiles[(int)x, (int)y] == 21 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 2))
+                                    else if ((this.GameObjects[k].Tiles[x, y] == 5 && this.GameObjects[k].Tiles_Layer[x, y] == 0) || (this.GameObjects[k].Tiles[x, y] == 12 && this.GameObjects[k].Tiles_Layer[x, y] == 0) || (this.GameObjects[k].Tiles[x, y] == 21 && this.GameObjects[k].Tiles_Layer[x, y] == 2))
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(-10f, -6f), 5, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(10f, 8f), 5, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if (this.GameObjects[k].Tiles[(int)x, (int)y] == 6 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1)
+                                    else if (this.GameObjects[k].Tiles[x, y] == 6 && this.GameObjects[k].Tiles_Layer[x, y] == 1)
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp - new Vector2(4f, 16f), 6, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if (this.GameObjects[k].Tiles[(int)x, (int)y] == 7 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 1)
+                                    else if (this.GameObjects[k].Tiles[x, y] == 7 && this.GameObjects[k].Tiles_Layer[x, y] == 1)
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp + new Vector2(6f, 20f), 6, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp + new Vector2(-16f, 10f), 6, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
-                                    else if (this.GameObjects[k].Tiles[(int)x, (int)y] == 1 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0)
+                                    else if (this.GameObjects[k].Tiles[x, y] == 1 && this.GameObjects[k].Tiles_Layer[x, y] == 0)
                                     {
                                         this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp + new Vector2(20f, 0f), 8, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                     }
                                     else
                                     {
-                                        if (this.GameObjects[k].Tiles[(int)x, (int)y] == 2 && this.GameObjects[k].Tiles_Layer[(int)x, (int)y] == 0)
+                                        if (this.GameObjects[k].Tiles[x, y] == 2 && this.GameObjects[k].Tiles_Layer[x, y] == 0)
                                         {
                                             this.TurfPos.Add(new TurfStruc(this.Game_Draw_Temp + new Vector2(-18f, 0f), 7, this.GameObjects[k].body.Rotation, this.GameObjects[k].center));
                                         }
@@ -672,17 +672,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // point. Subtracting a fraction of the reference point sets each layer's
                     // parallax offset. Example: reference (1000,500) with factor 0.6 gives tile 0
                     // at (-400,80).
-                    this.GameLayers3[i] = new Vector2((float)minX + 1280 * i - 800, maxY - 120) - new Vector2((float)minX, maxY) * 0.6f;
+                    this.GameLayers3[i] = new Vector2(minX + 1280 * i - 800, maxY - 120) - new Vector2(minX, maxY) * 0.6f;
                 }
                 for (int j = 0; j < 8; j++)
                 {
-                    this.GameLayers2[j] = new Vector2((float)minX + (1280 * j) - 800, maxY + 100) - new Vector2((float)minX, maxY) * 0.4f;
+                    this.GameLayers2[j] = new Vector2(minX + (1280 * j) - 800, maxY + 100) - new Vector2(minX, maxY) * 0.4f;
                 }
                 for (int k = 0; k < 10; k++)
                 {
                     // On texture set 2 the front layer uses the minY value for its vertical
                     // position, while the other layers use maxY.
-                    this.GameLayers1[k] = new Vector2(minX + (1280 * k) - 800, minY + 100) - new Vector2((float)minX, minY) * 0.2f;
+                    this.GameLayers1[k] = new Vector2(minX + (1280 * k) - 800, minY + 100) - new Vector2(minX, minY) * 0.2f;
                 }
             }
             else
@@ -691,16 +691,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     // Layers 3, 2 and 1 hold 4, 8 and 10 tiles. The arrays must hold at least that
                     // many entries.
-                    this.GameLayers3[i] = new Vector2((float)minX + 1280 * i - 800, (float)maxY + 20) - new Vector2((float)minX, (float)maxY) * 0.9f;
+                    this.GameLayers3[i] = new Vector2(minX + 1280 * i - 800, maxY + 20) - new Vector2(minX, maxY) * 0.9f;
                 }
                 for (int j = 0; j < 8; j++)
                 {
-                    this.GameLayers2[j] = new Vector2((float)minX + (1280 * j) - 800, (float)maxY + 100) - new Vector2((float)minX, (float)maxY) * 0.8f;
+                    this.GameLayers2[j] = new Vector2(minX + (1280 * j) - 800, maxY + 100) - new Vector2(minX, maxY) * 0.8f;
 
                 }
                 for (int k = 0; k < 10; k++)
                 {
-                    this.GameLayers1[k] = new Vector2((float)minX + (1280 * k) - 800, (float)maxY + 100) - new Vector2((float)minX, (float)maxY) * 0.7f;
+                    this.GameLayers1[k] = new Vector2(minX + (1280 * k) - 800, maxY + 100) - new Vector2(minX, maxY) * 0.7f;
                 
                 }
             }
