@@ -90,7 +90,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 Emitter_Get_Token.Update((float)GloableTimeSpan.TotalGameTime.TotalSeconds, (float)GloableTimeSpan.ElapsedGameTime.TotalSeconds);
                 // Exactly ten gravity field emitters are updated; GravityFieldEmiters must hold at
                 // least ten entries.
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < MaxGravityFieldEmitters; i++)
                 {
                     BuildEmiters.GravityFieldEmiters[i].Update((float)GloableTimeSpan.TotalGameTime.TotalSeconds, (float)GloableTimeSpan.ElapsedGameTime.TotalSeconds);
                 }
@@ -289,7 +289,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // percent, boost length by 10, boost power by 2 and grip by 10.
                                 if (Menus.TokenHandler.GetNumberOfCollectedTokens() == Menus.TokenHandler.GetNumberOfTokens())
                                 {
-                                    for (int i = 0; i < 10; i++)
+                                    for (int i = 0; i < _Max_Bikes; i++)
                                     {
                                         _BikeSet[i]._Acceleration *= 1.05f;
                                         _BikeSet[i]._Boost_Length *= 1.1f;

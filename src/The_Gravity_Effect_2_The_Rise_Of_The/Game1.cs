@@ -109,12 +109,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public int NumberOfSaves = 0;
 
-        /// <summary>
-        /// _Get_Max_Bikes returns the literal 10 rather than this constant, so the two have to be
-        /// kept equal by hand.
-        /// </summary>
         const byte _Max_Bikes = 10;
-        public byte _Get_Max_Bikes { get { return 10; } }
+        public byte _Get_Max_Bikes { get { return _Max_Bikes; } }
         public byte _Number_Of_Bikes_Own = 1;
         public BikeSetClasses[] _BikeSet = new BikeSetClasses[_Max_Bikes];
 
