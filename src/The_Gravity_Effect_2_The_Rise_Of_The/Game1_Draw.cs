@@ -37,7 +37,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                
                 // Sun height maps to darkness at 4 pixels per step. Example: sun Y 600 gives 150;
                 // Y above 1020 clamps to 255 and Y below 0 clamps to 0.
-                _night_amout = (int)((float)Game_Sun_Pos.Y / 4f);
+                _night_amout = (int)(Game_Sun_Pos.Y / 4f);
                 
                 if (_night_amout < 0)
                     _night_amout = 0;
@@ -47,7 +47,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 if (Level_Editor_Texture_Set != 2)
                 {
-                    gameBatch.Draw(TexturePack.Night_Sky, Vector2.Zero, new Color(255, 255, 255) * ((float)_night_amout / 255f));
+                    gameBatch.Draw(TexturePack.Night_Sky, Vector2.Zero, new Color(255, 255, 255) * (_night_amout / 255f));
 
                     if (Level_Editor_Planet)
                     {
@@ -222,7 +222,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         {
                             if (GameGravityFields[i].RectField)
                             {
-                                Rectangle dest = new Rectangle(GameGravityFields[i].rect.X - (int)camera.pos.X, GameGravityFields[i].rect.Y - (int)camera.pos.Y, (int)(GameGravityFields[i].rect.Width), (int)(GameGravityFields[i].rect.Height));
+                                Rectangle dest = new Rectangle(GameGravityFields[i].rect.X - (int)camera.pos.X, GameGravityFields[i].rect.Y - (int)camera.pos.Y, GameGravityFields[i].rect.Width, GameGravityFields[i].rect.Height);
 
                                 if (ViewPort.Intersects(dest))
                                 {
@@ -254,7 +254,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             {
                                 // Circular fields store their diameter in rect.Width; the cull box
                                 // is a square centered on CirPos.
-                                Rectangle dest = new Rectangle((int)(GameGravityFields[i].CirPos.X - camera.pos.X) - GameGravityFields[i].rect.Width / 2, (int)(GameGravityFields[i].CirPos.Y - camera.pos.Y) - GameGravityFields[i].rect.Width / 2, (int)(GameGravityFields[i].rect.Width), (int)(GameGravityFields[i].rect.Width));
+                                Rectangle dest = new Rectangle((int)(GameGravityFields[i].CirPos.X - camera.pos.X) - GameGravityFields[i].rect.Width / 2, (int)(GameGravityFields[i].CirPos.Y - camera.pos.Y) - GameGravityFields[i].rect.Width / 2, GameGravityFields[i].rect.Width, GameGravityFields[i].rect.Width);
 
                                 if (ViewPort.Intersects(dest))
                                 {
@@ -362,7 +362,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     {
                         TurfStruc t = tempTurf;
 
-                        gameBatch.Draw(TexturePack.TurfTexture[TurfToDraw], new Vector2((float)Math.Round((double)(t.Pos.X - camera.pos.X)), (float)Math.Round((double)(t.Pos.Y - camera.pos.Y))), new Rectangle(64 * t.id, 0, 64, 64), Color.White, t.rot, t.center, 1, SpriteEffects.None, 0);
+                        gameBatch.Draw(TexturePack.TurfTexture[TurfToDraw], new Vector2((float)Math.Round(t.Pos.X - camera.pos.X), (float)Math.Round(t.Pos.Y - camera.pos.Y)), new Rectangle(64 * t.id, 0, 64, 64), Color.White, t.rot, t.center, 1, SpriteEffects.None, 0);
                     }
                 } 
             }
@@ -409,7 +409,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             // The render target becomes the scene texture; it is valid only after the render
             // target is switched away.
-            Post_Proccessing_Texture = (Texture2D)Post_Proccessing_Render_Target;
+            Post_Proccessing_Texture = Post_Proccessing_Render_Target;
 
             //end enviroment render
             if (Day_System != 0)
@@ -504,7 +504,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 gameBatch.End(); //light map end
 
-                Light_Map_Texture = (Texture2D)Light_Map_Render_Target;
+                Light_Map_Texture = Light_Map_Render_Target;
 
 
                 if (this.Level_Editor_Planet)
@@ -522,7 +522,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     guiBatch.End();
 
-                    Planet_Post_Render = (Texture2D)Planet_Proccessing_Render_Target;
+                    Planet_Post_Render = Planet_Proccessing_Render_Target;
                     GraphicsDevice.SetRenderTarget(null);
 
                     GraphicsDevice.Clear(Color.Black);
@@ -534,7 +534,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     // With _night_amout clamped to 0..255 this gives 400/255 ≈ 1.57 at full day
                     // and 145/255 ≈ 0.57 at full night, so the ambient level never drops below
                     // about 0.57.
-                    Game_NightShader.Parameters["AmbiantLightLevel"].SetValue((float)(400 - _night_amout) / (float)255); //Value is how close to pitch black 
+                    Game_NightShader.Parameters["AmbiantLightLevel"].SetValue((float)(400 - _night_amout) / 255); //Value is how close to pitch black 
                     Game_NightShader.CurrentTechnique.Passes[0].Apply(); //Applys ShaderSettings 
 
                     guiBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, Game_NightShader); //Start vertex shader 
@@ -552,7 +552,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     GraphicsDevice.Textures[1] = Light_Map_Texture; // Set for night fragment shader
 
-                    Game_NightShader.Parameters["AmbiantLightLevel"].SetValue((float)(400 - _night_amout) / (float)255); //Value is how close to pitch black 
+                    Game_NightShader.Parameters["AmbiantLightLevel"].SetValue((float)(400 - _night_amout) / 255); //Value is how close to pitch black 
                     Game_NightShader.CurrentTechnique.Passes[0].Apply(); //Applys ShaderSettings 
 
                     guiBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, Game_NightShader); //Start vertex shader 
