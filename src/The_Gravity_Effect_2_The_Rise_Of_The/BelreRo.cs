@@ -183,7 +183,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 sec -= FpsIntervel;
                 // Scales the frame count to per second, e.g. 30 frames in a 500 ms window gives 30
                 // * 2 = 60.
-                Fps = "Fps: " + ((float)frames * (1000 / FpsIntervel));
+                Fps = "Fps: " + (frames * (1000 / FpsIntervel));
                 frames = 0;
             }
             return Fps;
