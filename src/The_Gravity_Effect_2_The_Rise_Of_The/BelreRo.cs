@@ -30,11 +30,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// Current fade level; DrawFade only draws while it is in 1..255, so 0 means no fade is
         /// showing.
         /// </summary>
-        public static int FadeColor = 0;
+        public static int FadeLevel = 0;
         /// <summary>
         /// Fade direction per drawn frame: 1 fades in, -1 fades out, 0 holds the current level.
         /// </summary>
-        private static int Fade = 0;
+        private static int FadeDirection = 0;
         public static Color ColorFade = Color.Black;
         private static Color flashcol = Color.White;
         /// <summary>
@@ -194,14 +194,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public static void FadeToColor()
         {
-            FadeColor = 1;
-            Fade = 1;
+            FadeLevel = 1;
+            FadeDirection = 1;
         }
 
         public static void FadeToColor(Color col)
         {
-            FadeColor = 1;
-            Fade = 1;
+            FadeLevel = 1;
+            FadeDirection = 1;
             ColorFade = col;
         }
 
@@ -210,39 +210,39 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public static void FadeFromColor()
         {
-            FadeColor = 254;
-            Fade = -1;
+            FadeLevel = 254;
+            FadeDirection = -1;
         }
 
         /// <summary>
-        /// Hides the overlay at once; Fade is left as it was.
+        /// Hides the overlay at once; FadeDirection is left as it was.
         /// </summary>
         public static void ClearFade()
         {
-            FadeColor = 0;
+            FadeLevel = 0;
         }
 
         /// <summary>
         /// Steps the fade by 4 each call, so a full fade takes about 64 frames. Once the level
-        /// reaches 255 and Fade is 0, the overlay stays drawn until ClearFade or a new fade.
+        /// reaches 255 and FadeDirection is 0, the overlay stays drawn until ClearFade or a new fade.
         /// </summary>
         public static void DrawFade(ref SpriteBatch sb, ref Rectangle view)
         {
-            if (FadeColor > 0 && FadeColor <= 255)
+            if (FadeLevel > 0 && FadeLevel <= 255)
             {
                 // The overlay's opacity follows the fade level, from clear at 0 to full at 255.
-                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), ColorFade * (FadeColor / 255f));
-                FadeColor = FadeColor + (Fade * 4);
+                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), ColorFade * (FadeLevel / 255f));
+                FadeLevel = FadeLevel + (FadeDirection * 4);
                 // Clamps at the ends and stops the ramp so the level never leaves 0..255.
-                if (FadeColor <= 0)
+                if (FadeLevel <= 0)
                 {
-                    Fade = 0;
-                    FadeColor = 0;
+                    FadeDirection = 0;
+                    FadeLevel = 0;
                 }
-                if (FadeColor >= 255)
+                if (FadeLevel >= 255)
                 {
-                    FadeColor = 255;
-                    Fade = 0;
+                    FadeLevel = 255;
+                    FadeDirection = 0;
                 }
             }
         }
