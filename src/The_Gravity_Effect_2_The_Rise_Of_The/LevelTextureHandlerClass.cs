@@ -39,10 +39,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // relative to the content root without its four-character extension so Content.Load
             // accepts it.
             string[] LevelNames = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, Content.RootDirectory, "imgs", "Levels"));
-            int sl = Path.Combine(AppContext.BaseDirectory, Content.RootDirectory).Length + 1;
+            int rootLength = Path.Combine(AppContext.BaseDirectory, Content.RootDirectory).Length + 1;
             for (int i = 0; i < LevelNames.Length; i++)
             {
-                LevelNames[i] = LevelNames[i].Substring(sl, LevelNames[i].Length - sl - 4);
+                LevelNames[i] = LevelNames[i].Substring(rootLength, LevelNames[i].Length - rootLength - 4);
                 // Skips the first 12 characters of the relative path, the folder prefix, so Name
                 // holds just the level name.
                 Levels.Add(new LevelTextureCalss(Content.Load<Texture2D>(LevelNames[i]), LevelNames[i].Substring(12, LevelNames[i].Length - 12)));
@@ -90,23 +90,23 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             count--;
             for (int i = (numlvl - 1); i >= currentlvl; i--)
             {
-                foreach (LevelTextureCalss text in Levels)
+                foreach (LevelTextureCalss levelTexture in Levels)
                 {
-                    if (text.Name.Contains(lvlNames[i]))
+                    if (levelTexture.Name.Contains(lvlNames[i]))
                     {
-                        // Picture opacity shrinks as the zoom grows: at Scale 0.7 go is 0.9, at
+                        // Picture opacity shrinks as the zoom grows: at Scale 0.7 opacity is 0.9, at
                         // 1.2 or more it is held at 0.4; the multiply then divide by 255 leaves
                         // the same fraction.
-                        float go = (Scale - 1.6f) * -1f;
-                        if(go > 1f){
-                            go = 1f;
+                        float opacity = (Scale - 1.6f) * -1f;
+                        if(opacity > 1f){
+                            opacity = 1f;
                         }
 
-                        if(go < 0.4f)
+                        if(opacity < 0.4f)
                         {
-                            go = 0.4f;
+                            opacity = 0.4f;
                         }
-                        go *=255;
+                        opacity *=255;
                         // After index 0 the tilts start again from 14, so a stack of more than
                         // fifteen pictures reuses them.
                         if (count < 0)
@@ -116,7 +116,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         sb.Draw(Black, new Vector2(640f, 350f), null, Color.White, Angs[count], new Vector2(320f, 180f), Scale, SpriteEffects.None, 0f);
                         if (lvlNames[currentlvl] != "normal levels" && lvlNames[currentlvl] != "crazy levels")
                         {
-                            sb.Draw(text.Sprite, new Vector2(640f, 350f), null, Color.White * (go / 255), Angs[count], new Vector2(320f, 140f), Scale, SpriteEffects.None, 0f);
+                            sb.Draw(levelTexture.Sprite, new Vector2(640f, 350f), null, Color.White * (opacity / 255), Angs[count], new Vector2(320f, 140f), Scale, SpriteEffects.None, 0f);
                         }
                         sb.Draw(Holder, new Vector2(640f, 350f), null, Color.White, Angs[count], new Vector2(320f, 180f), Scale, SpriteEffects.None, 0f);
                        
