@@ -73,21 +73,21 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             // Compares the recorded token count for the level with the tokens
                             // collected this run; if the run has three and the record has two, the
                             // run would lose one.
-                            int cc = Menus.TokenHandler.GetNumberOfCollectedTokens(Menus.CurrentLevel);
-                            int cc1 = 0;
+                            int Token_Collected = Menus.TokenHandler.GetNumberOfCollectedTokens(Menus.CurrentLevel);
+                            int Token_Collected_Ingame = 0;
                             // Only the first tokenpointer entries of GameTokens are counted, so
                             // that count must not exceed the array length.
                             for (int j = 0; j < tokenpointer; j++)
                             {
                                 if (GameTokens[j].Collected)
                                 {
-                                    cc1++;
+                                    Token_Collected_Ingame++;
                                 }
                             }
                             // Tokens only count as losable when more were picked up this run than
                             // are already recorded for the level, and when a checkpoint has been
                             // reached; with no checkpoint the restart goes ahead without asking.
-                            if (cc1 > cc && CheckPointStartLoc != Vector2.Zero)
+                            if (Token_Collected_Ingame > Token_Collected && CheckPointStartLoc != Vector2.Zero)
                             {
                                 MessageBoxHander.NewMsgConfirm("Continue?", "Any tokens you collected", "will be lost. Do you wish", "to restart");
                                 restart = true;   
@@ -148,18 +148,18 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     if (!MessageBoxHander.Is_Showing_Msg)
                     {
-                        int cc = Menus.TokenHandler.GetNumberOfCollectedTokens(Menus.CurrentLevel);
-                        int cc1 = 0;
+                        int Token_Collected = Menus.TokenHandler.GetNumberOfCollectedTokens(Menus.CurrentLevel);
+                        int Token_Collected_Ingame = 0;
                         for (int j = 0; j < tokenpointer; j++)
                         {
                             if (GameTokens[j].Collected)
                             {
-                                cc1++;
+                                Token_Collected_Ingame++;
                             }
                         }
                         // Unlike restart, the exit prompt does not depend on a checkpoint being
                         // reached.
-                        if (cc1 > cc)
+                        if (Token_Collected_Ingame > Token_Collected)
                         {
                             
                             MessageBoxHander.NewMsgConfirm("Exit?", "Any tokens you collected", "will be lost. Do you wish", "to exit");
