@@ -15,7 +15,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 	{
 		/// <summary>
 		/// Holds one bike's tuning values. It also holds the token count needed to unlock it and
-		/// the texture index it draws with. _Boost_Power takes the constructor's third argument.
+		/// the texture index it draws with.
 		/// </summary>
 		public class BikeSetClasses
 		{
@@ -33,13 +33,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 			public List<string> Dis = new List<string>();
 
 
-			public BikeSetClasses( float BoostAmount, float Acc, float coolspeed, float topspeed, float hanling, float breaking, float Thegrip,
+			public BikeSetClasses( float BoostAmount, float Acc, float boostpower, float topspeed, float hanling, float breaking, float Thegrip,
 				byte TokesRequried ,byte tid)
 			{
 				_TextureId = tid;
 				_Boost_Length = BoostAmount;
 				_Acceleration = Acc;
-				_Boost_Power = coolspeed;
+				_Boost_Power = boostpower;
 				_Tokens_Req = TokesRequried;
 				_Top_Speed = topspeed;
 				_Handling = hanling;
@@ -432,17 +432,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 			else
 			{
-				Color xfa = Color.White;
+				Color boostWarningColour = Color.White;
 
 				// The timer turns red, and both rumble motors run, once boosting time reaches 90%
 				// of the maximum. For example, a 2000 ms maximum gives red from 1800 ms. A zero
 				// maximum never turns red.
 				if( Player1._Max_Boosting_Time > 0 && Player1._Is_Boosting_Timer >= Player1._Max_Boosting_Time * 0.900f )
 				{
-					xfa = Color.Red;
+					boostWarningColour = Color.Red;
 				}
 
-				if( xfa == Color.Red )
+				if( boostWarningColour == Color.Red )
 				{
                     ProfileOne.SetSRumble( 1f, 100f );
                     ProfileOne.SetLRumble( 1f, 100f );
