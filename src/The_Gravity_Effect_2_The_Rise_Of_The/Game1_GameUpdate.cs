@@ -295,7 +295,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                     }
 
-                    float rott = 0;
+                    float Cam_Tilt = 0;
 
                     if (InGameMenu == false)
                     {
@@ -356,7 +356,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                                 // the world's downward 9.81 is added back to its Y,
                                                 // measured from straight down. Contributions from
                                                 // overlapping rect fields add up.
-                                                rott += (float)Math.Atan2((GameGravityFields[i].gravity.Y + 9.81f), GameGravityFields[i].gravity.X) - MathHelper.PiOver2;
+                                                Cam_Tilt += (float)Math.Atan2((GameGravityFields[i].gravity.Y + 9.81f), GameGravityFields[i].gravity.X) - MathHelper.PiOver2;
                                             }
                                         }
                                     }
@@ -376,8 +376,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                                     // normalising a zero vector does not give a unit
                                                     // direction.
                                                     Rect_To_Point.Normalize();
-                                                    Vector2 D = new Vector2(MathHelper.Distance(GameGravityFields[i].rect.X, p.X), MathHelper.Distance(GameGravityFields[i].rect.Y, p.Y));
-                                                    if (D.Length() < GameGravityFields[i].rect.Width / 2f)
+                                                    Vector2 Vertex_Dist = new Vector2(MathHelper.Distance(GameGravityFields[i].rect.X, p.X), MathHelper.Distance(GameGravityFields[i].rect.Y, p.Y));
+                                                    if (Vertex_Dist.Length() < GameGravityFields[i].rect.Width / 2f)
                                                     {
                                                         // The first force pulls each inside vertex toward
                                                         // the centre with Strength scaled by mass. The
@@ -389,16 +389,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                                         
                                                     }
                                                 }
-                                                Vector2 Rect_To_Point_ = new Vector2(Player1.Rider._Head.Position.X - GameGravityFields[i].rect.X, Player1.Rider._Head.Position.Y - GameGravityFields[i].rect.Y);
-                                                Vector2 D_ = new Vector2(MathHelper.Distance(GameGravityFields[i].rect.X, Player1.Rider._Head.Position.X), MathHelper.Distance(GameGravityFields[i].rect.Y, Player1.Rider._Head.Position.Y));
+                                                Vector2 Rect_To_Head = new Vector2(Player1.Rider._Head.Position.X - GameGravityFields[i].rect.X, Player1.Rider._Head.Position.Y - GameGravityFields[i].rect.Y);
+                                                Vector2 Head_Dist = new Vector2(MathHelper.Distance(GameGravityFields[i].rect.X, Player1.Rider._Head.Position.X), MathHelper.Distance(GameGravityFields[i].rect.Y, Player1.Rider._Head.Position.Y));
 
-                                                if (GameGravityFields[i].RotateCam == true && D_.Length() < GameGravityFields[i].rect.Width / 2f)
+                                                if (GameGravityFields[i].RotateCam == true && Head_Dist.Length() < GameGravityFields[i].rect.Width / 2f)
                                                 {
                                                     // Inside a circular field this assignment replaces,
                                                     // rather than adds to, any tilt gathered earlier
                                                     // this frame, turning the camera so the rider's feet
                                                     // point at the centre.
-                                                    rott = (float)Math.Atan2(Rect_To_Point_.Y, Rect_To_Point_.X) + MathHelper.PiOver2;
+                                                    Cam_Tilt = (float)Math.Atan2(Rect_To_Head.Y, Rect_To_Head.X) + MathHelper.PiOver2;
                                                 }
                                             }
                                         }
@@ -409,9 +409,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                     }
 
-                    // This runs every frame, so when no field applies, rott stays 0 and the camera
+                    // This runs every frame, so when no field applies, Cam_Tilt stays 0 and the camera
                     // eases back toward upright.
-                    camera.RotateTo(0.1f, rott);
+                    camera.RotateTo(0.1f, Cam_Tilt);
 
                     for (int i = 0; i < TeleporterPointer; i++)
                     {
@@ -707,24 +707,24 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             ActiveCamSmothStep.Dequeue();
                         }
 
-                        Vector2 VelocityTerve = Vector2.Zero;
+                        Vector2 VelocityLead = Vector2.Zero;
                         foreach (Vector2 v in ActiveCamSmothStep)
                         {
-                            VelocityTerve.X += v.X * 4;
-                            VelocityTerve.Y += v.Y * 2;
+                            VelocityLead.X += v.X * 4;
+                            VelocityLead.Y += v.Y * 2;
                         }
                         // The count is never zero here, because a sample was just added.
-                        VelocityTerve /= ActiveCamSmothStep.Count;
+                        VelocityLead /= ActiveCamSmothStep.Count;
 
                         if (ActiveCam == true)
                         {
                             if (GameMode_Ball == true)
                             {
-                                camera.Update(Player1.Frame_body.Position + new Vector2(0, 150) + VelocityTerve + Vector2.Transform(new Vector2(0, viewoffset), Matrix.CreateRotationZ(camera.Rotation)));
+                                camera.Update(Player1.Frame_body.Position + new Vector2(0, 150) + VelocityLead + Vector2.Transform(new Vector2(0, viewoffset), Matrix.CreateRotationZ(camera.Rotation)));
                             }
                             else
                             {
-                                camera.Update(Player1.Frame_body.Position + VelocityTerve + Vector2.Transform(new Vector2(0, viewoffset), Matrix.CreateRotationZ(camera.Rotation)));
+                                camera.Update(Player1.Frame_body.Position + VelocityLead + Vector2.Transform(new Vector2(0, viewoffset), Matrix.CreateRotationZ(camera.Rotation)));
                             }
                         }
                         else
