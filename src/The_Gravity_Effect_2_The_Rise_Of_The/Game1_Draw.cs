@@ -229,7 +229,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                     // At most 10 rectangular fields get emitters; further visible
                                     // ones are silently unrendered. This limit must match the size
                                     // of GravityFieldEmiters and GravMod.
-                                    if (gravityfieldemitterpointer < 10)
+                                    if (gravityfieldemitterpointer < MaxGravityFieldEmitters)
                                     {
                                         // Particle gravity is the field's gravity plus the
                                         // world's, scaled by 5, and release rotation is turned 90°
@@ -267,7 +267,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                                     // The break stops the whole field loop, so rectangular fields
                                     // after the tenth visible circle also lose their emitters.
-                                    if (circulorGravityFieldEmitterPointer >= 10)
+                                    if (circulorGravityFieldEmitterPointer >= MaxGravityFieldEmitters)
                                     {
                                         break;
                                     }

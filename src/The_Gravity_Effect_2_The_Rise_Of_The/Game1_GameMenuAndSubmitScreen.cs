@@ -309,12 +309,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 				// The all-tokens bonus is granted only once per profile state, guarded by
 				// ShowenEndGame. Each multiplier compounds on the current stats. For example,
-				// acceleration 10 becomes 10.5 and grip 2 becomes 2.2. The loop covers bikes 0 to
-				// 9, so _BikeSet must hold at least ten entries.
+				// acceleration 10 becomes 10.5 and grip 2 becomes 2.2.
 				if( ( !Player1.ShowenEndGame && Menus.TokenHandler.GetNumberOfCollectedTokens() == Menus.TokenHandler.GetNumberOfTokens() ) )
 				{
 					MessageBoxHander.NewMsg( "Congratulations", "You have collected all the", "tokens. All bikes will have", "added stats." );
-					for( int i = 0; i < 10; i++ )
+					for( int i = 0; i < _Max_Bikes; i++ )
 					{
 						_BikeSet[ i ]._Acceleration *= 1.05f;
 						_BikeSet[ i ]._Boost_Length *= 1.10f;
