@@ -25,7 +25,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// not be zero.
         /// </summary>
         public static float FpsIntervel = 1000f;
-        public static Texture2D FadeText;
+        public static Texture2D FadeTexture;
         /// <summary>
         /// Current fade level; DrawFade only draws while it is in 1..255, so 0 means no fade is
         /// showing.
@@ -231,7 +231,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             if (FadeLevel > 0 && FadeLevel <= 255)
             {
                 // The overlay's opacity follows the fade level, from clear at 0 to full at 255.
-                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), ColorFade * (FadeLevel / 255f));
+                sb.Draw(FadeTexture, new Rectangle(0, 0, 1280, 800), ColorFade * (FadeLevel / 255f));
                 FadeLevel = FadeLevel + (FadeDirection * 4);
                 // Clamps at the ends and stops the ramp so the level never leaves 0..255.
                 if (FadeLevel <= 0)
@@ -261,7 +261,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             if (lenghtofflash > 0)
             {
                 lenghtofflash--;
-                sb.Draw(FadeText, new Rectangle(0, 0, 1280, 800), flashcol);
+                sb.Draw(FadeTexture, new Rectangle(0, 0, 1280, 800), flashcol);
             }
         }
 

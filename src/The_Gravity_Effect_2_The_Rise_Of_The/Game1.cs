@@ -826,7 +826,7 @@ LoadingPer += 1;
 
 
 
-            BelreRo.FadeText = Content.Load<Texture2D>(@"imgs\gui\black");
+            BelreRo.FadeTexture = Content.Load<Texture2D>(@"imgs\gui\black");
 
             PresentationParameters pp = GraphicsDevice.PresentationParameters;
 
