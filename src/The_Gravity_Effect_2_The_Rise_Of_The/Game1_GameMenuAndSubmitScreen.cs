@@ -15,7 +15,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 	{
 		/// <summary>
 		/// Holds one bike's tuning values. It also holds the token count needed to unlock it and
-		/// the texture index it draws with. _Boost_Power takes the constructor's third argument.
+		/// the texture index it draws with.
 		/// </summary>
 		public class BikeSetClasses
 		{
@@ -33,13 +33,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 			public List<string> Dis = new List<string>();
 
 
-			public BikeSetClasses( float BoostAmount, float Acc, float coolspeed, float topspeed, float hanling, float breaking, float Thegrip,
+			public BikeSetClasses( float BoostAmount, float Acc, float boostpower, float topspeed, float hanling, float breaking, float Thegrip,
 				byte TokesRequried ,byte tid)
 			{
 				_TextureId = tid;
 				_Boost_Length = BoostAmount;
 				_Acceleration = Acc;
-				_Boost_Power = coolspeed;
+				_Boost_Power = boostpower;
 				_Tokens_Req = TokesRequried;
 				_Top_Speed = topspeed;
 				_Handling = hanling;
@@ -309,12 +309,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 				// The all-tokens bonus is granted only once per profile state, guarded by
 				// ShowenEndGame. Each multiplier compounds on the current stats. For example,
-				// acceleration 10 becomes 10.5 and grip 2 becomes 2.2. The loop covers bikes 0 to
-				// 9, so _BikeSet must hold at least ten entries.
+				// acceleration 10 becomes 10.5 and grip 2 becomes 2.2.
 				if( ( !Player1.ShowenEndGame && Menus.TokenHandler.GetNumberOfCollectedTokens() == Menus.TokenHandler.GetNumberOfTokens() ) )
 				{
 					MessageBoxHander.NewMsg( "Congratulations", "You have collected all the", "tokens. All bikes will have", "added stats." );
-					for( int i = 0; i < 10; i++ )
+					for( int i = 0; i < _Max_Bikes; i++ )
 					{
 						_BikeSet[ i ]._Acceleration *= 1.05f;
 						_BikeSet[ i ]._Boost_Length *= 1.10f;
@@ -432,17 +431,17 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 			else
 			{
-				Color xfa = Color.White;
+				Color boostWarningColour = Color.White;
 
 				// The timer turns red, and both rumble motors run, once boosting time reaches 90%
 				// of the maximum. For example, a 2000 ms maximum gives red from 1800 ms. A zero
 				// maximum never turns red.
 				if( Player1._Max_Boosting_Time > 0 && Player1._Is_Boosting_Timer >= Player1._Max_Boosting_Time * 0.900f )
 				{
-					xfa = Color.Red;
+					boostWarningColour = Color.Red;
 				}
 
-				if( xfa == Color.Red )
+				if( boostWarningColour == Color.Red )
 				{
                     ProfileOne.SetSRumble( 1f, 100f );
                     ProfileOne.SetLRumble( 1f, 100f );
