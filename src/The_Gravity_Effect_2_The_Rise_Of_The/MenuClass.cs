@@ -860,15 +860,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                         // Holds the per-set completion as fractions: X is normal, Y is crazy and Z
                         // is unhinged. For example 0.4567 becomes 45.67 and is shown as "45.7%".
-                        Vector4 Everal = TokenHandler.GetPerCompleate();
+                        Vector4 SetCompletion = TokenHandler.GetPerCompleate();
 
-                        Everal *= 100;
-
-
+                        SetCompletion *= 100;
 
 
-                        Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(Everal.X, 1).ToString() + "%", new Vector2(130 + 3, 490 + 3), new Color(0, 0, 0) * (FadeTitle / 255.0f));
-                        Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(Everal.X, 1).ToString() + "%", new Vector2(130, 490), new Color(255, 255, 255) * (FadeTitle / 255.0f));
+
+
+                        Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(SetCompletion.X, 1).ToString() + "%", new Vector2(130 + 3, 490 + 3), new Color(0, 0, 0) * (FadeTitle / 255.0f));
+                        Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(SetCompletion.X, 1).ToString() + "%", new Vector2(130, 490), new Color(255, 255, 255) * (FadeTitle / 255.0f));
 
                         // A locked set shows a padlock in place of its percentage.
                         if (!TokensRequried.CanPlayLevel("crazy levels", TokenHandler.GetNumberOfCollectedTokens()))
@@ -877,8 +877,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                         else
                         {
-                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(Everal.Y, 1).ToString() + "%", new Vector2(430 + 3, 490 + 3), new Color(0, 0, 0) * (FadeTitle / 255.0f));
-                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(Everal.Y, 1).ToString() + "%", new Vector2(430, 490), new Color(255, 255, 255) * (FadeTitle / 255.0f));
+                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(SetCompletion.Y, 1).ToString() + "%", new Vector2(430 + 3, 490 + 3), new Color(0, 0, 0) * (FadeTitle / 255.0f));
+                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(SetCompletion.Y, 1).ToString() + "%", new Vector2(430, 490), new Color(255, 255, 255) * (FadeTitle / 255.0f));
                         }
                         if (!TokensRequried.CanPlayLevel("unhinged levels", TokenHandler.GetNumberOfCollectedTokens()))
                         {
@@ -886,8 +886,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         }
                         else
                         {
-                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(Everal.Z, 1).ToString() + "%", new Vector2(710 + 3, 490 + 3), new Color(0, 0, 0) * (FadeTitle / 255.0f));
-                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(Everal.Z, 1).ToString() + "%", new Vector2(710, 490), new Color(255, 255, 255) * (FadeTitle / 255.0f));
+                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(SetCompletion.Z, 1).ToString() + "%", new Vector2(710 + 3, 490 + 3), new Color(0, 0, 0) * (FadeTitle / 255.0f));
+                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, Math.Round(SetCompletion.Z, 1).ToString() + "%", new Vector2(710, 490), new Color(255, 255, 255) * (FadeTitle / 255.0f));
                         }
                         // The Games set shows a padlock in trial mode and also while fewer than 10
                         // tokens are collected, matching the check in OnButtonPressed.
@@ -1322,61 +1322,61 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             while (theLevelNames.Count > 0)
             {
-                string tempstr = theLevelNames.Dequeue();
+                string levelName = theLevelNames.Dequeue();
 
                 for (int i = 0; i < 50; i++)
                 {
 
-                    if (tempstr == "coin dash")
+                    if (levelName == "coin dash")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 1033), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 1033), levelName, false);
                     }
-                    else if (tempstr == "flip")
+                    else if (levelName == "flip")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 8), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 8), levelName, false);
                     }
-                    else if (tempstr == "long jump")
+                    else if (levelName == "long jump")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 2520), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 2520), levelName, false);
                     }
-                    else if (tempstr == "wheely")
+                    else if (levelName == "wheely")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 431), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 431), levelName, false);
                     }
-                    else if (tempstr == "rotator")
+                    else if (levelName == "rotator")
                     {
                         // Generates a time between 2 and 19 seconds plus 0..999 ms.
-                        Parent.GloableScores.Add_Score(Names[i], new TimeSpan(0, 0, 0, ThenumberGen.Next(2, 20), ThenumberGen.Next(0, 1000)).Ticks, tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], new TimeSpan(0, 0, 0, ThenumberGen.Next(2, 20), ThenumberGen.Next(0, 1000)).Ticks, levelName, false);
                     }
-                    else if (tempstr == "crashes")
+                    else if (levelName == "crashes")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 20) * ThenumberGen.Next(1, 4), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(1, 20) * ThenumberGen.Next(1, 4), levelName, false);
                     }
-                    else if (tempstr == "attempts")
+                    else if (levelName == "attempts")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(2, 43) * ThenumberGen.Next(1, 3), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(2, 43) * ThenumberGen.Next(1, 3), levelName, false);
                     }
-                    else if (tempstr == "bones broken")
+                    else if (levelName == "bones broken")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(22, 1143) * ThenumberGen.Next(1, 4), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(22, 1143) * ThenumberGen.Next(1, 4), levelName, false);
                     }
-                    else if (tempstr == "bikes blownup")
+                    else if (levelName == "bikes blownup")
                     {
-                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(2, 33) * ThenumberGen.Next(1, 3), tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], ThenumberGen.Next(2, 33) * ThenumberGen.Next(1, 3), levelName, false);
                     }
-                    else if (tempstr == "time played")
+                    else if (levelName == "time played")
                     {
                         // Hours come out as 0, 1 or 2 (Next(2) gives 0 or 1, times 1 or 2),
                         // minutes as 0..59, and seconds as 0..999, which TimeSpan carries into
                         // minutes.
-                        Parent.GloableScores.Add_Score(Names[i], new TimeSpan(0, ThenumberGen.Next(2) * ThenumberGen.Next(1, 3), ThenumberGen.Next(0, 60), ThenumberGen.Next(1000)).Ticks, tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], new TimeSpan(0, ThenumberGen.Next(2) * ThenumberGen.Next(1, 3), ThenumberGen.Next(0, 60), ThenumberGen.Next(1000)).Ticks, levelName, false);
                     }
                     else
                     {
                         // Takes 2..69 seconds plus the first medal threshold in milliseconds plus
                         // up to 999 ms. TimeSpan carries the overflow, so a 17000 threshold adds
                         // 17 seconds.
-                        Parent.GloableScores.Add_Score(Names[i], new TimeSpan(0, 0, 0, ThenumberGen.Next(2, 70), (int)MedalHandler.GetTimes(tempstr)[0] + ThenumberGen.Next(1000)).Ticks, tempstr, false);
+                        Parent.GloableScores.Add_Score(Names[i], new TimeSpan(0, 0, 0, ThenumberGen.Next(2, 70), (int)MedalHandler.GetTimes(levelName)[0] + ThenumberGen.Next(1000)).Ticks, levelName, false);
                     }
 
 
@@ -1529,20 +1529,20 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     // Sorting keeps the level order stable. Each file name has the folder prefix
                     // and a four-character extension removed to become the button label.
-                    string[] text = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, Parent.Content.RootDirectory, "Levels", buttonname));
+                    string[] LevelFiles = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, Parent.Content.RootDirectory, "Levels", buttonname));
 
-                    Array.Sort(text);
+                    Array.Sort(LevelFiles);
 
 
                     // Requires at least one file in the set's folder.
-                    string texttmp = text[0];
+                    string FirstLevel = LevelFiles[0];
 
                     string Location = Path.Combine(AppContext.BaseDirectory, Parent.Content.RootDirectory, "levels", buttonname) + Path.DirectorySeparatorChar;
                     // Only the length of this path is used, and "levels" has the same length as
                     // "Levels", so the case difference does not matter.
                     int SubLenth = Location.Length;
 
-                    texttmp = texttmp.Substring(SubLenth, texttmp.Length - SubLenth - 4);
+                    FirstLevel = FirstLevel.Substring(SubLenth, FirstLevel.Length - SubLenth - 4);
 
                     ButtonHander.Center = true;
 
@@ -1562,10 +1562,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         
 
 
-                    for (int i = 0; i < text.Length; i++)
+                    for (int i = 0; i < LevelFiles.Length; i++)
                     {
 
-                        ButtonHander.Add_Menu_Item(text[i].Substring(SubLenth, text[i].Length - SubLenth - 4).ToLower(), 500f);
+                        ButtonHander.Add_Menu_Item(LevelFiles[i].Substring(SubLenth, LevelFiles[i].Length - SubLenth - 4).ToLower(), 500f);
 
 
 
@@ -1874,12 +1874,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
 
 
-            int LevelTokens = TokenHandler.GetNumberOfCollectedTokens();
+            int CollectedTokens = TokenHandler.GetNumberOfCollectedTokens();
 
             for (int i = 0; i < Parent._BikeSet.Length; i++)
 			{
 
-                if (LevelTokens < Parent._BikeSet[i]._Tokens_Req)
+                if (CollectedTokens < Parent._BikeSet[i]._Tokens_Req)
                 {
                     Parent.guiBatch.Draw(BikesTextures[Parent._BikeSet[i]._TextureId], new Vector2(80 + i * 400 - BikeOffset, 200), Color.Black);
                     Parent.guiBatch.Draw(Parent.PadLockIcon, new Vector2(110, 50) + new Vector2(80 + i * 400 - BikeOffset, 200), Color.White);
@@ -1930,7 +1930,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Color TextColour = Color.White;
             Color TextColourHigh = Color.Black;
 
-            if (Parent._BikeSet[CurrentBike]._Tokens_Req > LevelTokens)
+            if (Parent._BikeSet[CurrentBike]._Tokens_Req > CollectedTokens)
             {
                 TextColour = new Color(255, 255, 255) * 0.5f;
                 TextColourHigh = new Color(0, 0, 0) * 0.5f;
@@ -1946,7 +1946,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(255, 0, 0);
-                if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
+                if (CollectedTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
                 {
                     StarColr = new Color(255, 255, 255) * 0.5f;
                 }
@@ -1973,7 +1973,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(255, 138, 0);
-                if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
+                if (CollectedTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
                 {
                     StarColr = new Color(255, 255, 255) * 0.5f;
                 }
@@ -1998,7 +1998,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(255, 210, 0);
-                if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
+                if (CollectedTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
                 {
                     StarColr = new Color(255, 255, 255) * 0.5f;
                 }
@@ -2023,7 +2023,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(114, 255, 0);
-                if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
+                if (CollectedTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
                 {
                     StarColr = new Color(255, 255, 255) * 0.5f;
                 }
@@ -2047,7 +2047,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             for (int i = 0; i < StarToDraw; i++)
             {
                 Color StarColr = new Color(0, 180, 255);
-                if (LevelTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
+                if (CollectedTokens < Parent._BikeSet[CurrentBike]._Tokens_Req)
                 {
                     StarColr = new Color(255, 255, 255) * 0.5f;
                 }
@@ -2067,11 +2067,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // The frame image is drawn after the bikes and stars so it sits on top of them.
             Parent.guiBatch.Draw(TextureBikeSelect, Vector2.Zero, Color.White);
 
-            if (Parent._BikeSet[CurrentBike]._Tokens_Req > LevelTokens)
+            if (Parent._BikeSet[CurrentBike]._Tokens_Req > CollectedTokens)
             {
 
-                Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, (Parent._BikeSet[CurrentBike]._Tokens_Req - LevelTokens).ToString() + " tokens required", new Vector2(462, 222), Color.Black);
-                Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, (Parent._BikeSet[CurrentBike]._Tokens_Req - LevelTokens).ToString() + " tokens required", new Vector2(460, 220), Color.White);
+                Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, (Parent._BikeSet[CurrentBike]._Tokens_Req - CollectedTokens).ToString() + " tokens required", new Vector2(462, 222), Color.Black);
+                Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, (Parent._BikeSet[CurrentBike]._Tokens_Req - CollectedTokens).ToString() + " tokens required", new Vector2(460, 220), Color.White);
 
             }
 
@@ -2898,15 +2898,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
             RankScores.Clear();
 
-            foreach (KeyValuePair<string, LevelScoreCollection> ThEvar in Parent.GloableScores.LevelScores)
+            foreach (KeyValuePair<string, LevelScoreCollection> Board in Parent.GloableScores.LevelScores)
             {
 
 
-                for (int Current_theScore = 0; Current_theScore < Parent.GloableScores.LevelScores[ThEvar.Key].Scores.Count; Current_theScore++)
+                for (int i = 0; i < Parent.GloableScores.LevelScores[Board.Key].Scores.Count; i++)
                 {
 
 
-                    AddToEliteScore(ref Parent.GloableScores.LevelScores[ThEvar.Key].Scores[Current_theScore].Name, Current_theScore + 1);
+                    AddToEliteScore(ref Parent.GloableScores.LevelScores[Board.Key].Scores[i].Name, i + 1);
 
 
                 }
@@ -2943,7 +2943,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
 
             // The player's row defaults to 50 when their name is not found.
-            int pttodraw = 50;
+            int PlayerRow = 50;
 
             Parent.guiBatch.Draw(BlackLevel, new Vector2(124, 106), Color.White);
 
@@ -3016,7 +3016,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             RankScores[i].Name == SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag.ToString().ToLower())
                         {
                             CurrentCol = Color.Yellow;
-                            pttodraw = i + 1;
+                            PlayerRow = i + 1;
                         }
                         else
                         {
@@ -3068,7 +3068,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag.ToLower())
                             {
                                 CurrentCol = Color.Yellow;
-                                pttodraw = i + 1;
+                                PlayerRow = i + 1;
                             }
                             else
                             {
@@ -3136,15 +3136,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // row 12 gives -200, and the default 50 gives -1720.
             if (LocateElitePos == true)
             {
-                if (pttodraw > 7)
+                if (PlayerRow > 7)
                 {
-                    Offset = ((pttodraw - 7) * -40);
+                    Offset = ((PlayerRow - 7) * -40);
                 }
                 else
                 {
                     Offset = 0;
                 }
-                if (pttodraw > 50)
+                if (PlayerRow > 50)
                 {
                     Offset = -1740;
                 }
