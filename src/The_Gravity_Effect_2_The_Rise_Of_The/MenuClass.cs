@@ -571,7 +571,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                             // Outgoing labels fly 3240 px (9 * 360) to the left
                                             // while spinning eight full turns, both over 1000 ms.
                                             ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Pos - new Vector2(9.0f * 360, 0), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
-                                            ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Text_Animation[0]._Rot - (float)(MathHelper.TwoPi * 8.0f), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
+                                            ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Text_Animation[0]._Rot - (MathHelper.TwoPi * 8.0f), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
                                         }
 
                                         ButtonHander.Add_Menu_Item("Play", false);
@@ -602,7 +602,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                             for (int i = 0; i < ButtonHander.TextAni.Count; i++)
                                             {
                                                 ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Pos - new Vector2(9.0f * 360, 0), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
-                                                ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Text_Animation[0]._Rot - (float)(MathHelper.TwoPi * 8.0f), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
+                                                ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Text_Animation[0]._Rot - (MathHelper.TwoPi * 8.0f), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
                                             }
 
                                             ButtonHander.Add_Menu_Item("Normal", false);
@@ -1456,7 +1456,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     for (int i = 0; i < ButtonHander.TextAni.Count; i++)
                     {
                         ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Pos + new Vector2(1240, 0), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
-                        ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Text_Animation[0]._Rot + (float)(MathHelper.TwoPi * 8.0f), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
+                        ButtonHander.AniEngine.Add(new global::BelreRo.Modifyers.ModifyerRotation(ButtonHander.TextAni[i], ButtonHander.TextAni[i]._Text_Animation[0]._Rot + (MathHelper.TwoPi * 8.0f), 0.0f, 1000.0f, global::BelreRo.ModifyerEffects.None));
                     }
                 }
             }
@@ -2956,8 +2956,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Parent.guiBatch.DrawString(Parent.FontPack.DebugFontExtraLarge, "hall of fame", new Vector2(640 - Parent.FontPack.DebugFontExtraLarge.MeasureString("hall of fame").X / 2 + 3, 120) + new Vector2(0, 3), Color.Black);
             Parent.guiBatch.DrawString(Parent.FontPack.DebugFontExtraLarge, "hall of fame", new Vector2(640 - Parent.FontPack.DebugFontExtraLarge.MeasureString("hall of fame").X / 2, 120), Color.OrangeRed);
 
-            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, "Total " + EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw], new Vector2(640 - Parent.FontPack.DebugFontLarge.MeasureString("Total " + EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]).X / 2 + 3, 180) + new Vector2(0, 3), Color.Black);
-            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, "Total " + EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw], new Vector2(640 - Parent.FontPack.DebugFontLarge.MeasureString("Total " + EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]).X / 2, 180), Color.Yellow);
+            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, "Total " + EliteScoreBoards[CurrentEliteHallOfFameToDraw], new Vector2(640 - Parent.FontPack.DebugFontLarge.MeasureString("Total " + EliteScoreBoards[CurrentEliteHallOfFameToDraw]).X / 2 + 3, 180) + new Vector2(0, 3), Color.Black);
+            Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, "Total " + EliteScoreBoards[CurrentEliteHallOfFameToDraw], new Vector2(640 - Parent.FontPack.DebugFontLarge.MeasureString("Total " + EliteScoreBoards[CurrentEliteHallOfFameToDraw]).X / 2, 180), Color.Yellow);
 
 
             Parent.guiBatch.DrawString(Parent.FontPack.DebugFontLarge, "Continue", new Vector2(503, 603), Color.Black);
@@ -3055,16 +3055,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
 
 
-                if (Parent.GloableScores.LevelScores.ContainsKey(EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]))
+                if (Parent.GloableScores.LevelScores.ContainsKey(EliteScoreBoards[CurrentEliteHallOfFameToDraw]))
                 {
-                    for (int i = 0; i < Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores.Count; i++)
+                    for (int i = 0; i < Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores.Count; i++)
                     {
 
                         Color CurrentCol = Color.White;
                         if (SignedInGamer.SignedInGamers.Count > 0)
                         {
                             if (SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler] != null &&
-                                Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores[i].Name ==
+                                Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores[i].Name ==
                                 SignedInGamer.SignedInGamers[Parent.ProfileOne.Controler].Gamertag.ToLower())
                             {
                                 CurrentCol = Color.Yellow;
@@ -3077,7 +3077,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 {
                                     foreach (FriendGamer friendGamer in Parent.ProfileOne.Gamer_Frends)
                                     {
-                                        if (friendGamer.Gamertag == Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores[i].Name)
+                                        if (friendGamer.Gamertag == Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores[i].Name)
                                         {
                                             CurrentCol = Color.LightBlue;
                                         }
@@ -3096,20 +3096,20 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         if (yoffset > 226 && yoffset < 580)
                         {
 
-                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, (i + 1).ToString() + "#  " + Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores[i].Name, new Vector2(400 + 3, yoffset + 3), Color.Black);
-                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, (i + 1).ToString() + "#  " + Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores[i].Name, new Vector2(400, yoffset), CurrentCol);
+                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, (i + 1).ToString() + "#  " + Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores[i].Name, new Vector2(400 + 3, yoffset + 3), Color.Black);
+                            Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, (i + 1).ToString() + "#  " + Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores[i].Name, new Vector2(400, yoffset), CurrentCol);
 
-                            if (EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw] == "crashes" || EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw] == "attempts"
-                                || EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw] == "bones broken" || EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw] == "bikes blownup")
+                            if (EliteScoreBoards[CurrentEliteHallOfFameToDraw] == "crashes" || EliteScoreBoards[CurrentEliteHallOfFameToDraw] == "attempts"
+                                || EliteScoreBoards[CurrentEliteHallOfFameToDraw] == "bones broken" || EliteScoreBoards[CurrentEliteHallOfFameToDraw] == "bikes blownup")
                             {
-                                Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores[i].Score.ToString(), new Vector2(800 + 3, yoffset + 3), Color.Black);
-                                Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores[i].Score.ToString(), new Vector2(800, yoffset), CurrentCol);
+                                Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores[i].Score.ToString(), new Vector2(800 + 3, yoffset + 3), Color.Black);
+                                Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores[i].Score.ToString(), new Vector2(800, yoffset), CurrentCol);
                             }
                             else
                             {
                                 // The value is made non-negative before it is read as ticks.
-                                TimeSpan theTimetoDraw = new TimeSpan(Math.Abs((long)Parent.GloableScores.LevelScores[EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw]].Scores[i].Score));
-                                if (EliteScoreBoards[(int)CurrentEliteHallOfFameToDraw] == "time played")
+                                TimeSpan theTimetoDraw = new TimeSpan(Math.Abs((long)Parent.GloableScores.LevelScores[EliteScoreBoards[CurrentEliteHallOfFameToDraw]].Scores[i].Score));
+                                if (EliteScoreBoards[CurrentEliteHallOfFameToDraw] == "time played")
                                 {
 
                                     Parent.guiBatch.DrawString(Parent.FontPack.DebugFont, BelreRo.Timespan_To_String(theTimetoDraw), new Vector2(800 + 3, yoffset + 3), Color.Black);
