@@ -2688,8 +2688,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 if (ButtonHander.Button_Texts[ButtonHander.Current_Option] == "long jump" || ButtonHander.Button_Texts[ButtonHander.Current_Option] == "wheely"
                                     || ButtonHander.Button_Texts[ButtonHander.Current_Option] == "flip" || ButtonHander.Button_Texts[ButtonHander.Current_Option] == "coin dash")
                                 {
-                                    var tmpsdf = MedalHandler.GetPbGame(ButtonHander.Button_Texts[ButtonHander.Current_Option]);
-                                    PersonalBestToDraw = tmpsdf.ToString();
+                                    PersonalBestToDraw = MedalHandler.GetPbGame(ButtonHander.Button_Texts[ButtonHander.Current_Option]).ToString();
                                     LastAttempt = MedalHandler.GetLastAttemptGame(ButtonHander.Button_Texts[ButtonHander.Current_Option]).ToString();
                                 }
                                 else
