@@ -899,7 +899,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     {
                         // The emitter list may hold fewer than three emitters, so each index is
                         // checked before it is set.
-                        if (((List<Emitter>)BuildEmiters.DustCloudEmitter).Count > 0)
+                        if (BuildEmiters.DustCloudEmitter.Count > 0)
                         {
                             if (_Is_Boosting || _Flip_Is_Boosting)
                             {
@@ -909,13 +909,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 int Vaule = (int)Math.Abs(Wheel1_body.AngularVelocity);
                                 if (Vaule < 1)
                                     Vaule =1;
-                                ((List<Emitter>)BuildEmiters.DustCloudEmitter)[0].ReleaseQuantity = Vaule * 3;
-                                if (((List<Emitter>)BuildEmiters.DustCloudEmitter).Count > 1)
+                                BuildEmiters.DustCloudEmitter[0].ReleaseQuantity = Vaule * 3;
+                                if (BuildEmiters.DustCloudEmitter.Count > 1)
                                 {
-                                    ((List<Emitter>)BuildEmiters.DustCloudEmitter)[1].ReleaseQuantity = Vaule;
-                                    if (((List<Emitter>)BuildEmiters.DustCloudEmitter).Count > 2)
+                                    BuildEmiters.DustCloudEmitter[1].ReleaseQuantity = Vaule;
+                                    if (BuildEmiters.DustCloudEmitter.Count > 2)
                                     {
-                                        ((List<Emitter>)BuildEmiters.DustCloudEmitter)[2].ReleaseQuantity = Vaule;
+                                        BuildEmiters.DustCloudEmitter[2].ReleaseQuantity = Vaule;
                                     }
                                 }
                                 
@@ -928,13 +928,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 // Texture set 1 releases five times the dust.
                                 if (Parent.Level_Editor_Texture_Set == 1)
                                     Vaule = Vaule * 5;
-                                ((List<Emitter>)BuildEmiters.DustCloudEmitter)[0].ReleaseQuantity = Vaule;
-                                if (((List<Emitter>)BuildEmiters.DustCloudEmitter).Count > 1)
+                                BuildEmiters.DustCloudEmitter[0].ReleaseQuantity = Vaule;
+                                if (BuildEmiters.DustCloudEmitter.Count > 1)
                                 {
-                                    ((List<Emitter>)BuildEmiters.DustCloudEmitter)[1].ReleaseQuantity = Vaule;
-                                    if (((List<Emitter>)BuildEmiters.DustCloudEmitter).Count > 2)
+                                    BuildEmiters.DustCloudEmitter[1].ReleaseQuantity = Vaule;
+                                    if (BuildEmiters.DustCloudEmitter.Count > 2)
                                     {
-                                        ((List<Emitter>)BuildEmiters.DustCloudEmitter)[2].ReleaseQuantity = Vaule;
+                                        BuildEmiters.DustCloudEmitter[2].ReleaseQuantity = Vaule;
                                     }
                                 }
 
@@ -1799,9 +1799,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // The bike is hidden while the blink cycle is past 125 ms.
             if (Flasher < 125)
             {
-                avg = wheel1tot / (float)wheel1queue.Count;
+                avg = wheel1tot / wheel1queue.Count;
                 sb.Draw(TextureWheels, new Vector2(Wheel1_body.Position.X, Wheel1_body.Position.Y) - Parent.camera.pos, null, Color.White, Wheel1_body.Rotation, Wheel1_Center, 1f, SpriteEffects.None, 0);
-                avg = wheel2tot / (float)wheel2queue.Count;
+                avg = wheel2tot / wheel2queue.Count;
                 sb.Draw(TextureWheels, new Vector2(Wheel2_body.Position.X, Wheel2_body.Position.Y) - Parent.camera.pos, null, Color.White, Wheel2_body.Rotation, Wheel2_Center, 1f, SpriteEffects.None, 0);
 
                 sb.Draw(TextureShock, RearShock_body.Position - Parent.camera.pos, null, Color.White, RearShock_body.Rotation, RearShock_Center, 1f, SpriteEffects.None, 0);
