@@ -324,9 +324,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             #region Create the collsion detection for the player if they hit something
 
 
-            Vector2 Timpy = new Vector2(sprite.Width, sprite.Height);
-
-            Death_Center = Timpy / 2;
+            Death_Center = new Vector2(sprite.Width, sprite.Height) / 2;
 
             Death_Body = BodyFactory.Instance.CreateCircleBody(Parent.physicsSimulator, sprite.Width / 2, mass);
 
