@@ -109,15 +109,15 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public Texture2D TextureShock;
         public float Flip_Counter = 0;
 
-        RevoluteJoint rj1;
-        RevoluteJoint rj2;
+        RevoluteJoint Frame_To_RearShock;
+        RevoluteJoint Frame_To_FrontShock;
         RevoluteJoint rj3;
-        RevoluteJoint rj4;
-        RevoluteJoint rj5;
+        RevoluteJoint RearShock_To_Wheel1;
+        RevoluteJoint FrontShock_To_Wheel2;
 
-        AngleLimitJoint alj1;
-        AngleLimitJoint alj2;
-        AngleLimitJoint alj3;
+        AngleLimitJoint RearShock_Angle_Limit;
+        AngleLimitJoint FrontShock_Angle_Limit;
+        AngleLimitJoint Rider_To_Bike_Angle_Limit;
 
         AngleJoint RearJoint;
         AngleJoint FrontJoint;
@@ -150,7 +150,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         bool _Is_Acclelerating =false;
         public bool _Is_Reversing =false;
         bool Breaking = false;
-        int timer = 0;
+        int Updates_Since_Wheel_Contact = 0;
         public bool Wheel1_Grounded = false;
         public bool Wheel2_Grounded = false;
         float Wheel1_Grounded_Time = 0;
@@ -178,7 +178,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public bool Grounded = false;
         bool[] tmptokens = new bool[10];
         bool HaveRest = false;
-        bool staticbody = false; //used to store if the ground under the rear wheel is static
+        bool Wheel1_On_Static_Ground = false; //used to store if the ground under the rear wheel is static
         public float timesincelastplayeffet = 0; //used to stop crash sounds playing too often
         public byte numberofsoundeffect = 0;
         int curframe = 0; //current frame of the rider lean animation
@@ -261,28 +261,28 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             Parent.physicsSimulator.Remove(FrontShock_Collision_Detector);
 
-            if (rj1 != null)
-                Parent.physicsSimulator.Remove(rj1);
-            if (rj2 != null)
-                Parent.physicsSimulator.Remove(rj2);
+            if (Frame_To_RearShock != null)
+                Parent.physicsSimulator.Remove(Frame_To_RearShock);
+            if (Frame_To_FrontShock != null)
+                Parent.physicsSimulator.Remove(Frame_To_FrontShock);
             if (rj3 != null)
                 Parent.physicsSimulator.Remove(rj3);
-            if (rj4 != null)
-                Parent.physicsSimulator.Remove(rj4);
-            if (rj5 != null)
-                Parent.physicsSimulator.Remove(rj5);
+            if (RearShock_To_Wheel1 != null)
+                Parent.physicsSimulator.Remove(RearShock_To_Wheel1);
+            if (FrontShock_To_Wheel2 != null)
+                Parent.physicsSimulator.Remove(FrontShock_To_Wheel2);
             if (Rider_To_Bike_J1 != null)
                 Parent.physicsSimulator.Remove(Rider_To_Bike_J1);
             if (sp1 != null)
                 Parent.physicsSimulator.Remove(sp1);
             if (sp2 != null)
                 Parent.physicsSimulator.Remove(sp2);
-            if (alj1 != null)
-                Parent.physicsSimulator.Remove(alj1);
-            if (alj2 != null)
-                Parent.physicsSimulator.Remove(alj2);
-            if (alj3 != null)
-                Parent.physicsSimulator.Remove(alj3);
+            if (RearShock_Angle_Limit != null)
+                Parent.physicsSimulator.Remove(RearShock_Angle_Limit);
+            if (FrontShock_Angle_Limit != null)
+                Parent.physicsSimulator.Remove(FrontShock_Angle_Limit);
+            if (Rider_To_Bike_Angle_Limit != null)
+                Parent.physicsSimulator.Remove(Rider_To_Bike_Angle_Limit);
             if (aj1 != null)
                 Parent.physicsSimulator.Remove(aj1);
             if (aj2 != null)
@@ -416,12 +416,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             // A new bike is held static, so it waits in place until something clears IsStatic.
             Frame_body.IsStatic = true;
-            rj1 = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, Frame_body, RearShock_body, new Vector2(51, 30) + pos); //connect the rear shock
-            rj2 = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, Frame_body, FrontShock_body, new Vector2(100, 25) + pos); //connect the front shock
+            Frame_To_RearShock = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, Frame_body, RearShock_body, new Vector2(51, 30) + pos); //connect the rear shock
+            Frame_To_FrontShock = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, Frame_body, FrontShock_body, new Vector2(100, 25) + pos); //connect the front shock
             
             
-            alj1 = JointFactory.Instance.CreateAngleLimitJoint(Parent.physicsSimulator, Frame_body, RearShock_body, 0.1f, 0.6f); //stop the rear shock from rotatiung too far
-            alj2 = JointFactory.Instance.CreateAngleLimitJoint(Parent.physicsSimulator, Frame_body, FrontShock_body, -0.4f,0f); //stop the front shock from rotatiung too far
+            RearShock_Angle_Limit = JointFactory.Instance.CreateAngleLimitJoint(Parent.physicsSimulator, Frame_body, RearShock_body, 0.1f, 0.6f); //stop the rear shock from rotatiung too far
+            FrontShock_Angle_Limit = JointFactory.Instance.CreateAngleLimitJoint(Parent.physicsSimulator, Frame_body, FrontShock_body, -0.4f,0f); //stop the front shock from rotatiung too far
             
 
             // With limits of minus to plus infinity, these joints leave the wheel free.
@@ -429,8 +429,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             DiskBreak2 = JointFactory.Instance.CreateAngleLimitJoint(Parent.physicsSimulator, Wheel1_body, FrontShock_body, float.NegativeInfinity, float.PositiveInfinity); //make the second disk break
            
            
-            rj4 = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, RearShock_body, Wheel1_body, Wheel1_body.Position); //connect the first wheel to the rear shock
-            rj5 = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, FrontShock_body, Wheel2_body, Wheel2_body.Position); //connect the second wheel to the front shock
+            RearShock_To_Wheel1 = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, RearShock_body, Wheel1_body, Wheel1_body.Position); //connect the first wheel to the rear shock
+            FrontShock_To_Wheel2 = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, FrontShock_body, Wheel2_body, Wheel2_body.Position); //connect the second wheel to the front shock
 
 
             // Texture set 3 uses a tenth of the normal grip.
@@ -467,9 +467,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             Rider_To_Bike_J1 = JointFactory.Instance.CreateRevoluteJoint(Parent.physicsSimulator, Rider._Torso_Body, Frame_body, Rider._Torso_Body.Position - new Vector2(0, 0)); //connect the riders torso to the bike
             Rider_To_Bike_J1.Softness = 0f;
             // Equal lower and upper limits lock the torso at -0.4 rad to the frame.
-            alj3 = JointFactory.Instance.CreateAngleLimitJoint(Parent.physicsSimulator, Rider._Torso_Body, Frame_body, -0.4f, -0.4f); //keep the rider upright
-            alj3.Softness = 0f;
-            alj3.BiasFactor = 0.3f;
+            Rider_To_Bike_Angle_Limit = JointFactory.Instance.CreateAngleLimitJoint(Parent.physicsSimulator, Rider._Torso_Body, Frame_body, -0.4f, -0.4f); //keep the rider upright
+            Rider_To_Bike_Angle_Limit.Softness = 0f;
+            Rider_To_Bike_Angle_Limit.BiasFactor = 0.3f;
             aj2 = JointFactory.Instance.CreateAngleJoint(Parent.physicsSimulator, Rider._Torso_Body, Rider._Left_Leg_Top); //connect the leg to the torso
             aj2.TargetAngle = -2; //stop the leg bending into odd shapes
             aj3 = JointFactory.Instance.CreateAngleJoint(Parent.physicsSimulator, Rider._Left_Leg_Top, Rider._Left_Leg_Bottom); //connect the lower leg to the top of the leg
@@ -543,8 +543,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     if (Rider_To_Bike_J1 != null)
                         Parent.physicsSimulator.Remove(Rider_To_Bike_J1);
-                    if (alj3 != null)
-                        Parent.physicsSimulator.Remove(alj3);
+                    if (Rider_To_Bike_Angle_Limit != null)
+                        Parent.physicsSimulator.Remove(Rider_To_Bike_Angle_Limit);
                     if (aj1 != null)
                         Parent.physicsSimulator.Remove(aj1);
                     if (aj2 != null)
@@ -582,8 +582,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 }
             }
-            // timer is cleared on every wheel contact and counts updates since the last one.
-            timer = 0;
+            // Updates_Since_Wheel_Contact is cleared on every wheel contact.
+            Updates_Since_Wheel_Contact = 0;
             // This branch runs for wheel1 against untagged geometry or a "platform".
             if (geom1.Tag == "wheel1" && (geom2.Tag == null||geom2.Tag=="platform")) //the first wheel hits a solid object
             {
@@ -611,7 +611,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
                 // This remembers whether the rear wheel last touched static ground, which decides
                 // if dust is made while accelerating.
-                staticbody = geom2.Body.IsStatic;
+                Wheel1_On_Static_Ground = geom2.Body.IsStatic;
 
             }
 
@@ -686,8 +686,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 // as a loose ragdoll.
                 if (Rider_To_Bike_J1 != null)
                     Parent.physicsSimulator.Remove(Rider_To_Bike_J1);
-                if (alj3 != null)
-                    Parent.physicsSimulator.Remove(alj3);
+                if (Rider_To_Bike_Angle_Limit != null)
+                    Parent.physicsSimulator.Remove(Rider_To_Bike_Angle_Limit);
                 if (aj1 != null)
                     Parent.physicsSimulator.Remove(aj1);
                 if (aj2 != null)
@@ -942,7 +942,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                         {
                             // Dust only appears on static ground. The offset of 30 is turned by
                             // the frame angle so the dust comes from under the wheel.
-                            if (staticbody)
+                            if (Wheel1_On_Static_Ground)
                                 BuildEmiters.DustCloudEmitter.Trigger(Wheel1_body.Position + Vector2.Transform(new Vector2(0, 30), Matrix.CreateRotationZ(Frame_body.Rotation)));
 
                         }
@@ -1340,8 +1340,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                         if (Rider_To_Bike_J1 != null)
                             Parent.physicsSimulator.Remove(Rider_To_Bike_J1);
-                        if (alj3 != null)
-                            Parent.physicsSimulator.Remove(alj3);
+                        if (Rider_To_Bike_Angle_Limit != null)
+                            Parent.physicsSimulator.Remove(Rider_To_Bike_Angle_Limit);
                         if (aj1 != null)
                             Parent.physicsSimulator.Remove(aj1);
                         if (aj2 != null)
@@ -1364,16 +1364,16 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             Parent.physicsSimulator.Remove(aj10);
 
 
-                        if (rj1 != null)
-                            Parent.physicsSimulator.Remove(rj1);
-                        if (rj2 != null)
-                            Parent.physicsSimulator.Remove(rj2);
+                        if (Frame_To_RearShock != null)
+                            Parent.physicsSimulator.Remove(Frame_To_RearShock);
+                        if (Frame_To_FrontShock != null)
+                            Parent.physicsSimulator.Remove(Frame_To_FrontShock);
                         if (rj3 != null)
                             Parent.physicsSimulator.Remove(rj3);
-                        if (rj4 != null)
-                            Parent.physicsSimulator.Remove(rj4);
-                        if (rj5 != null)
-                            Parent.physicsSimulator.Remove(rj5);
+                        if (RearShock_To_Wheel1 != null)
+                            Parent.physicsSimulator.Remove(RearShock_To_Wheel1);
+                        if (FrontShock_To_Wheel2 != null)
+                            Parent.physicsSimulator.Remove(FrontShock_To_Wheel2);
                         if (sp1 != null)
                             Parent.physicsSimulator.Remove(sp1);
                         if (sp2 != null)
@@ -1599,7 +1599,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     Wheel1_body.MomentOfInertia = ((250f*250f)) / 2;
                     Wheel2_body.MomentOfInertia = ((250f * 250f) + 2000) / 2;
                 }
-                timer++;
+                Updates_Since_Wheel_Contact++;
                 if (Wheel1_Grounded == true && Wheel2_Grounded == true)
                 {
                     Grounded = true;
