@@ -49,7 +49,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         private int levitatingtimer = 0;
 
 
-        SpriteEffects se;
+        SpriteEffects Facing;
         public EnimyPlayerClass(Game1 theparent, Vector2 pos)
         {
             parent = theparent;
@@ -102,7 +102,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                     if (!Lazers[i].alive)
                     {
-                        if (se == SpriteEffects.None)
+                        if (Facing == SpriteEffects.None)
                         {
                             // The muzzle is 40 units to the side the soldier faces; None means
                             // facing left.
@@ -187,12 +187,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 if (parent.Player1.Frame_body.Position.X < Pos.X)
                 {
                     FireDir = new Vector2(-10 * parent.Difficulty, 0);
-                    se = SpriteEffects.None;
+                    Facing = SpriteEffects.None;
                 }
                 else
                 {
                     FireDir = new Vector2(10 * parent.Difficulty, 0);
-                    se = SpriteEffects.FlipHorizontally;
+                    Facing = SpriteEffects.FlipHorizontally;
 
                 }
                 if (MathHelper.Distance(parent.Player1.Frame_body.Position.X, Pos.X) < 1000 && MathHelper.Distance(parent.Player1.Frame_body.Position.Y, Pos.Y) < 150)
@@ -250,7 +250,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
        
         public void Draw(ref SpriteBatch sb)
         {
-            sb.Draw(Sprite, Pos - parent.camera.pos, null, Color.White, 0, Vector2.Zero, 1, se, 0);
+            sb.Draw(Sprite, Pos - parent.camera.pos, null, Color.White, 0, Vector2.Zero, 1, Facing, 0);
             sb.Draw(InfectionMetterOutline, Pos - parent.camera.pos - new Vector2(0, 20), Color.White);
             sb.Draw(InfectionMetter, new Rectangle((int)(Pos.X - parent.camera.pos.X), (int)(Pos.Y - parent.camera.pos.Y) - 20, (int)(InfectionMetter.Width * InfectionLevel / MaxInfectionlevel), InfectionMetter.Height), Color.White);
             for (int i = 0; i < 10; i++)
