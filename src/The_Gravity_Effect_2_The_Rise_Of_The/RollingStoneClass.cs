@@ -19,7 +19,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public bool direction = true;
         public Body body;
         public Geom Col;
-        private int timer = 0;
+        private int SlowFrames = 0;
         public Vector2 center;
         private Game1 parent;
         private Vector2 gravity;
@@ -49,11 +49,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             // Counts frames spent below speed 2; any faster frame resets the count.
             if (body.LinearVelocity.Length() < 2)
             {
-                timer++;
+                SlowFrames++;
             }
-            else { timer = 0; }
+            else { SlowFrames = 0; }
 
-            if (timer == 0)
+            if (SlowFrames == 0)
             {
                 if (body.LinearVelocity.X > 1f)
                 {
@@ -63,10 +63,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             }
             // After more than 10 slow frames in a row the stone is taken as stuck and its
             // direction is flipped.
-            if (timer > 10)
+            if (SlowFrames > 10)
             {
                 direction = !direction;
-                timer = 0;
+                SlowFrames = 0;
             }
 
             if (direction)
