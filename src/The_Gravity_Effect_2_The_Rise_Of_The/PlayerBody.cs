@@ -119,9 +119,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             col.Tag = "player";
         }
 
-        void Join(Body b1, Body b2, Vector2 anchor)
+        void Join(Body inner, Body outer, Vector2 anchor)
         {
-            Joints.Add(JointFactory.Instance.CreateRevoluteJoint(Sim, b1, b2, anchor));
+            Joints.Add(JointFactory.Instance.CreateRevoluteJoint(Sim, inner, outer, anchor));
         }
 
         /// <summary>
