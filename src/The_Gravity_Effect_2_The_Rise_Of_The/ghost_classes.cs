@@ -148,7 +148,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public List<GhostData> HighScoresData = new List<GhostData>();
 
 
-        private GhostData Ghost;
+        private GhostData GhostPersonalBest;
         private GhostData GhostHighScore;
         private GhostData CurrentRun;
         private Game1 Parent;
@@ -190,7 +190,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             
             // Resets the shared playback cursor before copying new ghosts.
-            l = 0;
+            PlaybackCursor = 0;
 
             // The copy runs under the same lock as the high-score writers, so the list does not
             // change while it is read.
@@ -205,9 +205,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 // Textures come from the bike the ghost was recorded on, not from the current
                 // bike.
-                TextureWheels = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + Parent.Player1.BikesLoc[Parent._BikeSet[Ghost.Bike]._TextureId] + "\\Wheel Small");
-                TextureFrame = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + Parent.Player1.BikesLoc[Parent._BikeSet[Ghost.Bike]._TextureId] + "\\Bike Small");
-                TextureShock = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + Parent.Player1.BikesLoc[Parent._BikeSet[Ghost.Bike]._TextureId] + "\\Shock");
+                TextureWheels = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + Parent.Player1.BikesLoc[Parent._BikeSet[GhostPersonalBest.Bike]._TextureId] + "\\Wheel Small");
+                TextureFrame = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + Parent.Player1.BikesLoc[Parent._BikeSet[GhostPersonalBest.Bike]._TextureId] + "\\Bike Small");
+                TextureShock = Parent.Content.Load<Texture2D>("imgs\\bikes\\" + Parent.Player1.BikesLoc[Parent._BikeSet[GhostPersonalBest.Bike]._TextureId] + "\\Shock");
 
             }
             if (PlayHighScore)
@@ -219,7 +219,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 // When the personal best finishes faster than the stored high score, only the
                 // personal-best ghost is shown.
-                if (PlayPersonBest && Ghost.Segments[Ghost.Segments.Count-1].timestep < GhostHighScore.Segments[GhostHighScore.Segments.Count - 1].timestep)
+                if (PlayPersonBest && GhostPersonalBest.Segments[GhostPersonalBest.Segments.Count-1].timestep < GhostHighScore.Segments[GhostHighScore.Segments.Count - 1].timestep)
                 {
                     PlayHighScore = false;
                 }
@@ -281,12 +281,12 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
                 if (PersonalData[i].LevelName == Parent.Menus.CurrentLevel)
                 {
-                    Ghost = new GhostData(Parent.Menus.CurrentLevel, PersonalData[i].Bike);
+                    GhostPersonalBest = new GhostData(Parent.Menus.CurrentLevel, PersonalData[i].Bike);
                     foreach (GhostSegmentData G in PersonalData[i].Segments)
                     {
-                        Ghost.AddSegment(G);
+                        GhostPersonalBest.AddSegment(G);
                     }
-                    l = 0;
+                    PlaybackCursor = 0;
                     return true;
 
                 }
@@ -315,7 +315,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     {
                         GhostHighScore.AddSegment(G);
                     }
-                    l = 0;
+                    PlaybackCursor = 0;
                     return true;
                 }
 
@@ -480,7 +480,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// Playback cursor: the index of the first segment whose time has not yet been passed. Both
         /// ghosts share it.
         /// </summary>
-        private int l = 0;
+        private int PlaybackCursor = 0;
 
         public void Draw(ref SpriteBatch sb)
         {
@@ -490,13 +490,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 // Moves the cursor at most one segment per call, to just past the first segment
                 // whose time is already behind the timer.
-                for (int i = l; i < Ghost.Segments.Count; i++)
+                for (int i = PlaybackCursor; i < GhostPersonalBest.Segments.Count; i++)
                 {
 
 
-                    if (Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds > Ghost.Segments[i].timestep)
+                    if (Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds > GhostPersonalBest.Segments[i].timestep)
                     {
-                        l = i + 1;
+                        PlaybackCursor = i + 1;
                         break;
                     }
 
@@ -508,39 +508,39 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 
                 // The ghost is drawn only between its first and last samples; before the start or
                 // after the finish nothing is shown.
-                if (ShowPbGhots && l > 0 && l < Ghost.Segments.Count)
+                if (ShowPbGhots && PlaybackCursor > 0 && PlaybackCursor < GhostPersonalBest.Segments.Count)
                 {
                     Vector2 DrawPos = Vector2.Zero;
 
                     // The blend factor is the share of the time gap already passed. For example,
                     // samples at 1000 and 1500 ms with the timer at 1250 give 0.5.
-                    DrawPos.X = MathHelper.Lerp(Ghost.Segments[l - 1].Pos.X, Ghost.Segments[l].Pos.X, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - Ghost.Segments[l - 1].timestep) / (Ghost.Segments[l].timestep - Ghost.Segments[l - 1].timestep));
-                    DrawPos.Y = MathHelper.Lerp(Ghost.Segments[l - 1].Pos.Y, Ghost.Segments[l].Pos.Y, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - Ghost.Segments[l - 1].timestep) / (Ghost.Segments[l].timestep - Ghost.Segments[l - 1].timestep));
+                    DrawPos.X = MathHelper.Lerp(GhostPersonalBest.Segments[PlaybackCursor - 1].Pos.X, GhostPersonalBest.Segments[PlaybackCursor].Pos.X, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep) / (GhostPersonalBest.Segments[PlaybackCursor].timestep - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep));
+                    DrawPos.Y = MathHelper.Lerp(GhostPersonalBest.Segments[PlaybackCursor - 1].Pos.Y, GhostPersonalBest.Segments[PlaybackCursor].Pos.Y, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep) / (GhostPersonalBest.Segments[PlaybackCursor].timestep - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep));
 
                     float rot = 0;
 
                     // If the angles are more than half a turn apart, the smaller one gets a full
                     // turn added so the ghost turns the short way round instead of spinning
                     // backwards.
-                    if (MathHelper.Distance(Ghost.Segments[l - 1].Rotation, Ghost.Segments[l].Rotation) <= MathHelper.Pi)
+                    if (MathHelper.Distance(GhostPersonalBest.Segments[PlaybackCursor - 1].Rotation, GhostPersonalBest.Segments[PlaybackCursor].Rotation) <= MathHelper.Pi)
                     {
 
-                        rot = MathHelper.Lerp(Ghost.Segments[l - 1].Rotation, Ghost.Segments[l].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - Ghost.Segments[l - 1].timestep) / (Ghost.Segments[l].timestep - Ghost.Segments[l - 1].timestep));
+                        rot = MathHelper.Lerp(GhostPersonalBest.Segments[PlaybackCursor - 1].Rotation, GhostPersonalBest.Segments[PlaybackCursor].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep) / (GhostPersonalBest.Segments[PlaybackCursor].timestep - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep));
 
                     }
                     else
                     {
 
-                        if (Ghost.Segments[l - 1].Rotation < Ghost.Segments[l].Rotation)
+                        if (GhostPersonalBest.Segments[PlaybackCursor - 1].Rotation < GhostPersonalBest.Segments[PlaybackCursor].Rotation)
                         {
 
-                            rot = MathHelper.Lerp(Ghost.Segments[l - 1].Rotation + MathHelper.TwoPi, Ghost.Segments[l].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - Ghost.Segments[l - 1].timestep) / (Ghost.Segments[l].timestep - Ghost.Segments[l - 1].timestep));
+                            rot = MathHelper.Lerp(GhostPersonalBest.Segments[PlaybackCursor - 1].Rotation + MathHelper.TwoPi, GhostPersonalBest.Segments[PlaybackCursor].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep) / (GhostPersonalBest.Segments[PlaybackCursor].timestep - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep));
 
                         }
                         else
                         {
 
-                            rot = MathHelper.Lerp(Ghost.Segments[l - 1].Rotation, Ghost.Segments[l].Rotation + MathHelper.TwoPi, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - Ghost.Segments[l - 1].timestep) / (Ghost.Segments[l].timestep - Ghost.Segments[l - 1].timestep));
+                            rot = MathHelper.Lerp(GhostPersonalBest.Segments[PlaybackCursor - 1].Rotation, GhostPersonalBest.Segments[PlaybackCursor].Rotation + MathHelper.TwoPi, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep) / (GhostPersonalBest.Segments[PlaybackCursor].timestep - GhostPersonalBest.Segments[PlaybackCursor - 1].timestep));
 
                         }
                     }
@@ -555,25 +555,25 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             if (PlayHighScore)
             {
 
-                for (int i = l; i < GhostHighScore.Segments.Count; i++)
+                for (int i = PlaybackCursor; i < GhostHighScore.Segments.Count; i++)
                 {
 
 
                     if (Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds > GhostHighScore.Segments[i].timestep)
                     {
-                        l = i + 1;
+                        PlaybackCursor = i + 1;
                         break;
                     }
 
                 }
 
-                for (int i = l; i < GhostHighScore.Segments.Count; i++)
+                for (int i = PlaybackCursor; i < GhostHighScore.Segments.Count; i++)
                 {
 
 
                     if (Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds > GhostHighScore.Segments[i].timestep)
                     {
-                        l = i + 1;
+                        PlaybackCursor = i + 1;
                         break;
                     }
 
@@ -582,36 +582,36 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
 
 
-                if (l > 0 && l < GhostHighScore.Segments.Count)
+                if (PlaybackCursor > 0 && PlaybackCursor < GhostHighScore.Segments.Count)
                 {
                     Vector2 DrawPos = Vector2.Zero;
 
-                    DrawPos.X = MathHelper.Lerp(GhostHighScore.Segments[l - 1].Pos.X, GhostHighScore.Segments[l].Pos.X, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[l - 1].timestep) / (GhostHighScore.Segments[l].timestep - GhostHighScore.Segments[l - 1].timestep));
-                    DrawPos.Y = MathHelper.Lerp(GhostHighScore.Segments[l - 1].Pos.Y, GhostHighScore.Segments[l].Pos.Y, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[l - 1].timestep) / (GhostHighScore.Segments[l].timestep - GhostHighScore.Segments[l - 1].timestep));
+                    DrawPos.X = MathHelper.Lerp(GhostHighScore.Segments[PlaybackCursor - 1].Pos.X, GhostHighScore.Segments[PlaybackCursor].Pos.X, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[PlaybackCursor - 1].timestep) / (GhostHighScore.Segments[PlaybackCursor].timestep - GhostHighScore.Segments[PlaybackCursor - 1].timestep));
+                    DrawPos.Y = MathHelper.Lerp(GhostHighScore.Segments[PlaybackCursor - 1].Pos.Y, GhostHighScore.Segments[PlaybackCursor].Pos.Y, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[PlaybackCursor - 1].timestep) / (GhostHighScore.Segments[PlaybackCursor].timestep - GhostHighScore.Segments[PlaybackCursor - 1].timestep));
 
                     if (ShowFirstGhost) { 
 
                         float rot = 0;
 
-                        if (MathHelper.Distance(GhostHighScore.Segments[l - 1].Rotation, GhostHighScore.Segments[l].Rotation) <= MathHelper.Pi)
+                        if (MathHelper.Distance(GhostHighScore.Segments[PlaybackCursor - 1].Rotation, GhostHighScore.Segments[PlaybackCursor].Rotation) <= MathHelper.Pi)
                         {
 
-                            rot = MathHelper.Lerp(GhostHighScore.Segments[l - 1].Rotation, GhostHighScore.Segments[l].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[l - 1].timestep) / (GhostHighScore.Segments[l].timestep - GhostHighScore.Segments[l - 1].timestep));
+                            rot = MathHelper.Lerp(GhostHighScore.Segments[PlaybackCursor - 1].Rotation, GhostHighScore.Segments[PlaybackCursor].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[PlaybackCursor - 1].timestep) / (GhostHighScore.Segments[PlaybackCursor].timestep - GhostHighScore.Segments[PlaybackCursor - 1].timestep));
 
                         }
                         else
                         {
 
-                            if (GhostHighScore.Segments[l - 1].Rotation < GhostHighScore.Segments[l].Rotation)
+                            if (GhostHighScore.Segments[PlaybackCursor - 1].Rotation < GhostHighScore.Segments[PlaybackCursor].Rotation)
                             {
 
-                                rot = MathHelper.Lerp(GhostHighScore.Segments[l - 1].Rotation + MathHelper.TwoPi, GhostHighScore.Segments[l].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[l - 1].timestep) / (GhostHighScore.Segments[l].timestep - GhostHighScore.Segments[l - 1].timestep));
+                                rot = MathHelper.Lerp(GhostHighScore.Segments[PlaybackCursor - 1].Rotation + MathHelper.TwoPi, GhostHighScore.Segments[PlaybackCursor].Rotation, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[PlaybackCursor - 1].timestep) / (GhostHighScore.Segments[PlaybackCursor].timestep - GhostHighScore.Segments[PlaybackCursor - 1].timestep));
 
                             }
                             else
                             {
 
-                                rot = MathHelper.Lerp(GhostHighScore.Segments[l - 1].Rotation, GhostHighScore.Segments[l].Rotation + MathHelper.TwoPi, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[l - 1].timestep) / (GhostHighScore.Segments[l].timestep - GhostHighScore.Segments[l - 1].timestep));
+                                rot = MathHelper.Lerp(GhostHighScore.Segments[PlaybackCursor - 1].Rotation, GhostHighScore.Segments[PlaybackCursor].Rotation + MathHelper.TwoPi, (float)(Parent.Game_Time_Trial_Mode_Timer.TotalMilliseconds - GhostHighScore.Segments[PlaybackCursor - 1].timestep) / (GhostHighScore.Segments[PlaybackCursor].timestep - GhostHighScore.Segments[PlaybackCursor - 1].timestep));
 
                             }
                         }

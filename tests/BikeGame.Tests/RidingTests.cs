@@ -390,7 +390,7 @@ namespace BikeGame.Tests
             host.Press(Buttons.RightShoulder);
             Assert.Equal(!shown, host.Do(g => g.GhostLevelData.ShowPbGhots));
 
-            RideUntil(host, g => GameHost.Field<int>(g.GhostLevelData, "l") > 0, 120, "the ghost did not play back");
+            RideUntil(host, g => GameHost.Field<int>(g.GhostLevelData, "PlaybackCursor") > 0, 120, "the ghost did not play back");
         }
 
         // Helpers
