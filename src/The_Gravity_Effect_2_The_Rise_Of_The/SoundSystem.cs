@@ -318,7 +318,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             public Random randomNumber = new Random();
 
-            Queue<float> avg = new Queue<float>();
+            Queue<float> EngineSamples = new Queue<float>();
 
           
             public EffectsSystemClass(ContentManager Content, Game1 theparent)
@@ -439,23 +439,23 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 speed = Math.Abs(speed);
                 if (parent.Player1._Acutual_Wheel1_Ground)
                 {
-                    avg.Enqueue(speed * 8);
+                    EngineSamples.Enqueue(speed * 8);
                     
                 }
                 else
                 {
-                    avg.Enqueue(speed * 4);
+                    EngineSamples.Enqueue(speed * 4);
                 }
-                if (avg.Count > 12)
+                if (EngineSamples.Count > 12)
                 {
-                    avg.Dequeue();
+                    EngineSamples.Dequeue();
                 }
                 if (parent.Soundsystem.Bike1Cue != null)
                 {
-                    if (avg.Count > 0)
+                    if (EngineSamples.Count > 0)
                     {
-                        parent.Soundsystem.Bike1Cue.SetVariable("Pitch", avg.Average());
-                        parent.Soundsystem.Bike1Cue.SetVariable("Volume", avg.Average());
+                        parent.Soundsystem.Bike1Cue.SetVariable("Pitch", EngineSamples.Average());
+                        parent.Soundsystem.Bike1Cue.SetVariable("Volume", EngineSamples.Average());
                     }
 
                 }
