@@ -119,24 +119,24 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 if (Number_Of_Options > 0)
                 {
                     // Integer division of 880 by the count before the float conversion, so
-                    // fractions are dropped; with 3 existing options p = 293.
-                    float p = ((1280 - (Padding * 2)) / Number_Of_Options);
+                    // fractions are dropped; with 3 existing options ItemSpacing = 293.
+                    float ItemSpacing = ((1280 - (Padding * 2)) / Number_Of_Options);
 
                     TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
-                    new Vector2(Padding + p - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
+                    new Vector2(Padding + ItemSpacing - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
 
                     for (int i = 0; i < TextAni.Count; i++)
                     {
-                        float p2 = 0;
+                        float ItemOffset = 0;
 
                         if (i > 0)
                         {
-                            p2 = ((1280 - (Padding * 2)) / (TextAni.Count - 1)) * i;
+                            ItemOffset = ((1280 - (Padding * 2)) / (TextAni.Count - 1)) * i;
                         }
 
                         // Item i is centred at 200 + 880 / (n - 1) * i, so the first and last
                         // items sit at 200 and 1080.
-                        TextAni[i]._Pos = new Vector2(Padding + p2 - Parent.FontPack.DebugFontLarge.MeasureString(Button_Texts[i]).X / 2, DrawPos.Y + 400);
+                        TextAni[i]._Pos = new Vector2(Padding + ItemOffset - Parent.FontPack.DebugFontLarge.MeasureString(Button_Texts[i]).X / 2, DrawPos.Y + 400);
                     }
                 }
                 else
@@ -178,10 +178,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
                 if (Number_Of_Options > 0)
                 {
-                    float p = ((1280 - (Padding * 2)) / Number_Of_Options) + Space;
+                    float ItemSpacing = ((1280 - (Padding * 2)) / Number_Of_Options) + Space;
 
                     TextAni.Add(new global::BelreRo.TextAnimation(Parent.FontPack.DebugFontLarge, button_name,
-                    new Vector2(Padding + p - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
+                    new Vector2(Padding + ItemSpacing - Parent.FontPack.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + 400)));
 
                     for (int i = 0; i < TextAni.Count; i++)
                     {
@@ -390,18 +390,18 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 Clear();
                 DelayTimer = -10000;
                 int Padding = 200;
-                float p;
+                float ItemSpacing;
 
                 // With one queued item the divisor is the item count, not count minus one, which
                 // would divide by zero. Example: 880 / 1 = 880; with five items 880 / 4 = 220
                 // pixels between centres.
                 if (Add_Menu_Queue.Count == 1)
                 {
-                    p = ((1280 - (Padding * 2)) / Add_Menu_Queue.Count);
+                    ItemSpacing = ((1280 - (Padding * 2)) / Add_Menu_Queue.Count);
                 }
                 else
                 {
-                    p = ((1280 - (Padding * 2)) / (Add_Menu_Queue.Count - 1));
+                    ItemSpacing = ((1280 - (Padding * 2)) / (Add_Menu_Queue.Count - 1));
                 }
 
                 while (Add_Menu_Queue.Count > 0)
@@ -445,7 +445,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                     if (Spaceing == 0)
                     {
                         AniEngine.Add(new global::BelreRo.Modifyers.ModifyerMovement(TextAni[Number_Of_Options],
-                        new Vector2(Padding + p * Number_Of_Options - Parent.FontPack.DebugFontLarge.MeasureString(name).X / 2, DrawPos.Y + 400), 0, 1000, global::BelreRo.ModifyerEffects.None));
+                        new Vector2(Padding + ItemSpacing * Number_Of_Options - Parent.FontPack.DebugFontLarge.MeasureString(name).X / 2, DrawPos.Y + 400), 0, 1000, global::BelreRo.ModifyerEffects.None));
                     }
                     else
                     {
