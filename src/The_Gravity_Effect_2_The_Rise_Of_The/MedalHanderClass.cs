@@ -215,13 +215,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public byte GotMedal(string levelname)
         {
-            foreach (CollectMedalsStruc j in CollectedMedals)
+            foreach (CollectMedalsStruc collected in CollectedMedals)
             {
-                if (j.Name.ToLower() == levelname.ToLower())
+                if (collected.Name.ToLower() == levelname.ToLower())
                 {
                     for (byte i = 0; i < 3; i++)
                     {
-                        if (j.Medals[i])
+                        if (collected.Medals[i])
                         {
                             return i;
                         }
@@ -233,13 +233,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public string GetPb(string levelname)
         {
-            foreach (PersonalBestTimeClass j in Pb)
+            foreach (PersonalBestTimeClass best in Pb)
             {
-                if (j.Name.ToLower() == levelname.ToLower())
+                if (best.Name.ToLower() == levelname.ToLower())
                 {
                     // The stored value is taken as milliseconds and truncated to whole ones, e.g.
                     // 83456.7 shows as 1 minute 23.456 seconds.
-                    return BelreRo.Timespan_To_String(new TimeSpan(0, 0, 0, 0, (int)j.LvlTime));
+                    return BelreRo.Timespan_To_String(new TimeSpan(0, 0, 0, 0, (int)best.LvlTime));
                 }
             }
             return "00:00:000";
@@ -250,11 +250,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         /// </summary>
         public int GetPbGame(string levelname)
         {
-            foreach (PersonalBestTimeClass j in Pb)
+            foreach (PersonalBestTimeClass best in Pb)
             {
-                if (j.Name.ToLower() == levelname.ToLower())
+                if (best.Name.ToLower() == levelname.ToLower())
                 {
-                    return ((int)j.LvlTime);
+                    return ((int)best.LvlTime);
                 }
             }
             return 0;
@@ -262,11 +262,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public TimeSpan GetPbTime(string levelname)
         {
-            foreach (PersonalBestTimeClass j in Pb)
+            foreach (PersonalBestTimeClass best in Pb)
             {
-                if (j.Name.ToLower() == levelname.ToLower())
+                if (best.Name.ToLower() == levelname.ToLower())
                 {
-                    return new TimeSpan(0, 0, 0, 0, (int)j.LvlTime);
+                    return new TimeSpan(0, 0, 0, 0, (int)best.LvlTime);
                 }
             }
             return TimeSpan.Zero;
@@ -274,11 +274,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public string GetLastAttempt(string levelname)
         {
-            foreach (PersonalBestTimeClass j in LastTimeRun)
+            foreach (PersonalBestTimeClass attempt in LastTimeRun)
             {
-                if (j.Name.ToLower() == levelname.ToLower())
+                if (attempt.Name.ToLower() == levelname.ToLower())
                 {
-                    return BelreRo.Timespan_To_String(new TimeSpan(0, 0, 0, 0, (int)j.LvlTime));
+                    return BelreRo.Timespan_To_String(new TimeSpan(0, 0, 0, 0, (int)attempt.LvlTime));
                 }
             }
             return "00:00:000";
@@ -286,11 +286,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
         public int GetLastAttemptGame(string levelname)
         {
-            foreach (PersonalBestTimeClass j in LastTimeRun)
+            foreach (PersonalBestTimeClass attempt in LastTimeRun)
             {
-                if (j.Name.ToLower() == levelname.ToLower())
+                if (attempt.Name.ToLower() == levelname.ToLower())
                 {
-                    return ((int)j.LvlTime);
+                    return ((int)attempt.LvlTime);
                 }
             }
             return 0;
