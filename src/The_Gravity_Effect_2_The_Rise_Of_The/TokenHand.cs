@@ -107,13 +107,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             int unhingedcount = 0;
             int unhingedtotal = 0;
 
-            bool Anylosekind;
+            bool FoundTier;
 
             foreach (TokenStruc tok in Tokens)
             {
                 // A level counts toward the first tier whose list holds its name; levels in no
                 // list are ignored.
-                Anylosekind = false;
+                FoundTier = false;
 
                 for (int i = 0; i < normallevels.Count; i++)
                 {
@@ -127,10 +127,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                             }
                             Normtotal++;
                         }
-                        Anylosekind = true;
+                        FoundTier = true;
                     }
                 }
-                if (!Anylosekind)
+                if (!FoundTier)
                 {
                     for (int i = 0; i < crazylevels.Count; i++)
                     {
@@ -144,11 +144,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 }
                                 crazytotal++;
                             }
-                            Anylosekind = true;
+                            FoundTier = true;
                         }
                     }
                 }
-                if (!Anylosekind)
+                if (!FoundTier)
                 {
                     for (int i = 0; i < unhingedlevels.Count; i++)
                     {
@@ -162,7 +162,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                                 }
                                 unhingedtotal++;
                             }
-                            Anylosekind = true;
+                            FoundTier = true;
                         }
                     }
                 }
@@ -234,9 +234,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 {
                     bool[] Toks = new bool[tok.Collected.Count];
                     int c = 0;
-                    foreach (bool tokk in tok.Collected)
+                    foreach (bool collected in tok.Collected)
                     {
-                        Toks[c] = tokk;
+                        Toks[c] = collected;
                         c++;
                     }
                     return Toks;
