@@ -168,7 +168,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 }
             }
             // Float division: a tier with no tokens gives NaN rather than throwing.
-            return new Vector4((float)Normcount / (float)Normtotal, (float)crazycount / (float)crazytotal, (float)unhingedcount / (float)unhingedtotal, 0);
+            return new Vector4((float)Normcount / Normtotal, (float)crazycount / crazytotal, (float)unhingedcount / unhingedtotal, 0);
         }
         /// <summary>
         /// Gets the number of collected tokens for a level.
