@@ -25,7 +25,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         AudioCategory EngineLevel;
         string Mode = "Menu";
         string LastMode = "";
-        bool play;
+        bool MusicOn;
         public Cue Bike1Cue;
 
 
@@ -37,14 +37,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             EffectSystem = new EffectsSystemClass(Content, theparent);
             // MusicVolume is read here before its field initializer is overridden, so it is always
-            // 10 at this point and play always starts true.
+            // 10 at this point and MusicOn always starts true.
             if (MusicVolume == 0)
             {
-                play = false;
+                MusicOn = false;
             }
             else
             {
-                play = true;
+                MusicOn = true;
             }
             Tracks = new Cue[NumberOfTracks];
 
@@ -105,11 +105,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         }
 
         /// <summary>
-        /// Mode changes are ignored while play is false, so no music switch is queued then.
+        /// Mode changes are ignored while MusicOn is false, so no music switch is queued then.
         /// </summary>
         public void setmode(string inmode)
         {
-            if (play)
+            if (MusicOn)
             {
                 Mode = inmode;
             }
@@ -146,7 +146,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             EffectSystem.UpdateEffectSystem();
             // The cues' states (IsStopped below) move on only when the audio engine is updated.
             engine.Update();
-            if (play)
+            if (MusicOn)
             {
                  
                 // After a switch the music stays muted for 11 updates, then goes back to
