@@ -25,7 +25,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         AudioCategory EngineLevel;
         string Mode = "Menu";
         string LastMode = "";
-        bool play;
+        bool MusicOn;
         public Cue Bike1Cue;
 
 
@@ -37,14 +37,14 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             EffectSystem = new EffectsSystemClass(Content, theparent);
             // MusicVolume is read here before its field initializer is overridden, so it is always
-            // 10 at this point and play always starts true.
+            // 10 at this point and MusicOn always starts true.
             if (MusicVolume == 0)
             {
-                play = false;
+                MusicOn = false;
             }
             else
             {
-                play = true;
+                MusicOn = true;
             }
             Tracks = new Cue[NumberOfTracks];
 
@@ -105,11 +105,11 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         }
 
         /// <summary>
-        /// Mode changes are ignored while play is false, so no music switch is queued then.
+        /// Mode changes are ignored while MusicOn is false, so no music switch is queued then.
         /// </summary>
         public void setmode(string inmode)
         {
-            if (play)
+            if (MusicOn)
             {
                 Mode = inmode;
             }
@@ -146,7 +146,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             EffectSystem.UpdateEffectSystem();
             // The cues' states (IsStopped below) move on only when the audio engine is updated.
             engine.Update();
-            if (play)
+            if (MusicOn)
             {
                  
                 // After a switch the music stays muted for 11 updates, then goes back to
@@ -318,7 +318,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 
             public Random randomNumber = new Random();
 
-            Queue<float> avg = new Queue<float>();
+            Queue<float> EngineSamples = new Queue<float>();
 
           
             public EffectsSystemClass(ContentManager Content, Game1 theparent)
@@ -439,23 +439,23 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 speed = Math.Abs(speed);
                 if (parent.Player1._Acutual_Wheel1_Ground)
                 {
-                    avg.Enqueue(speed * 8);
+                    EngineSamples.Enqueue(speed * 8);
                     
                 }
                 else
                 {
-                    avg.Enqueue(speed * 4);
+                    EngineSamples.Enqueue(speed * 4);
                 }
-                if (avg.Count > 12)
+                if (EngineSamples.Count > 12)
                 {
-                    avg.Dequeue();
+                    EngineSamples.Dequeue();
                 }
                 if (parent.Soundsystem.Bike1Cue != null)
                 {
-                    if (avg.Count > 0)
+                    if (EngineSamples.Count > 0)
                     {
-                        parent.Soundsystem.Bike1Cue.SetVariable("Pitch", avg.Average());
-                        parent.Soundsystem.Bike1Cue.SetVariable("Volume", avg.Average());
+                        parent.Soundsystem.Bike1Cue.SetVariable("Pitch", EngineSamples.Average());
+                        parent.Soundsystem.Bike1Cue.SetVariable("Volume", EngineSamples.Average());
                     }
 
                 }
