@@ -55,7 +55,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             if (Rubmle_Large_Overidable)
             {
-                Rumble_Large_Amount = amount * ((float)parent.RumbleLevel / 10.0f);
+                Rumble_Large_Amount = amount * (parent.RumbleLevel / 10.0f);
                 Rumble_Large_Time = time;
                 GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
             }
@@ -65,7 +65,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             if (Rubmle_Large_Overidable)
             {
-                Rumble_Large_Amount = amount * ((float)parent.RumbleLevel / 10.0f);
+                Rumble_Large_Amount = amount * (parent.RumbleLevel / 10.0f);
                 Rumble_Large_Time = time;
                 GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
             }
@@ -83,7 +83,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             if (Rubmle_Small_Overidable)
             {
-                Rumble_Small_Amount = amount * ((float)parent.RumbleLevel / 10.0f);
+                Rumble_Small_Amount = amount * (parent.RumbleLevel / 10.0f);
                 Rumble_Small_Time = time;
                 GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
             }
@@ -93,7 +93,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         {
             if (Rubmle_Small_Overidable)
             {
-                Rumble_Small_Amount = amount * ((float)parent.RumbleLevel / 10.0f);
+                Rumble_Small_Amount = amount * (parent.RumbleLevel / 10.0f);
                 Rumble_Small_Time = time;
                 GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
             }
