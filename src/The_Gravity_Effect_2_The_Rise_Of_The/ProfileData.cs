@@ -94,8 +94,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 							 	//PB Times
 							 	for (int i = 0; i < Level.PbTimes.Length;i++)
 							 	{
-							 		PersonalBestTimeClass newpb = new PersonalBestTimeClass(Level.PbTimes[i].Name,Level.PbTimes[i].LvlTime);
-									parent.Menus.MedalHandler.Pb[i] = newpb;
+									parent.Menus.MedalHandler.Pb[i] = new PersonalBestTimeClass(Level.PbTimes[i].Name,Level.PbTimes[i].LvlTime);
 							 	}
 							 }
 							 parent._Number_Of_Bikes_Own = Level.Number_Of_Bikes_Own;
