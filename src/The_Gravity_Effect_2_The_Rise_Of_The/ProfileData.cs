@@ -13,7 +13,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
     /// </summary>
     public class ProfileData
     {
-        public Datuma Level;
+        public Datuma Profile;
 		 private bool  WaitForContainer = false;
          private StorageContainer sc;
 	
@@ -53,7 +53,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 					while (this.WaitForContainer)
                     {
                     }
-				Level = new Datuma();
+				Profile = new Datuma();
 				
                  if (this.sc.FileExists(file))
                  {
@@ -63,58 +63,58 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                          try
                          {
                              
-							 XmlSerializer SerLevel = new XmlSerializer(typeof(Datuma));
-                             Level = (Datuma)SerLevel.Deserialize(stream);
+							 XmlSerializer SerProfile = new XmlSerializer(typeof(Datuma));
+                             Profile = (Datuma)SerProfile.Deserialize(stream);
 							 
 							 //Menus Use
 							 
-							 parent.Player1.ShowenPlanetoid = Level.ShowenPlanetoid;
-							 parent.Player1.ShowLongJump = Level.ShowLongJump;
-							 parent.Player1.ShowenFlip = Level.ShowenFlip;
-							 parent.Player1.ShowenBall = Level.ShowenBall;
-							 parent.Player1.ShowenRotator = Level.ShowenRotator;
-							 parent.Player1.ShowenCoinDash = Level.ShowenCoinDash;
+							 parent.Player1.ShowenPlanetoid = Profile.ShowenPlanetoid;
+							 parent.Player1.ShowLongJump = Profile.ShowLongJump;
+							 parent.Player1.ShowenFlip = Profile.ShowenFlip;
+							 parent.Player1.ShowenBall = Profile.ShowenBall;
+							 parent.Player1.ShowenRotator = Profile.ShowenRotator;
+							 parent.Player1.ShowenCoinDash = Profile.ShowenCoinDash;
 							
-							 parent.Soundsystem.MusicVolume = Level._Music_Volume;
-							 parent.Soundsystem.EffectSystem.EffectVolume = Level._Effect_Volume;
-							 parent.RumbleLevel = Level._Rumble_Level;
+							 parent.Soundsystem.MusicVolume = Profile._Music_Volume;
+							 parent.Soundsystem.EffectSystem.EffectVolume = Profile._Effect_Volume;
+							 parent.RumbleLevel = Profile._Rumble_Level;
 							 
 							 //Medals set
-							 if (Level.PbTimes != null)
+							 if (Profile.PbTimes != null)
 							 {
 							 	// Copies exactly three medal slots per entry; the target
 							 	// MedalHandler arrays must be at least as long as the saved ones.
-							 	for (int i = 0; i < Level.CollectMedals.Length;i++)
+							 	for (int i = 0; i < Profile.CollectMedals.Length;i++)
 								{
-									parent.Menus.MedalHandler.CollectedMedals[i].Medals[0] = Level.CollectMedals[i].Medals[0];
-									parent.Menus.MedalHandler.CollectedMedals[i].Medals[1] = Level.CollectMedals[i].Medals[1];
-									parent.Menus.MedalHandler.CollectedMedals[i].Medals[2] = Level.CollectMedals[i].Medals[2];
+									parent.Menus.MedalHandler.CollectedMedals[i].Medals[0] = Profile.CollectMedals[i].Medals[0];
+									parent.Menus.MedalHandler.CollectedMedals[i].Medals[1] = Profile.CollectMedals[i].Medals[1];
+									parent.Menus.MedalHandler.CollectedMedals[i].Medals[2] = Profile.CollectMedals[i].Medals[2];
 								}
 							 
 							 	//PB Times
-							 	for (int i = 0; i < Level.PbTimes.Length;i++)
+							 	for (int i = 0; i < Profile.PbTimes.Length;i++)
 							 	{
-									parent.Menus.MedalHandler.Pb[i] = new PersonalBestTimeClass(Level.PbTimes[i].Name,Level.PbTimes[i].LvlTime);
+									parent.Menus.MedalHandler.Pb[i] = new PersonalBestTimeClass(Profile.PbTimes[i].Name,Profile.PbTimes[i].LvlTime);
 							 	}
 							 }
-							 parent._Number_Of_Bikes_Own = Level.Number_Of_Bikes_Own;
-							 this.parent.Menus.CurrentBike = Level.current_Bike_Selected;
+							 parent._Number_Of_Bikes_Own = Profile.Number_Of_Bikes_Own;
+							 this.parent.Menus.CurrentBike = Profile.current_Bike_Selected;
 							 // A profile with no bikes owned is raised to one.
 							 if (parent._Number_Of_Bikes_Own == 0)
 							 {
 							 	parent._Number_Of_Bikes_Own = 1;
 							 }
-							 if (Level.HaveUsedBike != null)
+							 if (Profile.HaveUsedBike != null)
 							 {
 							 // Walks the game's bike set, not the saved array, so HaveUsedBike
 							 // must hold at least _BikeSet.Length entries.
 							 for (int i = 0; i < parent._BikeSet.Length; i++)
 							 {
-							 	parent.Menus.UsedBikes[i] = Level.HaveUsedBike[i] ;
+							 	parent.Menus.UsedBikes[i] = Profile.HaveUsedBike[i] ;
 							 }
 							 }
 							 //Tutorials
-							 parent._Showing_Tutorial_Number = Level.Tutorial_Pos;
+							 parent._Showing_Tutorial_Number = Profile.Tutorial_Pos;
 							 parent._Showing_Tutorial = false;
 							 // Tutorial position 0 is treated as 1; any position below 9 turns the
 							 // tutorial on again.
@@ -130,54 +130,54 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 							 parent.Soundsystem.UpdateVolume();
 							 // Effect volume is kept on a 0 to 10 scale; for example 7 gives a
 							 // MasterVolume of 0.7.
-							 SoundEffect.MasterVolume = Level._Effect_Volume/10f;
-							 parent._Create_Fake_Scores = Level.HaveAddComputerScores;
-							 parent.Player1._Time_Spent = Level.LengthOfPlay;
-							 parent.Player1._Engine_Blowups = Level.TotalBlowUps;
-							 parent.Player1._Crashes = Level.TotalCrahses;
-							 parent.Player1._BonesBroken = Level.TotalBonesBroken;
-							 parent.Player1._Number_Of_Attemps = Level.TotalAttemps;
-							 parent.CurrentPlayerPreset = Level.ControlerPreset ;
-							 parent.Player1.ShowenEndGame = Level.Shownendgame;
+							 SoundEffect.MasterVolume = Profile._Effect_Volume/10f;
+							 parent._Create_Fake_Scores = Profile.HaveAddComputerScores;
+							 parent.Player1._Time_Spent = Profile.LengthOfPlay;
+							 parent.Player1._Engine_Blowups = Profile.TotalBlowUps;
+							 parent.Player1._Crashes = Profile.TotalCrahses;
+							 parent.Player1._BonesBroken = Profile.TotalBonesBroken;
+							 parent.Player1._Number_Of_Attemps = Profile.TotalAttemps;
+							 parent.CurrentPlayerPreset = Profile.ControlerPreset ;
+							 parent.Player1.ShowenEndGame = Profile.Shownendgame;
 							 
 							 //Tokens
-							 for (int i = 0; i < Level.TokensCollected.Length; i++)
+							 for (int i = 0; i < Profile.TokensCollected.Length; i++)
 							 {
 							 	// Token progress is copied only when the names at the same index
 							 	// match, ignoring case, so a reordered token list keeps its
 							 	// current state.
-							 	if (parent.Menus.TokenHandler.Tokens[i].Name.ToLower() == Level.TokensCollected[i].Name.ToLower())
+							 	if (parent.Menus.TokenHandler.Tokens[i].Name.ToLower() == Profile.TokensCollected[i].Name.ToLower())
 							 	{
-							 	for (int j = 0; j < Level.TokensCollected[i].Collected.Count;j++)
+							 	for (int j = 0; j < Profile.TokensCollected[i].Collected.Count;j++)
 							 	{
-						parent.Menus.TokenHandler.Tokens[i].Collected[j] = Level.TokensCollected[i].Collected[j];
+						parent.Menus.TokenHandler.Tokens[i].Collected[j] = Profile.TokensCollected[i].Collected[j];
 							 	}
 							 	}
 							 }
 							 
-							 if (Level.PbGhost != null)
+							 if (Profile.PbGhost != null)
 							 {
 							 	// Any ghost runs already in memory are replaced by the saved list.
 							 	parent.GhostLevelData.PersonalData = new List<GhostData>();
-							 for (int i = 0; i < Level.PbGhost.Count; i++)
+							 for (int i = 0; i < Profile.PbGhost.Count; i++)
 							 {
-							 	parent.GhostLevelData.PersonalData.Add(new GhostData(Level.PbGhost[i].LevelName,Level.PbGhost[i].Bike));
-							 	for (int j = 0; j < Level.PbGhost[i].Segments.Count;j++)
+							 	parent.GhostLevelData.PersonalData.Add(new GhostData(Profile.PbGhost[i].LevelName,Profile.PbGhost[i].Bike));
+							 	for (int j = 0; j < Profile.PbGhost[i].Segments.Count;j++)
 							 	{
-							 		parent.GhostLevelData.PersonalData[i].AddSegment(Level.PbGhost[i].Segments[j]);
+							 		parent.GhostLevelData.PersonalData[i].AddSegment(Profile.PbGhost[i].Segments[j]);
 							 	}
 							 }
 							 }
 							 
 							 // A save with no version string, or marked "v1.1", resets the
 							 // scoreboard and tells the player the file was updated.
-							 if (Level.SaveFileVersion == null)
+							 if (Profile.SaveFileVersion == null)
 							 {
 							 	parent.MessageBoxHander.NewMsgConfirm("Update","save file has been updated.");
 							 	parent.ResetScoreBoard = true;
 							 }
 							 
-							 if (Level.SaveFileVersion == "v1.1")
+							 if (Profile.SaveFileVersion == "v1.1")
 							 {
 							 	parent.ResetScoreBoard = true;
 							 	parent.MessageBoxHander.NewMsgConfirm("Update V 1.2","save file updated");
@@ -223,9 +223,9 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
               			{
 							// A fresh Datuma is built from the current game state just before it
 							// is serialized.
-							Level = new Datuma(parent);
-							XmlSerializer SerLevel = new XmlSerializer(typeof(Datuma));
-							SerLevel.Serialize(stream, Level);
+							Profile = new Datuma(parent);
+							XmlSerializer SerProfile = new XmlSerializer(typeof(Datuma));
+							SerProfile.Serialize(stream, Profile);
 					 	}
 						}
 						else
