@@ -17,7 +17,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public Vector2[] Points;
         public int Number_Of_Points;
 
-        public EnginPlatformPresetClass(Vector2[] points, int numberofpoints, byte idnumer, byte[,] T, byte[,] L)
+        public EnginPlatformPresetClass(Vector2[] points, int numberofpoints, byte idnumer, byte[,] tiles, byte[,] tileslayer)
         {
             imgid = idnumer;
             Points = points;
@@ -49,13 +49,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
             {
                 for (int y = 0; y < _Tiles_Y; y++)
                 {
-                    Tiles[ind] = T[x, y];
-                    Tiles_Layer[ind] = L[x, y];
+                    Tiles[ind] = tiles[x, y];
+                    Tiles_Layer[ind] = tileslayer[x, y];
                     ind++;
                 }
             }
         }
-        public EnginPlatformPresetClass(Vector2[] points, int numberofpoints, byte idnumer, byte[] T, byte[] L)
+        public EnginPlatformPresetClass(Vector2[] points, int numberofpoints, byte idnumer, byte[] tiles, byte[] tileslayer)
         {
             imgid = idnumer;
             Points = points;
@@ -82,8 +82,8 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 _Tiles_Y = 8;
             }
 
-            Tiles = T;
-            Tiles_Layer = L;
+            Tiles = tiles;
+            Tiles_Layer = tileslayer;
         }
     }
 }
