@@ -22,7 +22,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 			 public byte _Tiles_Y;
 			 public Vector2[] Points;
 			 public int Number_Of_Points;
-			 public EnginPlatformPresetStru(Vector2[] points,int numberofpoints,byte idnumer,byte[,] T,byte[,] L)
+			 public EnginPlatformPresetStru(Vector2[] points,int numberofpoints,byte idnumer,byte[,] tiles,byte[,] tileslayer)
 			{
 				_Tiles_X = 0;
 		 		_Tiles_Y = 0;
@@ -57,13 +57,13 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
 				}
 				int pointer = 0;
 				// Flattens column by column, index = i * _Tiles_Y + j; for 8x6, tile (2,1) goes to
-				// index 13. T and L must be at least _Tiles_X by _Tiles_Y.
+				// index 13. tiles and tileslayer must be at least _Tiles_X by _Tiles_Y.
 				for (int i = 0; i < this._Tiles_X; i++)
 				{
 					for (int j = 0; j < this._Tiles_Y; j++)
 					{
-					Tiles[pointer] = T[i,j];
-					Tiles_Layer[pointer] = L[i,j];
+					Tiles[pointer] = tiles[i,j];
+					Tiles_Layer[pointer] = tileslayer[i,j];
 					
 					pointer+=1;	
 					}
