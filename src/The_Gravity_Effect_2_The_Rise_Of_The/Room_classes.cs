@@ -92,10 +92,10 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 // The offset is the difference between the two rectangles' top-left corners, so
                 // the player keeps the same position relative to the teleporter. For example,
                 // going from X 100 to X 400 adds 300 to X.
-                Vector2 vec = Vector2.Zero;
-                vec.X = parent.GameTeleporters[LinkToTeliporter].Rect.X - Rect.X;
-                vec.Y = parent.GameTeleporters[LinkToTeliporter].Rect.Y - Rect.Y;
-                pos += vec;
+                Vector2 offset = Vector2.Zero;
+                offset.X = parent.GameTeleporters[LinkToTeliporter].Rect.X - Rect.X;
+                offset.Y = parent.GameTeleporters[LinkToTeliporter].Rect.Y - Rect.Y;
+                pos += offset;
             }
         }
 
@@ -138,29 +138,29 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
                 // Every body of the bike and rider is moved by the same offset so the joints
                 // between them keep their lengths. Leaving one body out would stretch its joint
                 // across the map.
-                Vector2 vec = Vector2.Zero;
-                vec.X = parent.GameTeleporters[LinkToTeliporter].Rect.X - Rect.X;
-                vec.Y = parent.GameTeleporters[LinkToTeliporter].Rect.Y - Rect.Y;
+                Vector2 offset = Vector2.Zero;
+                offset.X = parent.GameTeleporters[LinkToTeliporter].Rect.X - Rect.X;
+                offset.Y = parent.GameTeleporters[LinkToTeliporter].Rect.Y - Rect.Y;
 
-                parent.Player1.Frame_body.Position += vec;
-                parent.Player1.Wheel1_body.Position+= vec;
-                parent.Player1.Wheel2_body.Position += vec;
+                parent.Player1.Frame_body.Position += offset;
+                parent.Player1.Wheel1_body.Position+= offset;
+                parent.Player1.Wheel2_body.Position += offset;
 
-                parent.Player1.Rider._Head.Position+=vec;
-                parent.Player1.RearShock_body.Position += vec;
-                parent.Player1.FrontShock_body.Position += vec;
+                parent.Player1.Rider._Head.Position+=offset;
+                parent.Player1.RearShock_body.Position += offset;
+                parent.Player1.FrontShock_body.Position += offset;
 
-                parent.Player1.Rider._Left_Arm_Bottom.Position += vec;
-                parent.Player1.Rider._Left_Arm_Top.Position += vec;
-                parent.Player1.Rider._Left_Leg_Bottom.Position += vec;
-                parent.Player1.Rider._Left_Leg_Top.Position += vec;
+                parent.Player1.Rider._Left_Arm_Bottom.Position += offset;
+                parent.Player1.Rider._Left_Arm_Top.Position += offset;
+                parent.Player1.Rider._Left_Leg_Bottom.Position += offset;
+                parent.Player1.Rider._Left_Leg_Top.Position += offset;
 
-                parent.Player1.Rider._Right_Arm_Bottom.Position += vec;
-                parent.Player1.Rider._Right_Arm_Top.Position += vec;
-                parent.Player1.Rider._Right_Leg_Bottom.Position += vec;
-                parent.Player1.Rider._Right_Leg_Top.Position += vec;
+                parent.Player1.Rider._Right_Arm_Bottom.Position += offset;
+                parent.Player1.Rider._Right_Arm_Top.Position += offset;
+                parent.Player1.Rider._Right_Leg_Bottom.Position += offset;
+                parent.Player1.Rider._Right_Leg_Top.Position += offset;
 
-                parent.Player1.Rider._Torso_Body.Position += vec;
+                parent.Player1.Rider._Torso_Body.Position += offset;
                 // Each successful jump between linked teleporters counts as one lap.
                 parent.Game_Current_Lap += 1;
 
