@@ -122,7 +122,7 @@ namespace The_Gravity_Effect_2_The_Rise_Of_The
         public static string Timespan_To_String(TimeSpan time)
         {
             string MillSecString = time.Milliseconds.ToString();
-            // Pads one digit to three, "7" becomes "007"; the check on line 93 then sees length 3
+            // Pads one digit to three, "7" becomes "007"; the check below then sees length 3
             // and does nothing more.
             if (MillSecString.Length == 1) { MillSecString = "00" + MillSecString; }
             if (MillSecString.Length == 2) { MillSecString = "0" + MillSecString; }
